@@ -46,4 +46,9 @@ public enum ApiCode
     InvalidPlatform = 4131,
     TwoFactorRequired = 4132,
     TwoFactorInvalid = 4133,
+    AuthInvalid = 4134,
+    AuthInactive = 4135,
+    AuthSessionRevoked = 4136,
+    AuthSessionCurrentForbidden = 4137,
+    AuthSessionNotFound = 4138,
 }
