@@ -64,7 +64,7 @@ public sealed class ApiSubscriptions : ISubscriptions
     }
 
     public Task<AccountResult<IReadOnlyList<SubmittedPayment>>> PaymentsAsync(CancellationToken cancellationToken = default)
-        => CallAsync("subscription/my-payments", null, data =>
+        => CallAsync<IReadOnlyList<SubmittedPayment>>("subscription/my-payments", null, data =>
         {
             var payments = new List<SubmittedPayment>();
             payments.AddRange(Array(data, "payments").Select(payment => new SubmittedPayment(

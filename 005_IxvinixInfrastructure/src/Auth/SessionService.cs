@@ -3,6 +3,7 @@ using Ixvinix.Application.Abstractions;
 using Ixvinix.Application.Auth;
 using Ixvinix.Contracts.Api;
 using Ixvinix.Contracts.Auth;
+using Ixvinix.Contracts.Generated;
 
 namespace Ixvinix.Infrastructure.Auth;
 

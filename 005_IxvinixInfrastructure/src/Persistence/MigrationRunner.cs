@@ -177,6 +177,10 @@ public sealed record MigrationResult(IReadOnlyList<int> Applied, int Version);
 
 public sealed class SchemaTooNewException : Exception
 {
+    public SchemaTooNewException(int databaseVersion, int supportedVersion)
+        : base($"The database is at schema version {databaseVersion}; this version of Ixvinix supports up to {supportedVersion}.")
+        => (DatabaseVersion, SupportedVersion) = (databaseVersion, supportedVersion);
+
     public int DatabaseVersion { get; }
     public int SupportedVersion { get; }
 }

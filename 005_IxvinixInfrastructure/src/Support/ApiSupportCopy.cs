@@ -61,8 +61,8 @@ public sealed class ApiSupportCopy : ISupportCopy
                             ["company_name"] = companyName is { Length: > 120 }
                                 ? companyName[..120] : companyName,
                         },
-                        fileField: "ixvinix.db",
-                        content: file,
+                        fileName: "ixvinix.db",
+                        file: file,
                         cancellationToken: cancellationToken)
                     .ConfigureAwait(false);
             }

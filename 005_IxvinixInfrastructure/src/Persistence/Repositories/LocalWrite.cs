@@ -37,11 +37,11 @@ internal static class LocalWrite
     /// </summary>
     public static JsonObject Record(
         string entity, string uuid, string shopUuid, string createdAt, string updatedAt,
-        bool isDeleted = false) =>
+        bool deleted = false) =>
         new()
         {
             ["uuid"] = uuid,
-            ["isDeleted"] = isDeleted,
+            ["isDeleted"] = deleted,
             ["createdAt"] = createdAt,
             ["updatedAt"] = updatedAt,
             // The scope key differs per entity.

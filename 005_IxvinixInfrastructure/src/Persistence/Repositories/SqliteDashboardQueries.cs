@@ -108,10 +108,10 @@ public sealed class SqliteDashboardQueries : IDashboardQueries
             .ToList();
 
         return new DebtsOwed(
-            CustomerTotal: customerOwed.Sum(),
-            CustomerCount: customerOwed.Count,
-            SupplierTotal: supplierOwed.Sum(),
-            SupplierCount: supplierOwed.Count);
+            CustomerReceivables: customerOwed.Sum(),
+            CustomersOwing: customerOwed.Count,
+            SupplierPayables: supplierOwed.Sum(),
+            SuppliersOwed: supplierOwed.Count);
     }
 
     // ------------------------------------------------------------ periods
@@ -291,7 +291,7 @@ public sealed class SqliteDashboardQueries : IDashboardQueries
             result.Add(new TopProduct(
                 Uuid: reader.GetString(0),
                 Name: reader.GetString(1),
-                Sold: reader.GetDecimal(2),
+                QuantitySold: reader.GetDecimal(2),
                 Revenue: reader.GetDecimal(3)));
         }
 
@@ -317,7 +317,7 @@ public sealed class SqliteDashboardQueries : IDashboardQueries
             result.Add(new StockAlert(
                 Uuid: reader.GetString(0),
                 Name: reader.GetString(1),
-                Stock: reader.GetInt32(2)));
+                Remaining: reader.GetInt32(2)));
         }
 
         return result;

@@ -70,10 +70,10 @@ public sealed class SqliteDebts : IDebts
             if (CustomerRules.IsWalkIn(name)) continue;
             debts.Add(new CustomerDebt(
                 CustomerUuid: reader.GetString(0),
-                CustomerName: name,
+                Name: name,
                 Phone: reader.IsDBNull(2) ? null : reader.GetString(2),
-                Owed: Money(reader.GetDouble(3)),
-                Sales: reader.GetInt32(4),
+                Outstanding: Money(reader.GetDouble(3)),
+                UnpaidCount: reader.GetInt32(4),
                 OldestAt: Parse(reader.GetString(5))));
         }
         return Task.FromResult<IReadOnlyList<CustomerDebt>>(debts);
@@ -242,10 +242,10 @@ public sealed class SqliteDebts : IDebts
             if (name.Contains("walk-in", StringComparison.OrdinalIgnoreCase)) continue;
             debts.Add(new CustomerDebt(
                 CustomerUuid: reader.GetString(0),
-                CustomerName: name,
+                Name: name,
                 Phone: reader.IsDBNull(2) ? null : reader.GetString(2),
-                Owed: Money(reader.GetDouble(3)),
-                Sales: reader.GetInt32(4),
+                Outstanding: Money(reader.GetDouble(3)),
+                UnpaidCount: reader.GetInt32(4),
                 OldestAt: Parse(reader.GetString(5))));
         }
         return Task.FromResult<IReadOnlyList<CustomerDebt>>(debts);

@@ -56,7 +56,7 @@ public sealed class SqliteExpenseCategories : IExpenseCategories
                 Name: reader.GetString(1),
                 Description: reader.IsDBNull(2) ? null : reader.GetString(2),
                 ExpenseCount: reader.GetInt32(3),
-                Total: Math.Round((decimal)reader.GetDouble(4), 2, MidpointRounding.AwayFromZero)));
+                Spent: Math.Round((decimal)reader.GetDouble(4), 2, MidpointRounding.AwayFromZero)));
         return Task.FromResult<IReadOnlyList<ExpenseCategorySummary>>(rows);
     }
 

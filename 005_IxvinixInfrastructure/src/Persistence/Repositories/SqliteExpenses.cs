@@ -219,7 +219,7 @@ public sealed class SqliteExpenses : IExpenses
             ("$date", expenseDate), ("$notes", notes), ("$method", method), ("$shop", shopUuid), ("$at", at));
 
         var payload = LocalWrite.Record(Entity, id, shopUuid,
-            createdAt: createdAt ?? at, lastModifiedAt: at, deleted: false);
+            createdAt: createdAt ?? at, updatedAt: at, deleted: false);
         payload["name"] = name;
         payload["amount"] = amount;
         payload["expenseDate"] = draft.Date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);

@@ -85,7 +85,7 @@ public sealed class SqlitePaymentMethods : IPaymentMethods
             ("$at", at), ("$uuid", uuid));
         // The sync change is queued under the caller's shopUuid, even when the method is a shared
         // one.
-        LocalWrite.Enqueue(connection, transaction, Entity, shopUuid, LocalWrite.Record(Entity, uuid, shopUuid, createdAt, at, isDeleted: true));
+        LocalWrite.Enqueue(connection, transaction, Entity, shopUuid, LocalWrite.Record(Entity, uuid, shopUuid, createdAt, at, deleted: true));
 
         transaction.Commit();
         return Task.FromResult(CatalogueChangeResult.Ok(uuid));
@@ -133,7 +133,7 @@ public sealed class SqlitePaymentMethods : IPaymentMethods
                 : "UPDATE payment_methods SET name = $name, status = $active, updated_at = $at, sync_status = 'pending'\nWHERE uuid = $uuid;",
             ("$uuid", methodUuid), ("$name", name), ("$active", isActive ? 1 : 0), ("$shop", shopUuid), ("$at", at));
 
-        var record = LocalWrite.Record(Entity, methodUuid, shopUuid, existing?.CreatedAt ?? at, at, isDeleted: false);
+        var record = LocalWrite.Record(Entity, methodUuid, shopUuid, existing?.CreatedAt ?? at, at, deleted: false);
         record["name"] = name;
         // The sync record sends status as a bool, while the column holds 1 or 0.
         record["status"] = isActive;

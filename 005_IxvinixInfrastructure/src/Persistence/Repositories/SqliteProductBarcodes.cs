@@ -63,7 +63,7 @@ public sealed class SqliteProductBarcodes : IProductBarcodes
                     ("$code", code), ("$at", now), ("$uuid", uuid));
                 // Only the barcode is added to the outbox document, so the upload carries this
                 // field as the edit rather than a whole product.
-                var record = LocalWrite.Record(Entity, uuid, shopUuid, createdAt, now, isDeleted: false);
+                var record = LocalWrite.Record(Entity, uuid, shopUuid, createdAt, now, deleted: false);
                 record["barcode"] = code;
                 LocalWrite.Enqueue(connection, transaction, Entity, shopUuid, record);
             }

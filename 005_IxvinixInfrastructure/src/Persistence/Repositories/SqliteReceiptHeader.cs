@@ -32,14 +32,14 @@ public sealed class SqliteReceiptHeader : IReceiptHeader
             return Task.FromResult<ReceiptBranding?>(null);
         }
 
-        // The name is read without a null check, so a NULL name here throws.
-        var shop = new ReceiptShop { Name = reader.GetString(0) };
         var address = Blank(reader, 1);
+        // The name is read without a null check, so a NULL name here throws.
+        var shop = new ReceiptShop { Name = reader.GetString(0),
         // The location is a single column, so it becomes either one address line or none.
-        shop.AddressLines = address is null ? [] : [address];
-        shop.Phone = Blank(reader, 2);
-        shop.Email = Blank(reader, 3);
-        shop.TaxNumber = Blank(reader, 4);
+        AddressLines = address is null ? [] : [address],
+        Phone = Blank(reader, 2),
+        Email = Blank(reader, 3),
+        TaxNumber = Blank(reader, 4) };
 
         return Task.FromResult<ReceiptBranding?>(new ReceiptBranding(shop, Blank(reader, 5)));
 

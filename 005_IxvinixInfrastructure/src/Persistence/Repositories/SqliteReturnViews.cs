@@ -99,10 +99,10 @@ public sealed class SqliteReturnViews : IReturnViews
                 // Column 0 is never NULL because of the COALESCE fallback. The unit symbol can be
                 // NULL when the unit is deleted or missing.
                 lines.Add(new ReturnViewLine(
-                    ProductName: reader.GetString(0),
+                    Name: reader.GetString(0),
                     Quantity: (decimal)reader.GetDouble(1),
-                    Symbol: Text(reader, 2),
-                    UnitMoney: (decimal)reader.GetDouble(3)));
+                    UnitSymbol: Text(reader, 2),
+                    UnitPrice: (decimal)reader.GetDouble(3)));
             }
         }
 

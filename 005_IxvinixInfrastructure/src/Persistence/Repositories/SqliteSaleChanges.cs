@@ -77,7 +77,7 @@ public sealed class SqliteSaleChanges : ISaleChanges
             {
                 StockLedger.Move(
                     connection, transaction, shopUuid, saleUuid, product,
-                    quantity, "saleDeletion", at, suppressRecord: false);
+                    quantity, "saleDeletion", at);
             }
         }
 
@@ -132,7 +132,7 @@ public sealed class SqliteSaleChanges : ISaleChanges
             {
                 StockLedger.Move(
                     connection, transaction, shopUuid, saleUuid, product,
-                    quantity, "saleDeletion", at, suppressRecord: false);
+                    quantity, "saleDeletion", at);
             }
         }
 
@@ -268,7 +268,7 @@ public sealed class SqliteSaleChanges : ISaleChanges
 
                 StockLedger.Move(
                     connection, transaction, sale.ShopUuid, sale.Uuid, product,
-                    change, "updateSale", at, suppressRecord: false);
+                    change, "updateSale", at);
             }
 
             // Every old line, payment and tax is tombstoned before the new ones are written below,

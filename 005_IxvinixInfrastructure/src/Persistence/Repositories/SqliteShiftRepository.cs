@@ -343,11 +343,11 @@ public sealed class SqliteShiftRepository(
             if (entry.Out) cashExpenses += entry.Amount; else cashSales += entry.Amount;
 
             built.Add(new ShiftMovementEntry(
-                reference: entry.Reference,
-                amount: entry.Amount,
-                isOut: entry.Out,
-                balance: running,
-                at: entry.At));
+                Label: entry.Reference,
+                Amount: entry.Amount,
+                IsOutflow: entry.Out,
+                Balance: running,
+                At: entry.At));
         }
 
         var expected = shift.OpeningFloat + cashSales - cashExpenses;

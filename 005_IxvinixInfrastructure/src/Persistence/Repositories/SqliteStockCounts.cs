@@ -258,7 +258,7 @@ VALUES ($uuid, $count, $product, $expected, $counted, $reason, $cost, $shop, $at
             // The signed variance is posted against the count's uuid; only movements that the
             // ledger reports as made are counted in the result.
             if (StockLedger.Move(connection, transaction, shopUuid, countUuid, line.ProductUuid,
-                line.Variance, "stockCount", stamp, signed: true))
+                line.Variance, "stockCount", stamp))
             {
                 movements++;
             }

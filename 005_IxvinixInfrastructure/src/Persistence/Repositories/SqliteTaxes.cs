@@ -112,7 +112,7 @@ public sealed class SqliteTaxes : ITaxes
 
         // The queued record reads created_at from the row when it exists and from this write's
         // time for a new row. Both paths send the same time as updated_at.
-        var record = LocalWrite.Record(Entity, taxUuid, shopUuid, createdAt ?? at, at, isDeleted: false);
+        var record = LocalWrite.Record(Entity, taxUuid, shopUuid, createdAt ?? at, at, deleted: false);
         record["name"] = name;
         record["rate"] = rate;
         record["isActive"] = isActive;
@@ -144,7 +144,7 @@ public sealed class SqliteTaxes : ITaxes
             ("$at", at), ("$uuid", uuid), ("$shop", shopUuid));
         // The delete record carries only the fixed fields and the deleted flag, not the name or
         // rate.
-        LocalWrite.Enqueue(connection, transaction, Entity, shopUuid, LocalWrite.Record(Entity, uuid, shopUuid, createdAt, at, isDeleted: true));
+        LocalWrite.Enqueue(connection, transaction, Entity, shopUuid, LocalWrite.Record(Entity, uuid, shopUuid, createdAt, at, deleted: true));
 
         transaction.Commit();
         return Task.FromResult(CatalogueChangeResult.Ok(uuid));
