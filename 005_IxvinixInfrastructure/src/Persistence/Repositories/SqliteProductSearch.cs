@@ -27,7 +27,7 @@ public sealed class SqliteProductSearch : IProductSearch
     /// <c>product_categories</c> carry the upstream <c>uuid</c>/<c>name</c>
     /// shape.
     /// </summary>
-    private const string Projection =
+    internal const string Projection =
         """
         p.uuid, p.name, p.barcode, p.retail_price, p.wholesale_price, p.stock,
         p.category_uuid, p.image, p.unit_uuid, u.symbol, u.name, u.decimal_allowed,
@@ -38,7 +38,7 @@ public sealed class SqliteProductSearch : IProductSearch
     /// The unit and category deleted checks sit in the ON clause, not the WHERE. A deleted unit or
     /// category just yields NULL names, and the product row is kept.
     /// </summary>
-    private const string FromProducts =
+    internal const string FromProducts =
         """
         FROM products p
         LEFT JOIN product_units u ON u.uuid = p.unit_uuid AND u.is_deleted = 0
@@ -428,7 +428,7 @@ public sealed class SqliteProductSearch : IProductSearch
     /// Maps one row of <see cref="Projection"/> to a summary. A missing
     /// <c>tracks_stock</c> counts as tracked.
     /// </summary>
-    private static ProductSummary Read(SqliteDataReader reader) => new()
+    internal static ProductSummary Read(SqliteDataReader reader) => new()
     {
         Uuid = reader.GetString(0),
         Name = reader.GetString(1),
