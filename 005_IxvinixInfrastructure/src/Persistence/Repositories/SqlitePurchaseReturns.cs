@@ -3,6 +3,7 @@ using Microsoft.Data.Sqlite;
 using Ixvinix.Application.Abstractions;
 using Ixvinix.Application.Catalog;
 using Ixvinix.Application.PurchaseReturns;
+using Ixvinix.Application.Returns;
 using Ixvinix.Domain.Sales;
 
 namespace Ixvinix.Infrastructure.Persistence.Repositories;
@@ -106,7 +107,7 @@ public sealed class SqlitePurchaseReturns : IPurchaseReturns
     }
 
     /// <inheritdoc />
-    public Task<PurchaseReturnResult> RecordAsync(PurchaseReturnRequest request, CancellationToken cancellationToken = default)
+    public Task<ReturnResult> RecordAsync(PurchaseReturnRequest request, CancellationToken cancellationToken = default)
     {
         ArgumentNullException.ThrowIfNull(request);
 
@@ -121,7 +122,7 @@ public sealed class SqlitePurchaseReturns : IPurchaseReturns
         {
             if (Refuse(connection, transaction, request, null) is { } problem)
             {
-                return Task.FromResult(PurchaseReturnResult.Failed(problem));
+                return Task.FromResult(ReturnResult.Failed(problem));
             }
 
             var supplier = SupplierOf(connection, transaction, request);
@@ -153,40 +154,40 @@ public sealed class SqlitePurchaseReturns : IPurchaseReturns
             }
 
             transaction.Commit();
-            return Task.FromResult(new PurchaseReturnResult(true, uuid, null, refund));
+            return Task.FromResult(new ReturnResult(true, uuid, null, refund));
         }
         catch (SqliteException failure)
         {
             transaction.Rollback();
-            return Task.FromResult(PurchaseReturnResult.Failed("The return could not be saved and nothing was recorded: " + failure.Message));
+            return Task.FromResult(ReturnResult.Failed("The return could not be saved and nothing was recorded: " + failure.Message));
         }
     }
 
     /// <inheritdoc />
-    public Task<PurchaseReturnResult> CancelAsync(string shopUuid, string uuid, string cancelReason,
+    public Task<ReturnResult> CancelAsync(string shopUuid, string uuid, string cancelReason,
         CancellationToken cancellationToken = default)
     {
         var reason = LocalWrite.Blank(cancelReason);
         if (reason is null)
         {
-            return Task.FromResult(PurchaseReturnResult.Failed("Say why the return is cancelled."));
+            return Task.FromResult(ReturnResult.Failed("Say why the return is cancelled."));
         }
 
         if (reason.Length > MaxReason)
         {
-            return Task.FromResult(PurchaseReturnResult.Failed($"Keep the reason under {MaxReason} characters."));
+            return Task.FromResult(ReturnResult.Failed($"Keep the reason under {MaxReason} characters."));
         }
 
         using var connection = _connectionFactory.Open();
         using var transaction = connection.BeginTransaction();
         if (Header(connection, transaction, shopUuid, uuid) is not var (createdAt, status))
         {
-            return Task.FromResult(PurchaseReturnResult.Failed("That return is no longer here."));
+            return Task.FromResult(ReturnResult.Failed("That return is no longer here."));
         }
 
         if (status == "cancelled")
         {
-            return Task.FromResult(PurchaseReturnResult.Failed("That return is already cancelled."));
+            return Task.FromResult(ReturnResult.Failed("That return is already cancelled."));
         }
 
         var at = LocalWrite.Iso(_clock.Now);
@@ -208,7 +209,7 @@ public sealed class SqlitePurchaseReturns : IPurchaseReturns
         transaction.Commit();
 
         // A cancel reports a refund of 0.
-        return Task.FromResult(new PurchaseReturnResult(true, uuid, null, 0m));
+        return Task.FromResult(new ReturnResult(true, uuid, null, 0m));
     }
 
     /// <inheritdoc />
@@ -255,7 +256,7 @@ public sealed class SqlitePurchaseReturns : IPurchaseReturns
     }
 
     /// <inheritdoc />
-    public Task<PurchaseReturnResult> UpdateAsync(string uuid, PurchaseReturnRequest request,
+    public Task<ReturnResult> UpdateAsync(string uuid, PurchaseReturnRequest request,
         CancellationToken cancellationToken = default)
     {
         ArgumentNullException.ThrowIfNull(request);
@@ -266,17 +267,17 @@ public sealed class SqlitePurchaseReturns : IPurchaseReturns
         {
             if (Header(connection, transaction, request.ShopUuid, uuid) is not var (createdAt, status))
             {
-                return Task.FromResult(PurchaseReturnResult.Failed("That return is no longer here."));
+                return Task.FromResult(ReturnResult.Failed("That return is no longer here."));
             }
 
             if (status == "cancelled")
             {
-                return Task.FromResult(PurchaseReturnResult.Failed("A cancelled return can't be edited."));
+                return Task.FromResult(ReturnResult.Failed("A cancelled return can't be edited."));
             }
 
             if (Refuse(connection, transaction, request, uuid) is { } problem)
             {
-                return Task.FromResult(PurchaseReturnResult.Failed(problem));
+                return Task.FromResult(ReturnResult.Failed(problem));
             }
 
             var at = LocalWrite.Iso(_clock.Now);
@@ -329,12 +330,12 @@ public sealed class SqlitePurchaseReturns : IPurchaseReturns
             }
 
             transaction.Commit();
-            return Task.FromResult(new PurchaseReturnResult(true, uuid, null, refund));
+            return Task.FromResult(new ReturnResult(true, uuid, null, refund));
         }
         catch (SqliteException failure)
         {
             transaction.Rollback();
-            return Task.FromResult(PurchaseReturnResult.Failed("The return could not be saved and nothing was changed: " + failure.Message));
+            return Task.FromResult(ReturnResult.Failed("The return could not be saved and nothing was changed: " + failure.Message));
         }
     }
 

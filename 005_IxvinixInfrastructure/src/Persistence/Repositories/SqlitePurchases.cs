@@ -245,7 +245,7 @@ public sealed class SqlitePurchases : IPurchases
             return Task.FromResult<PurchaseForEdit?>(null);
         }
 
-        var lines = new List<PurchaseEditLine>();
+        var lines = new List<(ProductSummary Product, decimal Quantity, decimal UnitCost)>();
         foreach (var (line, _) in Lines(connection, null, shopUuid, purchaseUuid))
         {
             using var product = connection.CreateCommand();
@@ -257,7 +257,7 @@ public sealed class SqlitePurchases : IPurchases
             var summary = reader.Read()
                 ? SqliteProductSearch.Read(reader)
                 : new ProductSummary { Uuid = line.ProductUuid, Name = line.ProductName, DecimalAllowed = line.DecimalAllowed };
-            lines.Add(new PurchaseEditLine(summary, line.Quantity, line.UnitCost));
+            lines.Add((summary, line.Quantity, line.UnitCost));
         }
 
         return Task.FromResult<PurchaseForEdit?>(new PurchaseForEdit(entry, lines));
