@@ -15,7 +15,7 @@ public sealed record CartTotals
     public required decimal ItemCount { get; init; }
 }
 
-public enum DiscountType { Percent, Fixed }
+public enum DiscountType { Percent, Fixed, None }
 
 /// <summary>
 /// Pure cart arithmetic. The discount is clamped and then subtracted before tax; a percent discount
@@ -50,6 +50,10 @@ public static class CartCalculator
 
     private static decimal DiscountFor(decimal subtotal, decimal value, DiscountType type)
     {
+        // None takes nothing off, whatever value is passed with it.
+        if (type == DiscountType.None)
+            return 0m;
+
         if (type == DiscountType.Fixed)
             // A fixed discount can never exceed the cart — clamp to [0, subtotal].
             return Math.Clamp(value, 0m, subtotal < 0m ? 0m : subtotal);
