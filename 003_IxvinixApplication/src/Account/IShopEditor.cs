@@ -1,4 +1,3 @@
-using Ixvinix.Contracts.Registration;
 
 namespace Ixvinix.Application.Account;
 /// <summary>

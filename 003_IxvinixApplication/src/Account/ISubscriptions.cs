@@ -1,4 +1,3 @@
-using Ixvinix.Domain.Account;
 
 namespace Ixvinix.Application.Account;
 

@@ -25,16 +25,3 @@ public interface ISessionService
     /// </summary>
     Task SignOutAsync(CancellationToken cancellationToken = default);
 }
-
-/// <summary>
-/// How a sign-in attempt ended. Offline is kept apart from a refusal, so a missing connection is
-/// never shown as a wrong password.
-/// </summary>
-public enum SignInResult
-{
-    Succeeded,
-    InvalidCredentials,
-    TwoFactorRequired,
-    Rejected,
-    Offline,
-}

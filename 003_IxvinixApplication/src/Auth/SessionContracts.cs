@@ -102,7 +102,10 @@ public enum SignInResult
     Succeeded,
     MissingCredentials,
     InvalidCredentials,
+    TwoFactorRequired,
     AccountLocked,
+    AccountInactive,
+    // Kept apart from a refusal, so a missing connection is never shown as a wrong password.
     NoConnection,
     Failed,
     Cancelled,

@@ -1,4 +1,3 @@
-using Ixvinix.Domain.Catalog;
 
 namespace Ixvinix.Application.Catalog;
 
@@ -129,7 +128,7 @@ public sealed record ProductFilter
     public static ProductFilter All { get; } = new();
 
     /// <summary>True when the admin has selected anything to narrow by.</summary>
-    public bool IsNarrowed => StockStatus != StockStatus.Any || CategoryUuid is not null;
+    public bool IsNarrowed => StockStatus != StockStatus.All || CategoryUuid is not null;
 }
 
 /// <summary>

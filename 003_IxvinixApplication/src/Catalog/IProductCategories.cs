@@ -15,7 +15,7 @@ public interface IProductCategories
     /// Adds a category. The result carries any refusal, so the page does not have to catch an
     /// exception.
     /// </summary>
-    Task<CatalogueChangeResult> CreateAsync(string shopUuid, string name, string description, CancellationToken cancellationToken = default);
+    Task<CatalogueChangeResult> CreateAsync(string shopUuid, string name, string? description, CancellationToken cancellationToken = default);
 
     /// <summary>
     /// Renames a category or rewrites its description, located by its uuid within the shop.

@@ -1,4 +1,3 @@
-using Ixvinix.Domain.Catalog;
 
 namespace Ixvinix.Application.Catalog;
 

@@ -1,4 +1,3 @@
-using Ixvinix.Contracts.Catalog;
 
 namespace Ixvinix.Application.Catalog;
 

@@ -195,7 +195,7 @@ public sealed class ProductImportService
                 // row naming that category.
                 if (!categoryUuids.TryGetValue(key, out categoryUuid) && !categoryErrors.ContainsKey(key))
                 {
-                    var result = await _categories.CreateAsync(shopUuid, category, icon: null, cancellationToken)
+                    var result = await _categories.CreateAsync(shopUuid, category, description: null, cancellationToken)
                                                   .ConfigureAwait(false);
 
                     if (result.Succeeded)

@@ -1,15 +1,5 @@
 namespace Ixvinix.Application.Dashboard;
 
-/// <summary>
-/// Income for a period, totalled then split into stock purchases
-/// and the rest, with the net after all outgoing.
-/// </summary>
-public sealed record IncomeStatement(
-    decimal TotalIncome,
-    decimal StockPurchases,
-    decimal OtherExpenses,
-    decimal Net);
-
 /// <summary>A product by units sold.</summary>
 public sealed record TopProduct(string Uuid, string Name, decimal QuantitySold, decimal Revenue);
 

@@ -13,7 +13,7 @@ public interface IExpenseCategories
     /// <summary>
     /// Adds an expense category. A refusal comes back in the result rather than as an exception.
     /// </summary>
-    Task<CatalogueChangeResult> CreateAsync(string shopUuid, string name, string description, CancellationToken cancellationToken = default);
+    Task<CatalogueChangeResult> CreateAsync(string shopUuid, string name, string? description = null, CancellationToken cancellationToken = default);
 
     /// <summary>
     /// Rewrites the name and description of the category named by uuid.

@@ -1,3 +1,5 @@
+using Ixvinix.Application.Returns;
+
 namespace Ixvinix.Application.PurchaseReturns;
 
 /// <summary>Goods the company returns to a supplier — a debit note against the purchase bill.</summary>
@@ -17,13 +19,13 @@ public interface IPurchaseReturns
     /// Refuses a quantity over what the return still has outstanding on a line, rather than
     /// clamping it, so the two screens — which both ask before saving — agree on what is rejected.
     /// </summary>
-    Task<PurchaseReturnResult> RecordAsync(PurchaseReturnRequest request, CancellationToken cancellationToken = default);
+    Task<ReturnResult> RecordAsync(PurchaseReturnRequest request, CancellationToken cancellationToken = default);
 
     /// <summary>
     /// Cancels a return, storing the given reason with it. The reason is required so a cancellation
     /// always explains itself.
     /// </summary>
-    Task<PurchaseReturnResult> CancelAsync(string shopUuid, string uuid, string cancelReason,
+    Task<ReturnResult> CancelAsync(string shopUuid, string uuid, string cancelReason,
         CancellationToken cancellationToken = default);
 
     /// <summary>One return's header and lines, for the view screen.</summary>
@@ -34,6 +36,6 @@ public interface IPurchaseReturns
     /// diffed against what is already there by (purchase_line, product). Stock is rebalanced
     /// afterwards by the delta.
     /// </summary>
-    Task<PurchaseReturnResult> UpdateAsync(string uuid, PurchaseReturnRequest request,
+    Task<ReturnResult> UpdateAsync(string uuid, PurchaseReturnRequest request,
         CancellationToken cancellationToken = default);
 }

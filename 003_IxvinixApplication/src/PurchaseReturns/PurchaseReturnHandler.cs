@@ -1,3 +1,4 @@
+using Ixvinix.Application.Returns;
 using Ixvinix.Application.Shifts;
 
 namespace Ixvinix.Application.PurchaseReturns;
@@ -19,7 +20,7 @@ public sealed class PurchaseReturnHandler
         _shifts = shifts;
     }
 
-    public Task<PurchaseReturnResult> HandleAsync(
+    public Task<ReturnResult> HandleAsync(
         PurchaseReturnRequest request,
         CancellationToken cancellationToken = default)
         => HandleAsync(request, editingUuid: null, cancellationToken);
@@ -28,7 +29,7 @@ public sealed class PurchaseReturnHandler
     /// Records the return, or, when <paramref name="editingUuid"/> is given, hands the edit of
     /// that return to <see cref="IPurchaseReturns.UpdateAsync"/>.
     /// </summary>
-    public async Task<PurchaseReturnResult> HandleAsync(
+    public async Task<ReturnResult> HandleAsync(
         PurchaseReturnRequest request,
         string? editingUuid,
         CancellationToken cancellationToken = default)
@@ -38,7 +39,7 @@ public sealed class PurchaseReturnHandler
         var problem = Validate(request);
         if (problem is not null)
         {
-            return PurchaseReturnResult.Failed(problem);
+            return ReturnResult.Failed(problem);
         }
 
         // Validation runs first, so a malformed draft is rejected without a shift lookup and its
@@ -47,7 +48,7 @@ public sealed class PurchaseReturnHandler
             .ConfigureAwait(false);
         if (shift is null)
         {
-            return PurchaseReturnResult.Failed("Open a shift before recording a purchase return.");
+            return ReturnResult.Failed("Open a shift before recording a purchase return.");
         }
 
         // Shift presence is checked on edits too, so changing an existing return also needs a

@@ -1,4 +1,3 @@
-using Ixvinix.Domain.Entities;
 
 namespace Ixvinix.Application.Purchasing;
 

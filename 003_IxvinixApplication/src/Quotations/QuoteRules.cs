@@ -1,5 +1,4 @@
 using System.Linq;
-using Ixvinix.Domain.Entities;
 
 namespace Ixvinix.Application.Quotations;
 

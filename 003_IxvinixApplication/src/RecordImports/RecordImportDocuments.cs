@@ -1,6 +1,5 @@
 using System.Globalization;
 using Ixvinix.Application.Catalog;
-using Ixvinix.Domain.Inventory;
 
 namespace Ixvinix.Application.RecordImports;
 

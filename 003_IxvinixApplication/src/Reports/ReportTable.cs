@@ -1,16 +1,5 @@
 namespace Ixvinix.Application.Reports;
 
-/// <summary>What kind of value a cell in a report holds.</summary>
-public enum ReportValueKind
-{
-    /// <summary>Ordinary writing.</summary>
-    Text,
-    /// <summary>A count: units sold, customers, points.</summary>
-    Integer,
-    /// <summary>Money.</summary>
-    Money,
-}
-
 /// <summary>One figure at the top of a report: its total, a count, what opened and what closed.</summary>
 public sealed record ReportFigure(string Key, string Label, object? Value, ReportValueKind Kind = ReportValueKind.Money);
 

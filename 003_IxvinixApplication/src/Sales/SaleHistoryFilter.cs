@@ -29,9 +29,9 @@ public sealed record SaleHistoryFilter
     public DateTimeOffset? To { get; init; }
     public string? SearchTerm { get; init; }
     public string? PaymentMethod { get; init; }
-    public SaleStatusFilter SaleStatus { get; init; } = SaleStatusFilter.Active;
+    public SaleStatusFilter SaleStatus { get; init; } = SaleStatusFilter.Completed;
     public string? CustomerUuid { get; init; }
-    public SaleSortBy SortBy { get; init; } = SaleSortBy.NewestFirst;
+    public SaleSortBy SortBy { get; init; } = SaleSortBy.DateDesc;
     public int Offset { get; init; }
     public int Limit { get; init; } = 100;
 }

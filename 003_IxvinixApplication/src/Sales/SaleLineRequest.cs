@@ -1,7 +1,5 @@
 using Ixvinix.Application.Abstractions;
-using Ixvinix.Domain.Payments;
 using Ixvinix.Domain.Pricing;
-using Ixvinix.Domain.Products;
 
 namespace Ixvinix.Application.Sales;
 

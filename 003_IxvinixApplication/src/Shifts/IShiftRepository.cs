@@ -1,4 +1,3 @@
-using Ixvinix.Domain.Shifts;
 
 namespace Ixvinix.Application.Shifts;
 

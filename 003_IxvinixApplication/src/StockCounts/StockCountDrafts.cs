@@ -1,4 +1,3 @@
-using Ixvinix.Contracts.Requests;
 
 namespace Ixvinix.Application.StockCounts;
 

@@ -1,4 +1,3 @@
-using Ixvinix.Domain.Products;
 
 namespace Ixvinix.Application.StockCounts;
 
