@@ -65,7 +65,7 @@ public sealed class ApiDeviceSessions : IDeviceSessions
                 .OrderByDescending(session => session.IsCurrent)
                 .ThenByDescending(session => session.LastActiveAt ?? DateTimeOffset.MinValue)
                 .ToList();
-            return new DeviceSessionList(DeviceSessionOutcome.Ok, ordered);
+            return new DeviceSessionList(DeviceSessionOutcome.Done, ordered);
         }
         catch (IxvinixApiException ex)
         {
@@ -89,15 +89,15 @@ public sealed class ApiDeviceSessions : IDeviceSessions
             // success code, counts as Failed.
             return envelope.Code switch
             {
-                Contracts.Generated.ApiCode.AuthSessionRevoked => new DeviceSessionResult(DeviceSessionOutcome.Ok, 1),
-                Contracts.Generated.ApiCode.AuthSessionCurrentForbidden => new DeviceSessionResult(DeviceSessionOutcome.CurrentSessionRefused),
-                Contracts.Generated.ApiCode.AuthSessionNotFound => new DeviceSessionResult(DeviceSessionOutcome.NotFound),
-                _ => new DeviceSessionResult(DeviceSessionOutcome.Failed, Message: envelope.Message),
+                Contracts.Generated.ApiCode.AuthSessionRevoked => new DeviceSessionResult(DeviceSessionOutcome.Done, 1),
+                Contracts.Generated.ApiCode.AuthSessionCurrentForbidden => new DeviceSessionResult(DeviceSessionOutcome.ThisDevice),
+                Contracts.Generated.ApiCode.AuthSessionNotFound => new DeviceSessionResult(DeviceSessionOutcome.AlreadyGone),
+                _ => new DeviceSessionResult(DeviceSessionOutcome.Failed, Error: envelope.Message),
             };
         }
         catch (IxvinixApiException ex)
         {
-            return new DeviceSessionResult(DeviceSessionOutcome.Failed, Message: ex.ServerMessage ?? ex.Message);
+            return new DeviceSessionResult(DeviceSessionOutcome.Failed, Error: ex.ServerMessage ?? ex.Message);
         }
         catch (Exception ex) when (Offline(ex, cancellationToken))
         {
@@ -112,7 +112,7 @@ public sealed class ApiDeviceSessions : IDeviceSessions
             var envelope = await _api.PostEnvelopeAsync<JsonElement>(RevokeOthersPath, null, cancellationToken).ConfigureAwait(false);
             if (!envelope.IsSuccess)
             {
-                return new DeviceSessionResult(DeviceSessionOutcome.Failed, Message: envelope.Message);
+                return new DeviceSessionResult(DeviceSessionOutcome.Failed, Error: envelope.Message);
             }
 
             // A missing or non-integer "revoked" value still reports Ok, with a count of 0.
@@ -121,11 +121,11 @@ public sealed class ApiDeviceSessions : IDeviceSessions
                 && revoked.TryGetInt32(out var value)
                     ? value
                     : 0;
-            return new DeviceSessionResult(DeviceSessionOutcome.Ok, count);
+            return new DeviceSessionResult(DeviceSessionOutcome.Done, count);
         }
         catch (IxvinixApiException ex)
         {
-            return new DeviceSessionResult(DeviceSessionOutcome.Failed, Message: ex.ServerMessage ?? ex.Message);
+            return new DeviceSessionResult(DeviceSessionOutcome.Failed, Error: ex.ServerMessage ?? ex.Message);
         }
         catch (Exception ex) when (Offline(ex, cancellationToken))
         {

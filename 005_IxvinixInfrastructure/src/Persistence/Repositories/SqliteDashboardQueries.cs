@@ -121,9 +121,9 @@ public sealed class SqliteDashboardQueries : IDashboardQueries
         var today = new DateTimeOffset(now.Date, now.Offset);
         return period switch
         {
-            DashboardPeriod.Today => (today, today.AddDays(1)),
-            DashboardPeriod.ThisWeek => WeekOf(today),
-            DashboardPeriod.ThisMonth => new DateTimeOffset(now.Year, now.Month, 1, 0, 0, 0, now.Offset)
+            DashboardPeriod.Daily => (today, today.AddDays(1)),
+            DashboardPeriod.Weekly => WeekOf(today),
+            DashboardPeriod.Monthly => new DateTimeOffset(now.Year, now.Month, 1, 0, 0, 0, now.Offset)
                 is var start ? (start, start.AddMonths(1)) : default, // unreachable: .Month is 1..12, no invalid date
             _ => (today, today.AddDays(1)),
         };

@@ -101,7 +101,7 @@ public sealed class SqliteProductSearch : IProductSearch
         {
             // A barcode hit is always a single-element result marked Barcode, regardless of the
             // limit.
-            return new ProductSearchResult(new[] { byBarcode }, ProductMatchKind.Barcode);
+            return new ProductSearchResult(new[] { byBarcode }, ProductMatchKind.ExactBarcode);
         }
 
         // Prefix first - it is explainable and fast, and matches how people search a
@@ -119,7 +119,7 @@ public sealed class SqliteProductSearch : IProductSearch
         // When neither prefix nor full-text finds anything, the result is None, the same value
         // returned for a blank term.
         return byWord.Count > 0
-            ? new ProductSearchResult(byWord, ProductMatchKind.NameFullText)
+            ? new ProductSearchResult(byWord, ProductMatchKind.FullText)
             : ProductSearchResult.None;
     }
 

@@ -81,8 +81,8 @@ public sealed class SqliteReturns : IReturns
         var order = filter.Sort switch
         {
             HistorySort.Oldest => "datetime(r.created_at) ASC, r.rowid ASC",
-            HistorySort.RefundHighest => "r.total_refund DESC, datetime(r.created_at) DESC",
-            HistorySort.RefundLowest => "r.total_refund ASC, datetime(r.created_at) DESC",
+            HistorySort.Highest => "r.total_refund DESC, datetime(r.created_at) DESC",
+            HistorySort.Lowest => "r.total_refund ASC, datetime(r.created_at) DESC",
             _ => "datetime(r.created_at) DESC, r.rowid DESC",
         };
 

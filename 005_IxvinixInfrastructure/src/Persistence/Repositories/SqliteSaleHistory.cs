@@ -246,7 +246,7 @@ public sealed class SqliteSaleHistory : ISaleHistory
             SalePeriod.LastWeek => (monday.AddDays(-7), monday),
             SalePeriod.ThisMonth => (month, month.AddMonths(1)),
             SalePeriod.LastMonth => (month.AddMonths(-1), month),
-            SalePeriod.Custom => (filter.From, filter.To),
+            SalePeriod.CustomRange => (filter.From, filter.To),
             _ => (null, null),
         };
     }
@@ -258,9 +258,9 @@ public sealed class SqliteSaleHistory : ISaleHistory
     private static string OrderBy(SaleSortBy sortBy) => sortBy switch
     {
         SaleSortBy.DateAsc => "datetime(s.created_at) ASC, s.uuid ASC",
-        SaleSortBy.TotalDesc => "s.total_amount DESC, s.uuid ASC",
-        SaleSortBy.TotalAsc => "s.total_amount ASC, s.uuid ASC",
-        SaleSortBy.Customer => "c.name IS NULL, c.name ASC, s.uuid ASC",
+        SaleSortBy.AmountDesc => "s.total_amount DESC, s.uuid ASC",
+        SaleSortBy.AmountAsc => "s.total_amount ASC, s.uuid ASC",
+        SaleSortBy.CustomerName => "c.name IS NULL, c.name ASC, s.uuid ASC",
         _ => "datetime(s.created_at) DESC, s.uuid ASC",
     };
 
