@@ -1,0 +1,33 @@
+// The stand-in for the Ixvinix API server (not the real server): what a till sends about itself —
+// the status ping, a support copy of its database, and the question whether its version is current.
+namespace IxvinixApi;
+
+internal static class DeviceEndpoints
+{
+    public static void Map(IEndpointRouteBuilder api)
+    {
+        api.Open("telemetry/ping", call =>
+        {
+            call.State.Pings.Add(call.Body);
+            return Envelope.Ok(new { device_uuid = call.Body.Str("device_uuid") });
+        });
+        api.Open("app/check-update", _ => Envelope.Ok(new { release_notes = (string?)null, force_update = false }));
+
+        // Multipart: the form fields and the database copy under the field "file".
+        api.MapPost("support/diagnostic", async (HttpContext http, StandInState state) =>
+        {
+            if (!http.Request.HasFormContentType) return Envelope.Invalid("file", "Send the copy as a multipart form.");
+            var form = await http.Request.ReadFormAsync().ConfigureAwait(false);
+            if (form.Files.GetFile("file") is not { Length: > 0 } file) return Envelope.Invalid("file", "Attach the database copy.");
+
+            var reference = "SUP-" + StandInState.Digits(8);
+            lock (state.Gate)
+            {
+                state.SupportUploads.Add(new SupportUpload(reference,
+                    form.ToDictionary(field => field.Key, field => field.Value.ToString()), file.FileName, file.Length));
+            }
+
+            return Envelope.Ok(new { reference }, "The copy arrived.");
+        });
+    }
+}
