@@ -99,7 +99,7 @@ public sealed class SessionService : ISessionService
         catch (Exception) when (!cancellationToken.IsCancellationRequested)
         {
             return new SignInOutcome(
-                SignInResult.Unreachable,
+                SignInResult.NoConnection,
                 "Could not reach the Ixvinix server. Check the connection and try again.",
                 null);
         }
@@ -133,7 +133,7 @@ public sealed class SessionService : ISessionService
             // The exchange needs the server; with no cached Google session it is unreachable
             // (A15). A previously verified session is untouched (AC 6.3.4).
             return new SignInOutcome(
-                SignInResult.Unreachable,
+                SignInResult.NoConnection,
                 "Could not reach the Ixvinix server. Check the connection and try again.",
                 null);
         }
@@ -220,7 +220,7 @@ public sealed class SessionService : ISessionService
         // already signed in.
         Current = state;
         await CacheAsync(state, cancellationToken).ConfigureAwait(false);
-        return new SignInOutcome(SignInResult.Success);
+        return new SignInOutcome(SignInResult.Succeeded);
     }
 
     public async Task<SessionState> RestoreAsync(CancellationToken cancellationToken = default)
