@@ -319,6 +319,7 @@ public sealed class SessionService : ISessionService
     private static SignInOutcome Rejection<T>(ApiEnvelope<T> envelope) => envelope.Code switch
     {
         ApiCode.AuthInvalid => new SignInOutcome(SignInResult.InvalidCredentials, "That email and password do not match.", envelope.Code),
+        ApiCode.TwoFactorRequired => new SignInOutcome(SignInResult.TwoFactorRequired, envelope.Message, envelope.Code),
         ApiCode.AuthInactive or ApiCode.AccountInactive => new SignInOutcome(SignInResult.AccountInactive, envelope.Message, envelope.Code),
         _ => new SignInOutcome(SignInResult.Failed, envelope.Message ?? "Sign-in was refused.", envelope.Code),
     };

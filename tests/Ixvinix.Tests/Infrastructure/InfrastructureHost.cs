@@ -1,24 +1,27 @@
 using Microsoft.Data.Sqlite;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
+using Ixvinix.Application.Abstractions;
 using Ixvinix.Infrastructure;
 using Ixvinix.Infrastructure.Persistence;
+using Ixvinix.Infrastructure.Security;
 using Ixvinix.Sync;
 
 namespace Ixvinix.Tests.Infrastructure;
 
 /// <summary>
 /// Parts 005 and 002 joined as the program joins them, over a migrated database file in a
-/// temporary folder that is removed afterwards.
+/// temporary folder that is removed afterwards. Each host is one till, with its own device id and
+/// session file in that folder; <c>api</c> points it at a running API stand-in.
 /// </summary>
 public sealed class InfrastructureHost : IDisposable
 {
-    public InfrastructureHost()
+    public InfrastructureHost(Uri? api = null)
     {
         Folder = Directory.CreateTempSubdirectory("ixvinix-test-").FullName;
         var configuration = new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string?>
         {
-            ["Api:BaseUrl"] = "http://127.0.0.1:9/api/v1/",
+            ["Api:BaseUrl"] = api?.ToString() ?? "http://127.0.0.1:9/api/v1/",
             ["Api:AllowInsecureTransport"] = "true",
             ["Database:Path"] = DatabasePath,
         }).Build();
@@ -26,6 +29,8 @@ public sealed class InfrastructureHost : IDisposable
             .AddSingleton<IConfiguration>(configuration)
             .AddIxvinixInfrastructure(configuration)
             .AddIxvinixSync()
+            .AddSingleton<IDeviceIdProvider>(_ => new DeviceIdProvider(Path.Combine(Folder, "device.id")))
+            .AddSingleton<ITokenStore>(_ => new DpapiTokenStore(Path.Combine(Folder, "session.dat")))
             .BuildServiceProvider();
         Get<MigrationRunner>().Migrate();
     }
