@@ -108,10 +108,10 @@ public sealed class SqliteDashboardQueries : IDashboardQueries
             .ToList();
 
         return new DebtsOwed(
-            CustomerTotal: customerOwed.Sum(),
-            CustomerCount: customerOwed.Count,
-            SupplierTotal: supplierOwed.Sum(),
-            SupplierCount: supplierOwed.Count);
+            CustomerReceivables: customerOwed.Sum(),
+            CustomersOwing: customerOwed.Count,
+            SupplierPayables: supplierOwed.Sum(),
+            SuppliersOwed: supplierOwed.Count);
     }
 
     // ------------------------------------------------------------ periods
@@ -121,9 +121,9 @@ public sealed class SqliteDashboardQueries : IDashboardQueries
         var today = new DateTimeOffset(now.Date, now.Offset);
         return period switch
         {
-            DashboardPeriod.Today => (today, today.AddDays(1)),
-            DashboardPeriod.ThisWeek => WeekOf(today),
-            DashboardPeriod.ThisMonth => new DateTimeOffset(now.Year, now.Month, 1, 0, 0, 0, now.Offset)
+            DashboardPeriod.Daily => (today, today.AddDays(1)),
+            DashboardPeriod.Weekly => WeekOf(today),
+            DashboardPeriod.Monthly => new DateTimeOffset(now.Year, now.Month, 1, 0, 0, 0, now.Offset)
                 is var start ? (start, start.AddMonths(1)) : default, // unreachable: .Month is 1..12, no invalid date
             _ => (today, today.AddDays(1)),
         };
@@ -291,7 +291,7 @@ public sealed class SqliteDashboardQueries : IDashboardQueries
             result.Add(new TopProduct(
                 Uuid: reader.GetString(0),
                 Name: reader.GetString(1),
-                Sold: reader.GetDecimal(2),
+                QuantitySold: reader.GetDecimal(2),
                 Revenue: reader.GetDecimal(3)));
         }
 
@@ -317,7 +317,7 @@ public sealed class SqliteDashboardQueries : IDashboardQueries
             result.Add(new StockAlert(
                 Uuid: reader.GetString(0),
                 Name: reader.GetString(1),
-                Stock: reader.GetInt32(2)));
+                Remaining: reader.GetInt32(2)));
         }
 
         return result;
