@@ -3,6 +3,7 @@ using Ixvinix.Application.Abstractions;
 using Ixvinix.Application.Auth;
 using Ixvinix.Contracts.Api;
 using Ixvinix.Contracts.Auth;
+using Ixvinix.Contracts.Generated;
 
 namespace Ixvinix.Infrastructure.Auth;
 
@@ -98,7 +99,7 @@ public sealed class SessionService : ISessionService
         catch (Exception) when (!cancellationToken.IsCancellationRequested)
         {
             return new SignInOutcome(
-                SignInResult.Unreachable,
+                SignInResult.NoConnection,
                 "Could not reach the Ixvinix server. Check the connection and try again.",
                 null);
         }
@@ -132,7 +133,7 @@ public sealed class SessionService : ISessionService
             // The exchange needs the server; with no cached Google session it is unreachable
             // (A15). A previously verified session is untouched (AC 6.3.4).
             return new SignInOutcome(
-                SignInResult.Unreachable,
+                SignInResult.NoConnection,
                 "Could not reach the Ixvinix server. Check the connection and try again.",
                 null);
         }
@@ -219,7 +220,7 @@ public sealed class SessionService : ISessionService
         // already signed in.
         Current = state;
         await CacheAsync(state, cancellationToken).ConfigureAwait(false);
-        return new SignInOutcome(SignInResult.Success);
+        return new SignInOutcome(SignInResult.Succeeded);
     }
 
     public async Task<SessionState> RestoreAsync(CancellationToken cancellationToken = default)
@@ -318,6 +319,7 @@ public sealed class SessionService : ISessionService
     private static SignInOutcome Rejection<T>(ApiEnvelope<T> envelope) => envelope.Code switch
     {
         ApiCode.AuthInvalid => new SignInOutcome(SignInResult.InvalidCredentials, "That email and password do not match.", envelope.Code),
+        ApiCode.TwoFactorRequired => new SignInOutcome(SignInResult.TwoFactorRequired, envelope.Message, envelope.Code),
         ApiCode.AuthInactive or ApiCode.AccountInactive => new SignInOutcome(SignInResult.AccountInactive, envelope.Message, envelope.Code),
         _ => new SignInOutcome(SignInResult.Failed, envelope.Message ?? "Sign-in was refused.", envelope.Code),
     };
