@@ -251,10 +251,10 @@ public static class Format
     public static string SortHeader(string label, SaleSortBy sortBy, string column) =>
         label + column switch
         {
-            "Date" when sortBy == SaleSortBy.DateDescending => " ↓",
-            "Date" when sortBy == SaleSortBy.DateAscending => " ↑",
-            "Amount" when sortBy == SaleSortBy.AmountDescending => " ↓",
-            "Amount" when sortBy == SaleSortBy.AmountAscending => " ↑",
+            "Date" when sortBy == SaleSortBy.DateDesc => " ↓",
+            "Date" when sortBy == SaleSortBy.DateAsc => " ↑",
+            "Amount" when sortBy == SaleSortBy.AmountDesc => " ↓",
+            "Amount" when sortBy == SaleSortBy.AmountAsc => " ↑",
             "Customer" when sortBy == SaleSortBy.CustomerName => " ↓",
             _ => "",
         };

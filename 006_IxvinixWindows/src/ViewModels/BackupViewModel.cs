@@ -86,7 +86,7 @@ public sealed partial class BackupViewModel : ObservableObject
         History.Clear();
         // With ProblemsOnly set, Partial, Offline and any failed run are kept; only Succeeded runs
         // are dropped.
-        foreach (var run in runs.Where(run => !ProblemsOnly || run.Outcome != SyncOutcome.Succeeded))
+        foreach (var run in runs.Where(run => !ProblemsOnly || run.Outcome != SyncOutcome.Done))
         {
             History.Add(new SyncRunRow(run));
         }

@@ -298,7 +298,7 @@ public sealed partial class BarcodeLabelsViewModel : ObservableObject
             }
 
             // Exactly one answer is what a code scanner points this at: print it now.
-            if (result.Kind == ProductMatchKind.Unique)
+            if (result.Kind == ProductMatchKind.ExactBarcode)
             {
                 AddLine(result.Matches[0]);
                 SearchTerm = string.Empty;

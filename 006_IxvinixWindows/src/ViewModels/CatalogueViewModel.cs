@@ -115,7 +115,7 @@ public sealed partial class CatalogueViewModel
         {
             // Captured once so the count and the listed rows use the same filter even if a
             // selection changes while the reads are awaited.
-            Filter filter = Filter;
+            ProductFilter filter = Filter;
             var count = await _search.CountAsync(ShopUuid, filter, cancellationToken).ConfigureAwait(true);
             TotalCount = count;
 
@@ -332,9 +332,9 @@ public sealed partial class CatalogueViewModel
                 .ConfigureAwait(true);
 
             Replace(result.Matches);
-            // Only a Uuid match selects a product; with any other kind ScannedProduct is cleared,
+            // Only a barcode match selects a product; with any other kind ScannedProduct is cleared,
             // so a stale selection never outlives the search that made it.
-            ScannedProduct = result.Kind == ProductMatchKind.Uuid ? result.Matches[0] : null;
+            ScannedProduct = result.Kind == ProductMatchKind.ExactBarcode ? result.Matches[0] : null;
             // Not IsBusy on a keystroke: the list is the status, and a spinner
             // over it on every character reads as loading, not as filtering.
             StatusMessage = result.Matches.Count == 0

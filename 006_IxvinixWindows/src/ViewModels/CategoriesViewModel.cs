@@ -261,20 +261,3 @@ public sealed partial class CategoriesViewModel : ObservableObject
                 : null;
     }
 }
-
-/// <summary>
-/// One category row. The count is precomputed because a row knows its own standing; it does
-/// not need to ask the repository where it is.
-/// </summary>
-public sealed record CategoryRow(string Uuid, string Name, string? Description, int ProductCount)
-{
-    /// <summary>The description shown, or a note where there is none.</summary>
-    public string DescriptionText => string.IsNullOrWhiteSpace(Description)
-        ? "No description."
-        : Description.Trim();
-
-    /// <summary>The product count as the GUI words it.</summary>
-    public string CountText => ProductCount == 1
-        ? "1 product"
-        : ProductCount.ToString("N0", CultureInfo.InvariantCulture) + " products";
-}

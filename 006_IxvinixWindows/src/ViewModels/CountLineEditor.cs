@@ -54,7 +54,7 @@ public sealed partial class CountLineEditor : ObservableObject
         Expected = Expected,
         Counted = Counted,
         Reason = Differs
-            ? StockCountReasons.All.FirstOrDefault(reason => reason.Label == ReasonLabel).Key
+            ? StockCountReasons.All.FirstOrDefault(reason => reason.Label == ReasonLabel).Value
             : null,
         DecimalAllowed = Product.DecimalAllowed,
         UnitSymbol = Product.UnitSymbol,

@@ -160,8 +160,8 @@ public sealed partial class DevicesViewModel : ObservableObject
         // Unchanged is reported as success, because the device ends up signed out either way.
         return result.Outcome switch
         {
-            DeviceSessionOutcome.Completed or DeviceSessionOutcome.Unchanged => Strings.T("{0} is signed out.", row.Name),
-            DeviceSessionOutcome.IsCurrent => Strings.T("That is this computer. Use Sign out to leave it."),
+            DeviceSessionOutcome.Done or DeviceSessionOutcome.AlreadyGone => Strings.T("{0} is signed out.", row.Name),
+            DeviceSessionOutcome.ThisDevice => Strings.T("That is this computer. Use Sign out to leave it."),
             DeviceSessionOutcome.Offline => Strings.T("Connect to the internet to sign a device out."),
             _ => result.Error ?? Strings.T("The device could not be signed out.")
         };
@@ -176,7 +176,7 @@ public sealed partial class DevicesViewModel : ObservableObject
         await LoadAsync().ConfigureAwait(true);
         return result.Outcome switch
         {
-            DeviceSessionOutcome.Completed => result.Revoked == 1
+            DeviceSessionOutcome.Done => result.Revoked == 1
                 ? Strings.T("1 other device is signed out.")
                 : Strings.T("{0} other devices are signed out.", result.Revoked),
             DeviceSessionOutcome.Offline => Strings.T("Connect to the internet to sign devices out."),

@@ -119,7 +119,7 @@ public sealed partial class LoginViewModel : ObservableObject
             else
             {
                 // Shows the code field; it stays shown for later attempts in this view model.
-                if (outcome.Result == SignInResult.RequiresTwoFactor)
+                if (outcome.Result == SignInResult.TwoFactorRequired)
                     TwoFactorRequired = true;
 
                 ErrorMessage = outcome.Message;

@@ -529,7 +529,7 @@ public sealed partial class PurchaseReturnsViewModel : ObservableObject, IDispos
         }
 
         // A scanned barcode adds its product straight away.
-        if (result.Kind == ProductMatchKind.Barcode)
+        if (result.Kind == ProductMatchKind.ExactBarcode)
         {
             await AddLineAsync(result.Matches[0]).ConfigureAwait(true);
             SearchTerm = string.Empty;

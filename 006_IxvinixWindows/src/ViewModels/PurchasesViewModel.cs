@@ -220,7 +220,7 @@ public sealed partial class PurchasesViewModel : ObservableObject, IDisposable
         "Last week" => SalePeriod.LastWeek,
         "This month" => SalePeriod.ThisMonth,
         "Last month" => SalePeriod.LastMonth,
-        _ => SalePeriod.AllTime,
+        _ => SalePeriod.All,
     };
 
     private PurchaseFilter Filter(string shop, DateTimeOffset? from, DateTimeOffset? to) => new()
@@ -233,15 +233,15 @@ public sealed partial class PurchasesViewModel : ObservableObject, IDisposable
         Paid = ListPaid switch
         {
             "Paid" => PurchasePaid.Paid,
-            "Partly paid" => PurchasePaid.PartlyPaid,
+            "Partly paid" => PurchasePaid.Partial,
             "Unpaid" => PurchasePaid.Unpaid,
             _ => PurchasePaid.All,
         },
         Sort = ListSort switch
         {
             "Oldest first" => HistorySort.Oldest,
-            "Highest amount" => HistorySort.HighestAmount,
-            "Lowest amount" => HistorySort.LowestAmount,
+            "Highest amount" => HistorySort.Highest,
+            "Lowest amount" => HistorySort.Lowest,
             _ => HistorySort.Newest,
         },
     };
@@ -603,7 +603,7 @@ public sealed partial class PurchasesViewModel : ObservableObject, IDisposable
             var result = await _search.SearchAsync(shop, SearchTerm, 30, token).ConfigureAwait(true);
             // A scanned or typed exact code adds that product straight away instead of listing
             // matches.
-            if (result.Kind == ProductMatchKind.ExactCode)
+            if (result.Kind == ProductMatchKind.ExactBarcode)
             {
                 await AddLineAsync(result.Matches[0]).ConfigureAwait(true);
                 SearchTerm = string.Empty;

@@ -443,7 +443,7 @@ public sealed partial class QuotationsViewModel : ObservableObject, IDisposable
 
             // An exact code match adds the product at once. Clearing the term then fires
             // OnSearchTermChanged, which refreshes the results back to the browse list.
-            if (result.Kind == ProductMatchKind.ExactCode)
+            if (result.Kind == ProductMatchKind.ExactBarcode)
             {
                 AddLine(result.Matches[0]);
                 SearchTerm = string.Empty;

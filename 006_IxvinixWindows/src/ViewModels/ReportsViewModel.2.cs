@@ -30,7 +30,7 @@ public sealed partial class ReportsViewModel : ObservableObject
 
     /// <summary>Which period. Setting it through SetPeriod reloads the figures.</summary>
     [ObservableProperty]
-    public partial SalePeriod Period { get; set; } = SalePeriod.Current;
+    public partial SalePeriod Period { get; set; } = SalePeriod.Today;
 
     /// <summary>The first and last day of a custom range; used only when the period is Custom.</summary>
     [ObservableProperty]
@@ -146,7 +146,7 @@ public sealed partial class ReportsViewModel : ObservableObject
         var (from, to) = ReportPeriods.Resolve(Period, DateTimeOffset.Now, CustomFrom, CustomTo?.Date.AddDays(1));
         // Only a custom period can come back incomplete. The end may equal the start's day, since
         // it was already pushed one day on.
-        if (Period == SalePeriod.Custom && (from is null || to is null || to <= from))
+        if (Period == SalePeriod.CustomRange && (from is null || to is null || to <= from))
         {
             StatusMessage = "Choose a start and an end date, the end on or after the start.";
             return;
@@ -249,7 +249,7 @@ public sealed partial class ReportsViewModel : ObservableObject
     public async Task SetPeriodAsync(string period)
     {
         // An unknown period name falls back to the current period instead of throwing.
-        Period = Enum.TryParse<SalePeriod>(period, out var parsed) ? parsed : SalePeriod.Current;
+        Period = Enum.TryParse<SalePeriod>(period, out var parsed) ? parsed : SalePeriod.Today;
         await LoadAsync(CancellationToken.None).ConfigureAwait(true);
     }
 
@@ -279,11 +279,11 @@ public sealed partial class ReportsViewModel : ObservableObject
             new StatementLine("Discounts given", Format.Money(statement.Discounts)),
             new StatementLine("Tax collected", "− " + Format.Money(statement.Tax), Note: "Not the shop's money, so not revenue."),
             new StatementLine("Refunds", "− " + Format.Money(statement.Refunds), Note: "From returns synced to this till."),
-            new StatementLine("Net revenue", Format.Money(statement.NetRevenue), Total: true),
+            new StatementLine("Net revenue", Format.Money(statement.NetRevenue), IsTotal: true),
             new StatementLine("Cost of goods sold", "− " + Format.Money(statement.CostOfGoods), Note: "At the cost each line was sold at."),
-            new StatementLine("Gross profit", Format.Money(statement.GrossProfit), Total: true),
+            new StatementLine("Gross profit", Format.Money(statement.GrossProfit), IsTotal: true),
             new StatementLine("Expenses", "− " + Format.Money(statement.Expenses), Note: "From expenses synced to this till."),
-            new StatementLine("Net profit", Format.Money(statement.NetProfit), Total: true),
+            new StatementLine("Net profit", Format.Money(statement.NetProfit), IsTotal: true),
         ]);
 
         // The shares are taken against the sum of the listed payments, so they add up to about
@@ -336,21 +336,3 @@ public sealed partial class ReportsViewModel : ObservableObject
         }
     }
 }
-
-/// <summary>One figure of a report's summary: "Gross revenue" above "£3,420".</summary>
-public sealed record ReportFigureView(string Label, string Value);
-
-/// <summary>One report on the menu.</summary>
-public sealed class ReportChoice
-{
-    public ReportChoice(ReportDefinition definition)
-    {
-        Definition = definition;
-    }
-
-    public ReportDefinition Definition { get; }
-}
-
-public sealed record StatementLine(string Label, string Amount, bool Total = false, string? Note = null);
-
-public sealed record ShareRow(string Name, string Amount, string Share, string? Note = null);

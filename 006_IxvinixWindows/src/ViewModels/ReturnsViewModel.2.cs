@@ -495,7 +495,7 @@ public sealed partial class ReturnsViewModel : ObservableObject, IDisposable
 
             // At most 30 matches are shown for a typed term.
             var result = await _search.SearchAsync(shop, SearchTerm, 30, token).ConfigureAwait(true);
-            if (result.Kind == ProductMatchKind.Exact)
+            if (result.Kind == ProductMatchKind.ExactBarcode)
             {
                 // An exact hit becomes a line straight away; AddLine then clears the term, which
                 // starts a new search that shows the browsing list.

@@ -5,7 +5,6 @@ using Ixvinix.Application.Catalog;
 using Ixvinix.Application.Purchasing;
 using Ixvinix.Application.Records;
 using Ixvinix.Application.Returns;
-using Ixvinix.Application.Settings;
 using Ixvinix.Windows.Localization;
 
 namespace Ixvinix.Windows.ViewModels;
@@ -32,7 +31,7 @@ public static class ReturnsFilters
         "Last week" => Ixvinix.Application.Sales.SalePeriod.LastWeek,
         "This month" => Ixvinix.Application.Sales.SalePeriod.ThisMonth,
         "Last month" => Ixvinix.Application.Sales.SalePeriod.LastMonth,
-        _ => Ixvinix.Application.Sales.SalePeriod.AllTime,
+        _ => Ixvinix.Application.Sales.SalePeriod.All,
     };
 
     /// <summary>
@@ -40,9 +39,9 @@ public static class ReturnsFilters
     /// </summary>
     public static HistorySort SortOf(string label) => label switch
     {
-        "Oldest first" => HistorySort.OldestFirst,
-        "Highest amount" => HistorySort.HighestAmount,
-        "Lowest amount" => HistorySort.LowestAmount,
+        "Oldest first" => HistorySort.Oldest,
+        "Highest amount" => HistorySort.Highest,
+        "Lowest amount" => HistorySort.Lowest,
         _ => HistorySort.Newest,
     };
 
@@ -106,9 +105,9 @@ public static class ReturnsFilters
         // Amount sorts break ties newest first, so equal refunds still show recent ones on top.
         return filter.Sort switch
         {
-            HistorySort.OldestFirst => kept.OrderBy(at),
-            HistorySort.HighestAmount => kept.OrderByDescending(amount).ThenByDescending(at),
-            HistorySort.LowestAmount => kept.OrderBy(amount).ThenByDescending(at),
+            HistorySort.Oldest => kept.OrderBy(at),
+            HistorySort.Highest => kept.OrderByDescending(amount).ThenByDescending(at),
+            HistorySort.Lowest => kept.OrderBy(amount).ThenByDescending(at),
             _ => kept.OrderByDescending(at),
         };
     }

@@ -396,7 +396,7 @@ public sealed partial class SaleHistoryViewModel : ObservableObject, IDisposable
     [ObservableProperty] public partial IncrementalSaleHistory? Sales { get; set; }
     [ObservableProperty] public partial SalePeriod Period { get; set; } = SalePeriod.Today;
     [ObservableProperty] public partial SaleStatusFilter Status { get; set; }
-    [ObservableProperty] public partial SaleSortBy SortBy { get; set; } = SaleSortBy.Newest;
+    [ObservableProperty] public partial SaleSortBy SortBy { get; set; } = SaleSortBy.DateDesc;
     [ObservableProperty] public partial string SearchTerm { get; set; } = string.Empty;
     [ObservableProperty] public partial string SelectedTender { get; set; } = AllTenders;
     [ObservableProperty] public partial string? StatusMessage { get; set; }
@@ -550,7 +550,7 @@ public sealed partial class SaleHistoryViewModel : ObservableObject, IDisposable
     public async Task SetPeriodAsync(string period)
     {
         // A name that is not a known period loads all time rather than failing.
-        Period = Enum.TryParse(period, out SalePeriod parsed) ? parsed : SalePeriod.AllTime;
+        Period = Enum.TryParse(period, out SalePeriod parsed) ? parsed : SalePeriod.All;
         await LoadAsync(CancellationToken.None).ConfigureAwait(true);
     }
 
@@ -575,9 +575,9 @@ public sealed partial class SaleHistoryViewModel : ObservableObject, IDisposable
         // date, flips between newest and oldest.
         SortBy = column switch
         {
-            "Amount" => SortBy == SaleSortBy.HighestAmount ? SaleSortBy.LowestAmount : SaleSortBy.HighestAmount,
-            "Customer" => SaleSortBy.CustomerAscending,
-            _ => SortBy == SaleSortBy.Newest ? SaleSortBy.Oldest : SaleSortBy.Newest,
+            "Amount" => SortBy == SaleSortBy.AmountDesc ? SaleSortBy.AmountAsc : SaleSortBy.AmountDesc,
+            "Customer" => SaleSortBy.CustomerName,
+            _ => SortBy == SaleSortBy.DateDesc ? SaleSortBy.DateAsc : SaleSortBy.DateDesc,
         };
 
         await LoadAsync(CancellationToken.None).ConfigureAwait(true);

@@ -114,6 +114,6 @@ public sealed partial class SellLine : ObservableObject
     {
         RetailPrice = RetailPrice, WholesalePrice = WholesalePrice,
         Quantity = Quantity, FixedPrice = FixedPrice,
-        PriceType = FixedPrice is null ? PriceType.Retail : PriceType.Negotiated,
+        PriceType = FixedPrice is null ? PriceType.Retail : PriceType.Fixed,
     };
 }

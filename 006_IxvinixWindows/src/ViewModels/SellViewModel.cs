@@ -374,7 +374,7 @@ public sealed partial class SellViewModel : ObservableObject, IDisposable
 
             var result = await _search.SearchAsync(shop, SearchTerm, SearchLimit, token).ConfigureAwait(true);
 
-            if (result.Kind == ProductMatchKind.ScannedCode)
+            if (result.Kind == ProductMatchKind.ExactBarcode)
             {
                 // Scanned — one match goes straight into the cart.
                 AddOrIncrement(result.Matches[0]);
@@ -578,7 +578,7 @@ public sealed partial class SellViewModel : ObservableObject, IDisposable
         {
             // The recorded discount is only known as an amount, so it comes back as a fixed amount
             // whatever type it had.
-            DiscountType = DiscountType.Amount;
+            DiscountType = DiscountType.Fixed;
             DiscountText = sale.DiscountAmount.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture);
         }
 

@@ -228,7 +228,7 @@ public sealed partial class ShellViewModel : ObservableObject
         var shops = AvailableShops
             .Select(shop => (shop.Uuid, shop.Name))
             .Where(shop => shop.Uuid != shopUuid)
-            .Prepend((shopUuid, ShopName))
+            .Prepend((Uuid: shopUuid, Name: ShopName))
             .ToList();
         var shopIndex = 0;
         // One panel group per outlet, in the order they are synced.
@@ -300,7 +300,7 @@ public sealed partial class ShellViewModel : ObservableObject
             SyncState = failedEntities.Count > 0 ? SyncState.Failed : PendingCount > 0 ? SyncState.Pending : SyncState.Synced;
             // A failed entity or a refused push still ends as Completed, not Failed. Failed is
             // kept for exceptions, which are handled below.
-            outcome = failedEntities.Count > 0 || push.Failed > 0 ? SyncOutcome.Completed : SyncOutcome.Synced;
+            outcome = failedEntities.Count > 0 || push.Failed > 0 ? SyncOutcome.Partly : SyncOutcome.Done;
             problems.AddRange(failedEntities.Select(s => s.Entity + ": " + s.Error));
             if (push.Failed > 0) problems.Add(Strings.T("{0} changes were refused by the server and wait to be sent again.", push.Failed));
             var pulledText = failedEntities.Count is 0
@@ -320,7 +320,7 @@ public sealed partial class ShellViewModel : ObservableObject
             // as NotConnected, not as a failure.
             SyncState = SyncState.Offline;
             LastSyncMessage = "Offline — the till keeps working; sync will resume when the connection returns.";
-            outcome = SyncOutcome.NotConnected;
+            outcome = SyncOutcome.Offline;
             problems.Add(Strings.T("No internet, or the server could not be reached."));
         }
         catch (Exception exception)

@@ -24,8 +24,3 @@ public sealed record StockReasonRow(StockReasonTotal Total)
     /// </summary>
     public string Net => (Total.Net > 0m ? "+" : string.Empty) + Format.Quantity(Total.Net);
 }
-
-/// <summary>
-/// A reason type paired with the label shown for it.
-/// </summary>
-public sealed record StockReasonChoice(string Type, string Label);

@@ -13,8 +13,8 @@ public sealed record SyncRunRow(SyncRun Run)
 
     public string Title => Strings.T(Run.Outcome switch
     {
-        SyncOutcome.Succeeded => "Synced",
-        SyncOutcome.Partial => "Synced, with problems",
+        SyncOutcome.Done => "Synced",
+        SyncOutcome.Partly => "Synced, with problems",
         SyncOutcome.Offline => "Offline",
         _ => "Sync failed",
     });
@@ -31,7 +31,7 @@ public sealed record SyncRunRow(SyncRun Run)
 
     public string Glyph => Run.Outcome switch
     {
-        SyncOutcome.Succeeded => "\uE73E",
+        SyncOutcome.Done => "\uE73E",
         SyncOutcome.Offline => "\uF384",
         _ => "\uE7BA",
     };
