@@ -2,6 +2,7 @@ using Microsoft.Data.Sqlite;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Ixvinix.Application.Abstractions;
+using Ixvinix.Hardware;
 using Ixvinix.Infrastructure;
 using Ixvinix.Infrastructure.Persistence;
 using Ixvinix.Infrastructure.Security;
@@ -10,9 +11,10 @@ using Ixvinix.Sync;
 namespace Ixvinix.Tests.Infrastructure;
 
 /// <summary>
-/// Parts 005 and 002 joined as the program joins them, over a migrated database file in a
-/// temporary folder that is removed afterwards. Each host is one till, with its own device id and
-/// session file in that folder; <c>api</c> points it at a running API stand-in.
+/// Parts 005 and 002 and the till's devices (006) joined as the program joins them, over a
+/// migrated database file in a temporary folder that is removed afterwards. Each host is one till,
+/// with its own device id and session file in that folder; <c>api</c> points it at a running API
+/// stand-in.
 /// </summary>
 public sealed class InfrastructureHost : IDisposable
 {
@@ -29,6 +31,7 @@ public sealed class InfrastructureHost : IDisposable
             .AddSingleton<IConfiguration>(configuration)
             .AddIxvinixInfrastructure(configuration)
             .AddIxvinixSync()
+            .AddIxvinixHardware(configuration)
             .AddSingleton<IDeviceIdProvider>(_ => new DeviceIdProvider(Path.Combine(Folder, "device.id")))
             .AddSingleton<ITokenStore>(_ => new DpapiTokenStore(Path.Combine(Folder, "session.dat")))
             .BuildServiceProvider();
