@@ -9,7 +9,7 @@ using Ixvinix.Infrastructure.Logging;
 
 namespace Ixvinix.Windows;
 
-public partial class App : Application
+public partial class App : Microsoft.UI.Xaml.Application
 {
     private readonly IHost _host;
     private Window? _window;

@@ -3,7 +3,6 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 using Ixvinix.Application.Sales;
 using Ixvinix.Hardware;
-using Ixvinix.Windows.Devices;
 using Ixvinix.Windows.ViewModels;
 using Microsoft.Extensions.Logging;
 using Serilog;

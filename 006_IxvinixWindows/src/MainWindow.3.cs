@@ -16,7 +16,7 @@ public sealed partial class MainWindow
 {
     private static IReadOnlyList<string> SelectedPrinterCodes(Microsoft.UI.Xaml.Controls.Panel list) => [.. list.Children.OfType<CheckBox>().Where(box => box.IsChecked == true).Select(box => (string)box.Tag!)];
 
-    private void AttachAttachableSearch(ContentDialog dialog, ComboBox kinds, TextBox search, ListView results, TextBlock note, DispatcherQueueTimer debounce)
+    private void AttachAttachableSearch(ContentDialog dialog, ComboBox kinds, TextBox search, ListView results, TextBlock note, Microsoft.UI.Dispatching.DispatcherQueueTimer debounce)
     {
         async Task refreshNote() => note.Text = T(await Notifications.FindAttachableAsync((string)kinds.SelectedItem, search.Text) ?? string.Empty);
 
@@ -69,14 +69,14 @@ public sealed partial class MainWindow
             DefaultButton = ContentDialogButton.Primary,
             XamlRoot = root
         };
-        var tileWarning = new TextBlock { Foreground = Theme.Brush("DangerBrush"), Visibility = Visibility.Collapsed };
+        var tileWarning = new TextBlock { Foreground = Brush("SystemFillColorCriticalBrush"), Visibility = Visibility.Collapsed };
         dialog.Content = new StackPanel
         {
             Spacing = 8,
             Width = DialogWidth,
             Children =
             {
-                new TextBlock { Text = amount.Prompt, TextWrapping = TextWrapping.Wrap },
+                new TextBlock { Text = amount.Caption, TextWrapping = TextWrapping.Wrap },
                 box, stockWarning, total, PortionTiles(amount.Tiles, t =>
                 {
                     var quantity = amount.Choose(t);

@@ -8,7 +8,6 @@ using Ixvinix.Application.Catalog;
 using Ixvinix.Application.RecordImports;
 using Ixvinix.Application.Returns;
 using Ixvinix.Application.Sales;
-using Ixvinix.Application.Shops;
 using Ixvinix.Contracts.Auth;
 using Ixvinix.Windows.Localization;
 using Ixvinix.Windows.ViewModels;

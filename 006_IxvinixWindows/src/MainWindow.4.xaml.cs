@@ -4,13 +4,9 @@ using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Input;
 using Ixvinix.Application.Auth;
 using Ixvinix.Application.Catalog;
-using Ixvinix.Application.Extensions;
-using Ixvinix.Application.Pos;
 using Ixvinix.Application.Sales;
-using Ixvinix.Application.Synchronisation;
 using Ixvinix.Infrastructure.Telemetry;
 using Ixvinix.Windows.Localization;
-using Ixvinix.Windows.Services;
 using Ixvinix.Windows.ViewModels;
 
 namespace Ixvinix.Windows;
@@ -139,7 +135,6 @@ public sealed partial class MainWindow : Window
 			Minimum = 0,
 			Maximum = double.MaxValue,
 			SpinButtonPlacementMode = NumberBoxSpinButtonPlacementMode.Inline,
-			Style = InputStyle
 		};
 
 		var reason = new TextBox
@@ -149,12 +144,11 @@ public sealed partial class MainWindow : Window
 			TextWrapping = TextWrapping.Wrap,
 			AcceptsReturn = true,
 			MinHeight = 64,
-			Style = InputStyle
 		};
 
 		var heading = new TextBlock
 		{
-			Text = Strings.T("Close {0}'s till", row.User),
+			Text = Strings.T("Close {0}'s till", row.Staff),
 			Style = (Style)Microsoft.UI.Xaml.Application.Current.Resources["SubtitleTextBlockStyle"]
 		};
 
@@ -469,7 +463,7 @@ public sealed partial class MainWindow : Window
 		// case reopens is false and the shell is left alone.
 		var session = Shell.Session;
 		Guid id = Guid.Empty;
-		if (session is not null) Guid.TryParse(session.ShopUuid, out id);
+		if (session is not null) Guid.TryParse(Shell.ShopUuid, out id);
 
 		// Deleting the shop a device has loaded removes the terminal loaded onto it too,
 		// which leaves the shell this window was composed around facing a service that is
@@ -479,7 +473,7 @@ public sealed partial class MainWindow : Window
 
 		// The dialog's own result is not a claim to enter or stay signed in — that is the
 		// ShellViewModel's, answered by a server that might no longer offer this shop.
-		await Shell.SyncService.DeleteShopAsync(row.Shop.Uuid);
+		await Shops.DeleteAsync(row);
 
 		// The booted shell is released before the lists reload, so nothing reloads against the
 		// terminal the delete just removed.
@@ -588,20 +582,13 @@ public sealed partial class MainWindow : Window
 	{
 		var build = BuildNumber(UpdatesViewModel.CurrentVersion);
 		// Runs off the UI thread and is not awaited, so a slow or unreachable server never holds
-		// up the window. The steps inside stay in order: sources are seeded before settings are
-		// checked, and settings before the ping.
+		// up the window.
 		_ = Task.Run(async () =>
 		{
-			// Keys are "environment/name", so two overrides sharing a name in different
-			// environments stay distinct. A duplicate key within one environment makes
-			// ToDictionary throw.
-			_telemetry.SeedSources(BootServerConfig.Overrides.ToDictionary(
-				setting => $"{setting.Environment}/{setting.Name}", setting => setting.FirstHop));
-
-			await _telemetry.CheckSettingsAsync();
-			await _telemetry.PingIfDueAsync(build);
-
-			await ReportVersionAsync();
+			// The first ping is sent before the first wait, so usage is reported at start and then
+			// once per TelemetryInterval; the loop ends only when the timer is disposed or stops
+			// ticking. The ping carries the version and build, so it is the version report too.
+			using var timer = new PeriodicTimer(TelemetryInterval); do await _telemetry.PingAsync(_session.Current, Ixvinix.Windows.ViewModels.UpdatesViewModel.CurrentVersion, build).ConfigureAwait(false); while (await timer.WaitForNextTickAsync().ConfigureAwait(false));
 		});
 	}
 
@@ -652,27 +639,37 @@ public sealed partial class MainWindow : Window
 
 	private async void OnSendTransferClick(object sender, RoutedEventArgs e)
 	{
-		// A full shelf cannot send a single unit, and dragging a ten-unit move down one unit
-		// at a time after finding out that was always the intent here.
-		int steps = Access.Reads(SyncService.StockLimited) ? 1 : 10;
-		var dialog = TransferMenus.Create(
-			Strings.T("New Transfer"),
-			Strings.T("The shops are the ones with an address, because a transfer is delivered rather than picked up."),
-			StockTransferShop.Labels(Transfers.Shops), Transfers.ShopIndex, v => Transfers.ShopIndex = v,
-			Transfers.ReturnToEnabled, Transfers.ReturnTo, v => Transfers.ReturnTo = v,
-			Transfers.Lines, TransferLineEditor.RemoveLineGlyph,
-			row => TransferMenus.AmountRow(row, steps));
+		// Read the destination before anything awaits.
+		var destination = Transfers.SelectedDestination;
+		// With no destination or no lines, SendAsync runs without asking first.
+		if (destination is null || !Transfers.HasLines)
+		{
+			await Transfers.SendAsync();
+			return;
+		}
 
-		// Only the primary button creates the transfer. Closing the dialog leaves the lines as
-		// they were.
-		if (await dialog.ShowAsync() != ContentDialogResult.Primary) return;
+		// The count is read once for the title. For example, 1 gives "1 product" and 3 gives "3
+		// products".
+		var lines = Transfers.Lines.Count;
+		// Here Primary is the default button, so pressing Enter confirms. Any other result leaves
+		// the transfer unsent.
+		var confirmation = new ContentDialog
+		{
+			XamlRoot = Content.XamlRoot,
+			Title = $"Send {(lines == 1 ? "1 product" : $"{lines} products")} to {destination.Name}?",
+			Content = new TextBlock
+			{
+				TextWrapping = TextWrapping.Wrap,
+				Text = "The stock leaves this shop and arrives in the other straight away. " +
+					   "To undo it, send it back the same way."
+			},
+			PrimaryButtonText = "Confirm transfer",
+			CloseButtonText = "Not yet",
+			DefaultButton = ContentDialogButton.Primary
+		};
 
-		// The reference is minted when the transfer is physically made, so Create does it
-		// before the ticket is sent: the record and the paper agree on the number.
-		var result = await Transfers.CreateAsync();
-		// A ticket prints only when creation returned a record. A failed create prints nothing.
-		if (result.Record is { } record)
-			Shell.Printer.Print(ThermalDocuments.StockTransfer(record, Shell.BrandingFooter));
+		if (await confirmation.ShowAsync() == ContentDialogResult.Primary)
+			await Transfers.SendAsync();
 	}
 
 	private void OnRemoveTransferLine(object sender, RoutedEventArgs e)
@@ -790,7 +787,7 @@ public sealed partial class MainWindow : Window
 	/// </summary>
 	private async void OnRecoveryCodesClick(object sender, RoutedEventArgs e)
 	{
-		var result = await Account.RecoveryCodesAsync();
+		var result = await Account.RecoveryCodesAsync(false);
 		if (result.Value is { } codes)
 		{
 			await ShowRecoveryCodesAsync(codes, justMade: false);
@@ -878,9 +875,9 @@ public sealed partial class MainWindow : Window
 			// the error under it.
 			args.Cancel = true;
 
-			var result = await Account.DisableTwoFactorAsync(password.Password);
-			if (result.Succeeded) d.Hide();
-			else error.Text = result.Error ?? string.Empty;
+			var failure = await Account.DisableTwoFactorAsync(password.Password);
+			if (failure is null) d.Hide();
+			else error.Text = failure;
 		};
 
 		await dialog.ShowAsync();
@@ -921,12 +918,12 @@ public sealed partial class MainWindow : Window
 		// When the notes cannot be loaded, no dialog opens, and the message says why.
 		if (!await Updates.LoadNotesAsync())
 		{
-			StatusMessage = Strings.T("The release notes could not be fetched. This needs the internet.");
+			Shell.StatusMessage = Strings.T("The release notes could not be fetched. This needs the internet.");
 			return;
 		}
 
 		// A message left from an earlier failure is cleared once the notes load.
-		StatusMessage = string.Empty;
+		Shell.StatusMessage = string.Empty;
 
 		var dialog = new ContentDialog
 		{

@@ -12,17 +12,6 @@ namespace Ixvinix.Windows;
 
 public sealed partial class MainWindow : Window
 {
-    private sealed partial class an
-    {
-        internal async Task bdy()
-        {
-            // The first ping is sent before the first wait, so usage is reported at start and then
-            // once per TelemetryInterval; the loop ends only when the timer is disposed or stops
-            // ticking.
-            using var timer = new PeriodicTimer(MainWindow.TelemetryInterval); do await bdx._telemetry.PingAsync(bdx._session.Current, Ixvinix.Windows.ViewModels.UpdatesViewModel.CurrentVersion, build).ConfigureAwait(false); while (await timer.WaitForNextTickAsync().ConfigureAwait(false));
-        }
-    }
-
     private sealed class EnableTwoFactorState
     {
         public MainWindow owner;
@@ -91,35 +80,6 @@ public sealed partial class MainWindow : Window
             // A null failure means success; any returned message keeps the dialog open and shows
             // it.
             try { var failure = await owner.Account.DisableTwoFactorAsync(password.Password); error.Text = failure ?? string.Empty; args.Cancel = failure is not null; }
-            finally { deferral.Complete(); }
-        }
-    }
-
-    private sealed class WakalaMovementState
-    {
-        public Ixvinix.Windows.ViewModels.WakalaMovementRow editing;
-        public MainWindow owner;
-        public string direction;
-        public Microsoft.UI.Xaml.Controls.NumberBox amount;
-        public Microsoft.UI.Xaml.Controls.ComboBox category;
-        public Microsoft.UI.Xaml.Controls.ComboBox wallet;
-        public Microsoft.UI.Xaml.Controls.TextBox note;
-        public Microsoft.UI.Xaml.Controls.TextBlock error;
-
-        internal async void OnSaveClicked(Microsoft.UI.Xaml.Controls.ContentDialog sender, Microsoft.UI.Xaml.Controls.ContentDialogButtonClickEventArgs args)
-        {
-            var deferral = args.GetDeferral();
-            try
-            {
-                // With no row being edited this records a new movement in the chosen direction;
-                // otherwise it updates the edited row, and direction is not passed.
-                var failure = editing is null
-                    ? await owner.Wakala.RecordAsync(direction, amount.Value, category.SelectedItem as string, wallet.SelectedItem as string, note.Text)
-                    : await owner.Wakala.UpdateAsync(editing, amount.Value, category.SelectedItem as string, wallet.SelectedItem as string, note.Text);
-                // The failure is passed through Strings.T, so it is treated as a localization key;
-                // the error is cleared on success.
-                error.Text = Strings.T(failure ?? string.Empty); args.Cancel = failure is not null;
-            }
             finally { deferral.Complete(); }
         }
     }

@@ -1,58 +1,20 @@
 using Ixvinix.Application.Auth;
-using Ixvinix.Application.Payments;
 using Ixvinix.Contracts.Auth;
-using Ixvinix.Contracts.Payments;
 using Microsoft.UI.Xaml;
-using Ixvinix.Contracts.Sales;
-using Ixvinix.Contracts.Purchases;
-using Ixvinix.Contracts.Inventory;
-using Ixvinix.Contracts.Products;
-using Ixvinix.Contracts.Media;
-using Ixvinix.Contracts.Expenses;
-using Ixvinix.Application.Media;
 using Ixvinix.Application.Expenses;
-using Ixvinix.Contracts.Records;
-using Ixvinix.Application.Layaway;
-using Ixvinix.Application.Registry;
 using Ixvinix.Application.Sync;
-using Ixvinix.Application.EventLogEntries;
-using Ixvinix.Application.LicenseKeys;
-using Ixvinix.Domain.Enums;
-using Ixvinix.Application.Backup;
 using Ixvinix.Application.Notifications;
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Markup;
 using Microsoft.UI.Xaml.Media;
 using Microsoft.UI.Xaml.Navigation;
-using Ixvinix.Application.Reporting;
-using Ixvinix.Contracts.Reporting;
-using Ixvinix.Application.Salesperson;
-using Ixvinix.Contracts.Salesperson;
 using Ixvinix.Application.Returns;
-using Ixvinix.Contracts.Returns;
-using Ixvinix.Application.ServiceRequests;
-using Ixvinix.Contracts.ServiceRequests;
-using Ixvinix.Application.Settings;
-using Ixvinix.Contracts.Settings;
-using Ixvinix.Application.Verification;
-using Ixvinix.Contracts.Verification;
-using Ixvinix.Application.State;
 using Microsoft.Win32;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
-using Ixvinix.Contracts.EventLogEntries;
-using Ixvinix.Contracts.Registry;
 using Ixvinix.Windows.Localization;
-using Ixvinix.Windows.Models;
 
 using Windows.UI.Input.Inking;
-using Ixvinix.Application.Tax;
-using Ixvinix.Contracts.Tax;
-using Ixvinix.Contracts.ReceiptPrinters;
-using Ixvinix.Contracts.LabelPrinters;
-using Ixvinix.Application.CashDrawer;
-using Ixvinix.Contracts.CashDrawer;
-using Ixvinix.Application.Searching;
 using Ixvinix.Application.RecordImports;
 using Windows.ApplicationModel.DataTransfer;
 
@@ -111,7 +73,7 @@ public sealed partial class MainWindow : Window
 
         var save = new HyperlinkButton { Content = Strings.T("Save the template…"), Padding = new Thickness(0) };
         // Saving the template leaves the dialog open and does not change its result.
-        save.Click += (_, _) => SaveImportTemplate(plan.Kind);
+        save.Click += async (_, _) => await SaveRecordTemplateAsync(plan.Kind);
         stack.Children.Add(save);
 
         dialog.Content = stack;
@@ -165,8 +127,8 @@ public sealed partial class MainWindow : Window
         // Every shop starts unchecked, so a member is tied to no shop unless one is ticked.
         var shops = Shell.AvailableShops.Select(shop => new CheckBox
         {
-            Content = shop.ShopName,
-            Tag = shop.CompanyShopLocationId,
+            Content = shop.Name,
+            Tag = shop.Uuid,
             IsChecked = false,
         }).ToList();
         var shopPanel = new StackPanel { Spacing = 2 };
@@ -193,24 +155,27 @@ public sealed partial class MainWindow : Window
             DefaultButton = ContentDialogButton.Primary,
         };
 
-        ProvisionMemberResult? added = null;
+        Application.Account.AddedMember? added = null;
         dialog.PrimaryButtonClick += async (_, e) =>
         {
-            // Only checked boxes whose Tag is a string count; ticking no shop sends null for the
-            // shop list rather than an empty list.
+            // Only checked boxes whose Tag is a string count; the account screen asks for at
+            // least one shop.
             var checkedShops = shops.Where(s => s.IsChecked == true).Select(s => s.Tag)
                 .OfType<string>().ToList();
-            added = await Shell.RunAsync("members.create", (client, token) => client.CreateMemberAsync(new CreateMemberRequest(
+            var deferral = e.GetDeferral();
+            var result = await Account!.AddMemberAsync(new Application.Account.NewMember(
                 name.Text, email.Text, phone.Text,
                 (string)(role.SelectedItem ?? "cashier"),
-                checkedShops.Count == 0 ? null : checkedShops), token));
+                checkedShops));
+            added = result.Value;
             if (added is null)
             {
                 // Cancelling the click keeps the form open with everything typed still in place,
                 // so a failed create can be corrected and sent again without starting over.
                 e.Cancel = true;
-                error.Text = Shell.LastError ?? Strings.T("Couldn't add them. Try again.");
+                error.Text = result.Error ?? Strings.T("Couldn't add them. Try again.");
             }
+            deferral.Complete();
         };
 
         // Cancel or a close leaves added null, and the password dialog below is only reached after
@@ -293,7 +258,7 @@ public sealed partial class MainWindow : Window
         {
             // A null note from the search clears the text instead of leaving an older message
             // behind.
-            note.Text = await Notifications.SearchAttachChoicesAsync((string)kinds.SelectedItem, search.Text) ?? "";
+            note.Text = await Notifications.FindAttachableAsync((string)kinds.SelectedItem, search.Text) ?? "";
             dialog.IsPrimaryButtonEnabled = results.SelectedItem is AttachmentChoice;
         }
 

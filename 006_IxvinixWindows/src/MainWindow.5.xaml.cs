@@ -18,7 +18,6 @@ using Ixvinix.Infrastructure.Configuration;
 using Ixvinix.Infrastructure.Telemetry;
 using Ixvinix.Windows.Localization;
 using Ixvinix.Windows.ViewModels;
-using Ixvinix.Windows.Views;
 
 namespace Ixvinix.Windows;
 
@@ -122,7 +121,7 @@ public sealed partial class MainWindow
                 // A local-only shop that the signed-in account does not own is either wiped or
                 // kept; declining signs straight back out so the local shop stays untouched and
                 // the welcome chooser returns.
-                if (!await ConfirmReplaceLocalAsync(local))
+                if (!await ConfirmDeletingLocalShopAsync(local))
                 {
                     await _session.SignOutAsync(CancellationToken.None);
                     Shell.Adopt(_session.Current);
@@ -230,7 +229,8 @@ public sealed partial class MainWindow
         DevicesViewModel devices, StockCountsViewModel stockCounts,
         PurchaseReturnsViewModel purchaseReturns, QuotationsViewModel quotations, DebtsViewModel debts,
         TransfersViewModel transfers,
-        SettingsViewModel settings, AccountViewModel account, Ixvinix.Application.Auth.ISessionService session)
+        SettingsViewModel settings, AccountViewModel account, Ixvinix.Application.Auth.ISessionService session,
+        KeyboardWedgeDetector scanner)
     {
         // Access is created before anything else; everything up to InitializeComponent only
         // assigns view models, since the XAML bindings read these properties when it runs.
@@ -277,6 +277,7 @@ public sealed partial class MainWindow
         AttachTransfersScreen(transfers);
         AttachSettingsScreen(settings);
         _session = session;
+        _scanner = scanner;
         AttachSessionHealth(sessionHealth);
         AttachTelemetry(telemetry);
         AttachDevices(devices);

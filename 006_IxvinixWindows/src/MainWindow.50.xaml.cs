@@ -136,24 +136,7 @@ public sealed partial class MainWindow : Window
             }
         }
 
-        var page = BarcodeLabels.BuildSheet();
-        // A null sheet means there is nothing to print, so no file is written and the browser is
-        // not opened.
-        if (page is null)
-        {
-            return;
-        }
-        var folder = Path.Combine(Path.GetTempPath(), "Ixvinix", "labels");
-        Directory.CreateDirectory(folder);
-        // A timestamp to the second gives each sheet its own file name, so a later print does not
-        // overwrite an earlier one.
-        var path = Path.Combine(folder, $"labels-{DateTime.Now:yyyyMMdd-HHmmss}.html");
-        await File.WriteAllTextAsync(path, page);
-        // The browser is where "print" is a real button with a preview and the
-        // printer dialog.
-        await global::Windows.System.Launcher.LaunchUriAsync(new Uri(path));
-        BarcodeLabels.StatusMessage =
-            "The sheet opened in your browser. Print it at 100% (actual size) on A4.";
+        await BarcodeLabels.PrintLocalAsync();
     }
 
     /// <summary>

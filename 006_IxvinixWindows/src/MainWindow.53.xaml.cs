@@ -14,7 +14,7 @@ public sealed partial class MainWindow : Window
         // A business kept only on this computer signs out its own way.
         if (Shell.Session.IsLocal)
         {
-            await SignOutOfLocalAsync();
+            await ForgetLocalBusinessAsync();
             return;
         }
 

@@ -14,7 +14,6 @@ using Windows.Foundation;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.UI.Xaml.Media.Animation;
 using Ixvinix.Application.Sync;
-using Ixvinix.Windows.Services;
 
 namespace Ixvinix.Windows;
 
@@ -296,12 +295,15 @@ public sealed partial class MainWindow : Window
 
     private async void OnFirstActivated(object sender, WindowActivatedEventArgs args)
     {
+        // Only the first activation starts the shell; every later one (focus coming back) is left be.
+        Activated -= OnFirstActivated;
         await Shell.InitializeAsync();
-        Sync.Completed += OnSyncCompleted;       // refreshed catalogue / first pull appeared
-        Sync.Failed += OnSyncFailed;             // visible retry + diagnostics, never a silent dead counter
+        // A session kept from the last run opens the shell; otherwise the business kept here, or the welcome.
+        if (Shell.Session.IsSignedIn) await EnterShellAsync(Shell.Session); else await ShowWelcomeOrLocalAsync();
+        StartTelemetry();
+        // SyncCompleted and the shift's ShiftChanged are already handled from the constructor.
+        Shell.SyncFailed += OnSyncFailed;        // visible retry + diagnostics, never a silent dead counter
         Shell.ShopChanged += OnShopChanged;
-        Shell.ShiftChanged += OnShiftChanged;
-        Notifications.NavigateRequested += OnNotifyNavigate;
         Notifications.RefreshUnreadAsync();      // bell badge from whatever's cached
         _updatePollTimer = DispatcherQueue.CreateTimer();
         _updatePollTimer.Interval = TimeSpan.FromHours(1);
@@ -344,19 +346,6 @@ public sealed partial class MainWindow : Window
         _isWakala = await Wakala.IsWakalaBusinessAsync();
         ApplyScreenPermissions(Shell.Session);
         RefreshHomeKind();
-        // A customer tapped in the sidebar opens the account with that loan in view.
-        Notifications.OpenLoanCustomer = c =>
-        {
-            Debts.NonBankOnly = c.IsNonBankLoan;
-            // Invalidate comes before the new ShopUuid so the customer lookup below works on fresh
-            // data for this shop.
-            Debts.Session = Shell.Session; Debts.Invalidate(); Debts.ShopUuid = Shell.ShopUuid;
-            // ShowTab runs first so the Debts panel is visible, then SelectNavItem moves the
-            // highlight without adding a history entry.
-            ShowTab("Debts");
-            SelectNavItem("Debts");
-            _ = Debts.OpenCustomerFor(c.CustomerUuid);
-        };
         Quotations.ShopUuid = Shell.ShopUuid;
         PurchaseReturns.ShopUuid = Shell.ShopUuid;
         StockCounts.ShopUuid = Shell.ShopUuid;

@@ -118,7 +118,7 @@ public sealed partial class MainWindow : Window
         // dialog.
         if (session.MustChangePassword)
         {
-            await ChangePasswordAsync(forced: true);
+            await ChangePasswordAsync(required: true);
         }
     }
 
@@ -377,7 +377,7 @@ public sealed partial class MainWindow : Window
         {
             // Index 1 selects percentage; every other index, including -1 for no selection, falls
             // back to a fixed amount.
-            Sell.DiscountType = box.SelectedIndex == 1 ? Ixvinix.Domain.Pricing.DiscountType.Percentage : Ixvinix.Domain.Pricing.DiscountType.Amount;
+            Sell.DiscountType = box.SelectedIndex == 1 ? Ixvinix.Domain.Pricing.DiscountType.Percent : Ixvinix.Domain.Pricing.DiscountType.Fixed;
         }
     }
 }

@@ -7,9 +7,7 @@ using Ixvinix.Application.Abstractions;
 using Ixvinix.Application.Catalog;
 using Ixvinix.Application.Returns;
 using Ixvinix.Application.Sales;
-using Ixvinix.Application.Shops;
 using Ixvinix.Windows.Localization;
-using Ixvinix.Windows.Services;
 using Ixvinix.Windows.ViewModels;
 
 namespace Ixvinix.Windows;

@@ -3,7 +3,6 @@ using Microsoft.UI.Dispatching;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Ixvinix.Windows.Localization;
-using Ixvinix.Windows.Shell;
 using Ixvinix.Windows.ViewModels;
 using static Ixvinix.Windows.Localization.Strings;
 
@@ -22,7 +21,7 @@ public sealed partial class MainWindow
     private Application.Catalog.ISpreadsheetReader? _spreadsheets;
     private bool _saleEditHooked;
 
-    private Application.Abstractions.SessionHealth _health = Application.Abstractions.SessionHealth.Connected;
+    private Application.Abstractions.SessionHealth _health = null!;
     private bool _signingInAgain;
 
     // Said (and confirmed) before a count is applied.
@@ -45,9 +44,6 @@ public sealed partial class MainWindow
     private bool _isWakala;
     private bool _checkedForUpdates;
 
-    public ShellViewModel Shell { get; }
-    public Access Access { get; }
-    public CatalogueViewModel Catalogue { get; }
     public AccountViewModel? Account { get; private set; }
 
     private async void OnMemberRoleChanged(object sender, Microsoft.UI.Xaml.Controls.SelectionChangedEventArgs e)
@@ -68,23 +64,9 @@ public sealed partial class MainWindow
             await Account!.ToggleActiveAsync(member);
     }
 
-    private async void OnAddMemberClick(object sender, RoutedEventArgs e)
-    {
-        string? name = Dialogs.NameBox(XamlRoot, "Add person", "", "Name");
-        if (string.IsNullOrWhiteSpace(name)) return;
-        var account = Account!;
-        if (!await account.CreateAsync(name)) return;
-
-        // Give the new person something to sign in with.
-        var row = System.Linq.Enumerable.LastOrDefault(account.MemberRows);
-        if (row is not null)
-        {
-            string pin = await Pin.ChooseNewAsync(XamlRoot, TerminalLoginName(name));
-            // An empty PIN means the person skipped the choice. The member then stays without one.
-            if (!string.IsNullOrEmpty(pin)) await account.SetPinAsync(row, pin);
-        }
-        account.SaveBannerText = $"{name} was added.";
-    }
+    // The member form asks for everything the server needs and hands over the first password;
+    // Ixvinix has no till PIN to give the new person besides.
+    private void OnAddMemberClick(object sender, RoutedEventArgs e) => AddMemberAsync();
 
     private async void OnChangePasswordClick(object sender, RoutedEventArgs e)
         => await ChangePasswordAsync(false);
@@ -224,7 +206,7 @@ public sealed partial class MainWindow
             return;
         }
 
-        var result = await Backup!.RestoreFromAsync(file.Path, Shell.LocalDataReset);
+        var result = await Backup!.RestoreFromAsync(file.Path);
         Backup.StatusMessage = result switch
         {
             BackupResult.Succeeded => Strings.T("Restored. The previous data was saved as {0}.", Path.GetFileName(Backup.PreRestoreFile)),
@@ -233,15 +215,10 @@ public sealed partial class MainWindow
             BackupResult.Unsupported => Strings.T("Update Ixvinix first; this backup comes from a newer version."),
             _ => Strings.T("This is not a Ixvinix backup."),
         };
-        // The continuation runs on the UI synchronization context. The startup refresh is then
-        // queued on the dispatcher, so it starts only after the local context has been cleared.
+        // The shell is entered again after the restore, so every screen reads the data that was put
+        // back; the restore copies it in place, so nothing waits for a restart.
         if (result == BackupResult.Succeeded)
-            await Shell.ClearRestartedLocalContextAsync().ContinueWith(_ =>
-                DispatcherQueue.TryEnqueue(() => _ = Shell.RunStartupRefreshAsync(-1, Shell.NotificationTipsShown)),
-                TaskScheduler.FromCurrentSynchronizationContext());
-        // This is checked whatever the restore result was. A restore that cannot finish until the
-        // app restarts still reaches the restart prompt.
-        if (Backup.WaitingForRestart) await ShowRestartRequiredAsync();
+            await EnterShellAsync(_session.Current);
     }
 
     private async void OnSendToSupportClick(object sender, Microsoft.UI.Xaml.RoutedEventArgs e)
@@ -338,20 +315,19 @@ public sealed partial class MainWindow
     {
         if (sender is not FrameworkElement { DataContext: CategoryRow row }) return;
 
-        var answer = await Dialogs.InputAsync(XamlRoot,
+        var answer = await Dialogs.InputAsync(Content.XamlRoot,
             T("Delete the {0} category?", row.Name),
-            Join(T("Its products stay in the catalogue and become uncategorised."),
+            Lines(T("Its products stay in the catalogue and become uncategorised."),
                 row.ProductCount > 0
                     ? T("{0} products use it. Name another category to move them to, instead.", row.ProductCount)
                     : null),
             T("Move products to"));
         if (answer is null) return;
 
-        // An answer that yields a GUID moves the products to that category. Anything else,
-        // including a blank answer, deletes without a successor and leaves the products
-        // uncategorised. A null answer means the dialog was cancelled.
-        if (Guid.TryParse(ApiItemAssignment.IdOf(answer), out var successor) ? await Categories!.DeleteAsync(row, successor) : await Categories!.DeleteAsync(row))
-            await RunBannerActionAsync(Categories.Reload, "CategoryStatus", Strings.T("{0} was deleted.", row.Name));
+        // A null answer means the dialog was cancelled. The catalogue deletes a category without a
+        // successor (IProductCategories has no move), so its products become uncategorised.
+        if (await Categories!.DeleteAsync(row))
+            await RunBannerActionAsync(() => Categories.LoadAsync(), "CategoryStatus", Strings.T("{0} was deleted.", row.Name));
     }
 
     // ---------------- Units ----------------
@@ -374,12 +350,12 @@ public sealed partial class MainWindow
 
         // The other units are offered by name, leaving out the one being deleted. When it is the
         // only unit, choices is null and that line is left out.
-        var successors = Units!.Rows.Where(c => c.Uuid != row.Uuid).Select(c => c.Name).ToArray();
+        var successors = Units!.Rows.Where(c => c.Uuid != row.Uuid).Select(c => c.NameText).ToArray();
         var choices = successors.Length == 0 ? null : $"{Strings.T("Instead: {0}.", string.Join(" · ", successors))}";
 
-        var answer = await Dialogs.InputAsync(XamlRoot,
-            T("Delete the {0} unit?", row.Name),
-            Join(T("Its products need another unit of measurement."),
+        var answer = await Dialogs.InputAsync(Content.XamlRoot,
+            T("Delete the {0} unit?", row.NameText),
+            Lines(T("Its products need another unit of measurement."),
                 row.ProductCount > 0
                     ? T("{0} products use it. Name the unit to replace it with.", row.ProductCount)
                     : null,
@@ -387,10 +363,9 @@ public sealed partial class MainWindow
             T("Replace with"));
         if (answer is null) return;
 
-        // As with categories, only an answer that yields a GUID picks a replacement unit.
-        // Otherwise the unit is deleted without one.
-        if (Guid.TryParse(ApiItemAssignment.IdOf(answer), out var successor) ? await Units!.DeleteAsync(row, successor) : await Units!.DeleteAsync(row))
-            await RunBannerActionAsync(Units.Reload, "UnitStatus", T("{0} was deleted.", row.Name));
+        // As with categories, the unit is deleted without a replacement (IProductUnits has none).
+        if (await Units!.DeleteAsync(row))
+            await RunBannerActionAsync(() => Units.LoadAsync(), "UnitStatus", T("{0} was deleted.", row.NameText));
     }
 
     #endregion

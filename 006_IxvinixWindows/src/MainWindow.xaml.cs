@@ -8,8 +8,6 @@ using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Media;
 using Ixvinix.Application.Catalog;
 using Ixvinix.Application.Sales;
-using Ixvinix.Windows.Dialogs;
-using Ixvinix.Windows.Services;
 using Ixvinix.Windows.ViewModels;
 using Windows.ApplicationModel.DataTransfer;
 using Windows.Graphics;
@@ -497,7 +495,7 @@ public sealed partial class MainWindow : Window
             ? [new(1, GridUnitType.Star), new(140), new(110), new(110), new(100)]
             : [new(1, GridUnitType.Star), new(140), new(110), new(110), new(110), new(100)];
 
-        Grid header = Row(columns, header: true, shade: false,
+        Grid header = Row(columns, header: true, striped: false,
             outstandingLabel is null
                 ? [Loc.Strings.T("Number"), Loc.Strings.T("Date"), Loc.Strings.T("Payment"), amountLabel, Loc.Strings.T("Status")]
                 : [Loc.Strings.T("Number"), Loc.Strings.T("Date"), Loc.Strings.T("Payment"), amountLabel, outstandingLabel, Loc.Strings.T("Status")]);
@@ -549,7 +547,7 @@ public sealed partial class MainWindow : Window
                     status,
                 ];
 
-            Grid row = Row(columns, header: false, shade: i % 2 == 1, cells);
+            Grid row = Row(columns, header: false, striped: i % 2 == 1, cells);
             // Row puts cells left to right, so the last child is the status cell. Only that cell
             // is coloured, and the colour follows the same order of precedence as the status text.
             if (row.Children[row.Children.Count - 1] is TextBlock last)

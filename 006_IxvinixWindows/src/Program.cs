@@ -113,8 +113,8 @@ public static class StartupFailure
                     "database viewer, a backup or sync tool — then try again.\n\n" + where,
                     CanRetry: true);
 
-            case DatabaseFileState.Locked:
-                // Check.Detail is used without a null guard in this case and in the Indeterminate
+            case DatabaseFileState.InUse:
+                // Check.Detail is used without a null guard in this case and in the Unreadable
                 // case, on the expectation that a check which could not read the file says why.
                 return new StartupFailureMessage(
                     "Another program has Ixvinix's database open",
@@ -152,7 +152,7 @@ public static class StartupFailure
                     "restored, put it back and press Try again.\n\n" + where,
                     CanRetry: true);
 
-            case DatabaseFileState.Indeterminate:
+            case DatabaseFileState.Unreadable:
                 // An unreadable file leaves the question open, so retry is offered and the
                 // file-keeping warning is still given.
                 return new StartupFailureMessage(

@@ -184,7 +184,7 @@ public sealed partial class AccountViewModel : ObservableObject
     /// its updates with the first.
     /// </summary>
     [RelayCommand]
-    public Task LoadAsync(CancellationToken cancellationToken) =>
+    public Task LoadAsync(CancellationToken cancellationToken = default) =>
         _reloads.RunAsync(async () =>
         {
             StatusMessage = null;
@@ -420,6 +420,36 @@ public sealed partial class AccountViewModel : ObservableObject
 
         return result;
     }
+
+    /// <summary>
+    /// Turns two-factor sign-in on in the server's two steps: the first call starts it with the
+    /// password and answers with the secret to add to the authenticator app; the next confirms the
+    /// code the app then shows. The reply holds the recovery codes.
+    /// </summary>
+    public async Task<AccountResult<IReadOnlyList<string>>> EnableTwoFactorAsync(string password, string code)
+    {
+        if (_twoFactorSetup is null)
+        {
+            var started = await StartTwoFactorAsync(password).ConfigureAwait(true);
+            if (started.Value is not { } setup)
+            {
+                return new(null, started.Error);
+            }
+
+            _twoFactorSetup = setup;
+            return new(null, Localization.Strings.T("Add this secret to the authenticator app, then enter the six-digit number it shows: {0}", setup.Secret));
+        }
+
+        var confirmed = await ConfirmTwoFactorAsync(code).ConfigureAwait(true);
+        if (confirmed.Succeeded)
+        {
+            _twoFactorSetup = null;
+        }
+
+        return confirmed;
+    }
+
+    private TwoFactorSetup? _twoFactorSetup;
 
     /// <summary>The recovery codes still unused, or a new set when <paramref name="regenerate"/> is set.</summary>
     public Task<AccountResult<IReadOnlyList<string>>> RecoveryCodesAsync(bool regenerate) =>

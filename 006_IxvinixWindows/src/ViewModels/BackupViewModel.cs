@@ -27,6 +27,16 @@ public sealed record PendingRow(PendingEntity Pending)
     public bool IsRetrying => Pending.Retrying > 0;
 }
 
+/// <summary>How a restore from a backup file ended, as the Backup screen words it. The backups
+/// service answers with success or a reason, so a restore ends Succeeded or Failed.</summary>
+public enum BackupResult
+{
+    Succeeded,
+    Failed,
+    Blocked,
+    Unsupported,
+}
+
 public sealed partial class BackupViewModel : ObservableObject
 {
     public BackupViewModel(IBackups backups, IDeviceSettings settings, ISyncHistory history,
@@ -74,6 +84,17 @@ public sealed partial class BackupViewModel : ObservableObject
     public string? CompanyUuid { get; set; }
 
     public string? CompanyName { get; set; }
+
+    /// <summary>The copy of the data the last restore replaced.</summary>
+    public string? PreRestoreFile { get; private set; }
+
+    /// <summary>Why the last restore changed nothing.</summary>
+    public string? RestoreDetail { get; private set; }
+
+    /// <summary>What this screen says about the till's sync, in one block: sent along with a copy
+    /// to support.</summary>
+    public string Summary => string.Join(Environment.NewLine, PendingText,
+        Strings.T("Last pulled: {0}", LastPulledText), Strings.T("Last pushed: {0}", LastPushedText));
 
     private bool _loadingInterval;
 
@@ -144,7 +165,7 @@ public sealed partial class BackupViewModel : ObservableObject
     /// pushed only when ShopUuid is known. A reload never starts a sync.
     /// </summary>
     [RelayCommand]
-    public Task LoadAsync(CancellationToken cancellationToken) => _reloads.RunAsync(async () =>
+    public Task LoadAsync(CancellationToken cancellationToken = default) => _reloads.RunAsync(async () =>
     {
         var existing = await SavedMinutesAsync(cancellationToken).ConfigureAwait(true);
         var match = Array.IndexOf(Minutes, existing);
@@ -225,6 +246,18 @@ public sealed partial class BackupViewModel : ObservableObject
         }
     }
 
+    /// <summary>Saves a backup to the file the owner chose; a refusal is thrown with its reason, for
+    /// the caller to show.</summary>
+    public async Task SaveBackupToAsync(string path)
+    {
+        var result = await _backups.BackupAsync(path).ConfigureAwait(true);
+        if (!result.Succeeded) throw new IOException(result.Error);
+    }
+
+    /// <summary>Restores from the backup file at <paramref name="path"/>, as <see cref="RestoreAsync"/>.</summary>
+    public async Task<BackupResult> RestoreFromAsync(string path) =>
+        await RestoreAsync(path).ConfigureAwait(true) ? BackupResult.Succeeded : BackupResult.Failed;
+
     /// <summary>Returns whether the restore went through.</summary>
     public async Task<bool> RestoreAsync(string source)
     {
@@ -232,6 +265,8 @@ public sealed partial class BackupViewModel : ObservableObject
         try
         {
             var result = await _backups.RestoreAsync(source).ConfigureAwait(true);
+            PreRestoreFile = result.SafetyCopy;
+            RestoreDetail = result.Error;
             StatusMessage = result.Succeeded
                 ? Strings.T("Restored from {0}. The data as it was before is kept at {1}.", Path.GetFileName(source), result.SafetyCopy)
                 : result.Error;

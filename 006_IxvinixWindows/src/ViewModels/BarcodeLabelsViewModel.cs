@@ -98,7 +98,7 @@ public sealed partial class BarcodeLabelsViewModel : ObservableObject
 
     /// <summary>Fills the results for the current search term.</summary>
     [RelayCommand]
-    public Task LoadAsync(CancellationToken cancellationToken) => RefreshResultsAsync();
+    public Task LoadAsync(CancellationToken cancellationToken = default) => RefreshResultsAsync();
 
     /// <summary>
     /// Puts a product on the sheet, or adds one more label to its line if it is already there.
@@ -253,6 +253,21 @@ public sealed partial class BarcodeLabelsViewModel : ObservableObject
             ShowName,
             ShowPrice,
             "TZS");
+    }
+
+    /// <summary>Opens the label sheet in the browser to print; nothing opens while there is nothing to print.</summary>
+    public async Task PrintLocalAsync()
+    {
+        var page = BuildSheet();
+        // A null sheet means there is nothing to print, so no file is written and the browser is
+        // not opened.
+        if (page is null)
+        {
+            return;
+        }
+
+        await BrowserPage.OpenAsync(page, "labels").ConfigureAwait(true);
+        StatusMessage = "The sheet opened in your browser. Print it at 100% (actual size) on A4.";
     }
 
     private void OnLineChanged(object? sender, System.ComponentModel.PropertyChangedEventArgs e) =>

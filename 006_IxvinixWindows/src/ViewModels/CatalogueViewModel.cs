@@ -100,7 +100,7 @@ public sealed partial class CatalogueViewModel
     public ObservableCollection<ProductSummary> Products { get; } = [];
 
     [RelayCommand]
-    public Task LoadAsync(CancellationToken cancellationToken) =>
+    public Task LoadAsync(CancellationToken cancellationToken = default) =>
         _reloads.RunAsync(() => LoadOnceAsync(cancellationToken));
 
     private async Task LoadOnceAsync(CancellationToken cancellationToken)
@@ -352,7 +352,7 @@ public sealed partial class CatalogueViewModel
     /// The buying price of one product; see IProductSearch.FindBuyingPriceAsync.
     /// Null when no shop is set.
     /// </summary>
-    public async Task<decimal?> FindBuyingPriceAsync(string uuid, CancellationToken cancellationToken)
+    public async Task<decimal?> FindBuyingPriceAsync(string uuid, CancellationToken cancellationToken = default)
     {
         var shop = ShopUuid;
         if (string.IsNullOrEmpty(shop))
@@ -364,7 +364,7 @@ public sealed partial class CatalogueViewModel
     }
 
     /// <summary>The description of one product, whole.</summary>
-    public async Task<string?> FindDescriptionAsync(string uuid, CancellationToken cancellationToken)
+    public async Task<string?> FindDescriptionAsync(string uuid, CancellationToken cancellationToken = default)
     {
         var shop = ShopUuid;
         return string.IsNullOrEmpty(shop)

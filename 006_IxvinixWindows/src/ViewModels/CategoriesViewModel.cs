@@ -68,7 +68,7 @@ public sealed partial class CategoriesViewModel : ObservableObject
     // -- loading ------------------------------------------------------------------- #
 
     [RelayCommand]
-    public Task LoadAsync(CancellationToken cancellationToken)
+    public Task LoadAsync(CancellationToken cancellationToken = default)
         => _reloads.RunAsync(() => LoadOnceAsync(cancellationToken));
 
     private async Task LoadOnceAsync(CancellationToken cancellationToken)

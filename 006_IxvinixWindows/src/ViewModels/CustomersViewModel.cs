@@ -71,7 +71,7 @@ public sealed partial class CustomersViewModel : ObservableObject
     public string? EditingUuid { get; private set; }
 
     [RelayCommand]
-    public Task LoadAsync(CancellationToken cancellationToken) => _reloads.RunAsync(() => LoadCoreAsync(cancellationToken));
+    public Task LoadAsync(CancellationToken cancellationToken = default) => _reloads.RunAsync(() => LoadCoreAsync(cancellationToken));
 
     /// <summary>
     /// Without an open shop nothing loads, and the rows and count from the last load stay on

@@ -127,7 +127,7 @@ public sealed partial class DashboardViewModel(IDashboardQueries queries, IShift
     public string? ShopUuid { get; set; }
 
     [RelayCommand]
-    public async Task LoadAsync(CancellationToken cancellationToken)
+    public async Task LoadAsync(CancellationToken cancellationToken = default)
     {
         // Without a shop nothing is loaded and IsBusy is never raised, so every field keeps its
         // previous values.

@@ -150,7 +150,7 @@ public sealed partial class DebtsViewModel : ObservableObject
     public string? Phone => SelectedDebtor?.Debt.Phone;
 
     [RelayCommand]
-    public async Task LoadAsync(CancellationToken cancellationToken)
+    public async Task LoadAsync(CancellationToken cancellationToken = default)
     {
         // The open customer keeps their place across a reload, so a Refresh does not close their account.
         await _reloads.RunAsync(async () =>

@@ -85,7 +85,7 @@ public sealed partial class ExpenseCategoriesViewModel : ObservableObject
 
     /// <summary>Reloads the visible shop's categories through the reload gate.</summary>
     [RelayCommand]
-    public Task LoadAsync(CancellationToken cancellationToken) =>
+    public Task LoadAsync(CancellationToken cancellationToken = default) =>
         _reloads.RunAsync(async () =>
         {
             // With no shop set there is nothing to list, and the rows keep what they held.

@@ -66,7 +66,7 @@ public sealed partial class ExpensesViewModel : ObservableObject
     partial void OnMinAmountChanged(string value) => _ = LoadAsync(CancellationToken.None);
     partial void OnMaxAmountChanged(string value) => _ = LoadAsync(CancellationToken.None);
     [RelayCommand]
-    public Task LoadAsync(CancellationToken cancellationToken)
+    public Task LoadAsync(CancellationToken cancellationToken = default)
     {
         return _reloads.RunAsync(async () =>
         {

@@ -45,7 +45,7 @@ public sealed partial class LoyaltyViewModel(ILoyalty loyalty) : ObservableObjec
     [ObservableProperty] public partial string Note { get; set; } = string.Empty;
 
     [RelayCommand]
-    public Task LoadAsync(CancellationToken cancellationToken) => _reloads.RunAsync(async () =>
+    public Task LoadAsync(CancellationToken cancellationToken = default) => _reloads.RunAsync(async () =>
     {
         // With no shop set there is nothing to load; the existing rows and summary are left as
         // they were.

@@ -51,7 +51,7 @@ public sealed partial class NotificationsViewModel : ObservableObject
     public partial string? StatusMessage { get; set; }
 
     [RelayCommand]
-    public Task LoadAsync(CancellationToken cancellationToken) => _reloads.RunAsync(async () =>
+    public Task LoadAsync(CancellationToken cancellationToken = default) => _reloads.RunAsync(async () =>
     {
         // Signed out, the list is emptied without calling the service, so no request goes out for
         // an absent account.

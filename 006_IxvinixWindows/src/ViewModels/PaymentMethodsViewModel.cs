@@ -55,7 +55,7 @@ public sealed partial class PaymentMethodsViewModel : ObservableObject
     public string? EditingUuid { get; private set; }
 
     [RelayCommand]
-    public Task LoadAsync(CancellationToken cancellationToken) => _reloads.RunAsync(async () =>
+    public Task LoadAsync(CancellationToken cancellationToken = default) => _reloads.RunAsync(async () =>
     {
         // Read once so the whole reload works on one shop even if ShopUuid changes while the list
         // call is in flight. No shop means nothing is loaded and the rows stay as they were.

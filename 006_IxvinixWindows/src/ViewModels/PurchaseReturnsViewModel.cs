@@ -134,7 +134,7 @@ public sealed partial class PurchaseReturnsViewModel : ObservableObject, IDispos
             entry => [entry.SupplierName, entry.PurchaseName, entry.Reason, entry.PaymentMethod]);
 
     [RelayCommand]
-    public Task LoadAsync(CancellationToken cancellationToken) =>
+    public Task LoadAsync(CancellationToken cancellationToken = default) =>
         _reloads.RunAsync(async () =>
         {
         if (ShopUuid is not { Length: > 0 } shop)

@@ -247,7 +247,7 @@ public sealed partial class PurchasesViewModel : ObservableObject, IDisposable
     };
 
     [RelayCommand]
-    public Task LoadAsync(CancellationToken cancellationToken) => _reloads.RunAsync(async () =>
+    public Task LoadAsync(CancellationToken cancellationToken = default) => _reloads.RunAsync(async () =>
     {
         var shop = ShopUuid;
         if (string.IsNullOrEmpty(shop))

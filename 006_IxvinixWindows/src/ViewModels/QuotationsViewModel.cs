@@ -120,7 +120,7 @@ public sealed partial class QuotationsViewModel : ObservableObject, IDisposable
 
     /// <summary>Expire lapsed quotations, then load the list and the customer roster.</summary>
     [RelayCommand]
-    public Task LoadAsync(CancellationToken cancellationToken) =>
+    public Task LoadAsync(CancellationToken cancellationToken = default) =>
         _reloads.RunAsync(async () =>
         {
             // Without a signed-in shop nothing is loaded, and the current rows stay as they are.

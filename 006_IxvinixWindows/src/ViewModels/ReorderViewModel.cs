@@ -62,7 +62,7 @@ public sealed partial class ReorderViewModel(IReorderList reorder) : ObservableO
     private readonly ReloadGate _reloads = new();
 
     [RelayCommand]
-    public Task LoadAsync(CancellationToken cancellationToken) => _reloads.RunAsync(async () =>
+    public Task LoadAsync(CancellationToken cancellationToken = default) => _reloads.RunAsync(async () =>
     {
         // With no shop chosen the existing rows are left as they are.
         if (ShopUuid is not { Length: > 0 })

@@ -133,7 +133,7 @@ public sealed partial class ReportsViewModel : ObservableObject
     }
 
     [RelayCommand]
-    public Task LoadAsync(CancellationToken cancellationToken) => _reloads.RunAsync(async () =>
+    public Task LoadAsync(CancellationToken cancellationToken = default) => _reloads.RunAsync(async () =>
     {
         var shop = ShopUuid;
         if (string.IsNullOrEmpty(shop))

@@ -201,7 +201,7 @@ public sealed partial class ReturnsViewModel : ObservableObject, IDisposable
 
     /// <summary>Loads the first page of returns, then the form's lookups.</summary>
     [RelayCommand]
-    public Task LoadAsync(CancellationToken cancellationToken) => _reloads.RunAsync(async () =>
+    public Task LoadAsync(CancellationToken cancellationToken = default) => _reloads.RunAsync(async () =>
     {
         // Nothing loads until a shop is set; the list keeps whatever it showed before.
         if (string.IsNullOrEmpty(ShopUuid))

@@ -451,7 +451,7 @@ public sealed partial class SaleHistoryViewModel : ObservableObject, IDisposable
     }
 
     [RelayCommand]
-    public Task LoadAsync(CancellationToken cancellationToken) => _reloads.RunAsync(() => LoadOnceAsync(cancellationToken));
+    public Task LoadAsync(CancellationToken cancellationToken = default) => _reloads.RunAsync(() => LoadOnceAsync(cancellationToken));
 
     private async Task LoadOnceAsync(CancellationToken cancellationToken)
     {
@@ -635,7 +635,7 @@ public sealed partial class SaleHistoryViewModel : ObservableObject, IDisposable
         _ => "All time",
     };
 
-    public async Task SelectAsync(SaleHistoryEntry entry, CancellationToken cancellationToken)
+    public async Task SelectAsync(SaleHistoryEntry entry, CancellationToken cancellationToken = default)
     {
         string shop = ShopUuid ?? string.Empty;
         if (shop.Length == 0)

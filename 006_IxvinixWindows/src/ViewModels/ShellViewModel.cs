@@ -5,6 +5,7 @@ using Ixvinix.Application.Auth;
 using Ixvinix.Application.Abstractions;
 using Ixvinix.Application.Catalog;
 using Ixvinix.Application.Sync;
+using Ixvinix.Infrastructure.Persistence;
 using Ixvinix.Sync.Engine;
 using Ixvinix.Windows.Localization;
 
@@ -22,11 +23,15 @@ public sealed partial class ShellViewModel : ObservableObject
     private readonly IOutbox _outbox;
     private readonly ISeedReconciler _seeds;
     private readonly ISyncHistory _history;
+    private readonly IBackups _backups;
+    private readonly ISqliteConnectionFactory _connections;
     private bool _automatic;
 
     public ShellViewModel(IShopDirectory shops, ISessionService session, PullPipeline pull, PushPipeline push, IOutbox outbox,
-        ISeedReconciler seeds, ISyncHistory history)
+        ISeedReconciler seeds, ISyncHistory history, IBackups backups, ISqliteConnectionFactory connections)
     {
+        _backups = backups;
+        _connections = connections;
         _history = history;
         _seeds = seeds;
         _shops = shops;
@@ -43,6 +48,10 @@ public sealed partial class ShellViewModel : ObservableObject
     /// in.</summary>
     public event EventHandler? SyncCompleted;
 
+    /// <summary>Raised after a run that ended failed, so the failure is said out loud and not only
+    /// counted.</summary>
+    public event EventHandler? SyncFailed;
+
     /// <summary>Raised when the shell moves to another outlet or back, so an open screen can point
     /// itself at the new one.</summary>
     public event EventHandler? ShopChanged;
@@ -57,6 +66,8 @@ public sealed partial class ShellViewModel : ObservableObject
     [ObservableProperty] public partial string HardwareStatus { get; set; } = "Printer: not configured · Scanner: keyboard wedge · Drawer: not configured";
     [ObservableProperty] public partial string? LastSyncMessage { get; set; }
     [ObservableProperty] public partial bool IsSessionLost { get; set; }
+    /// <summary>What the shell last said about a backup or restore it was asked to make.</summary>
+    [ObservableProperty] public partial string? StatusMessage { get; set; }
     [ObservableProperty]
     [NotifyPropertyChangedFor(nameof(SyncLabel))]
     public partial int? SyncPercent { get; set; }
@@ -100,6 +111,56 @@ public sealed partial class ShellViewModel : ObservableObject
         foreach (var shop in shops) AvailableShops.Add(new SessionShop(shop.Uuid, shop.Name, true));
         ShopUuid = shops[0].Uuid;
         ShopName = shops[0].Name;
+    }
+
+    /// <summary>At start: takes over the session this till kept from its last run, and the shops
+    /// stored here when that session lists none.</summary>
+    public async Task InitializeAsync()
+    {
+        Adopt(await _session.RestoreAsync().ConfigureAwait(true));
+        if (ShopUuid is null) await LoadShopsAsync().ConfigureAwait(true);
+    }
+
+    /// <summary>Lets go of the shop on screen once it has been deleted: it leaves the selector and
+    /// the first shop left takes its place.</summary>
+    public async Task LetGoOfBootedAsync()
+    {
+        var gone = ShopUuid;
+        ShopUuid = null;
+        if (gone is not null) ReflectShop(gone, null);
+        await SwitchShopAsync(AvailableShops.FirstOrDefault()).ConfigureAwait(true);
+    }
+
+    /// <summary>Whether this till holds a business that a restore from a file would replace: one
+    /// signed in, or one kept only here.</summary>
+    public bool CanSwitchBusiness => Session.IsSignedIn || Session.IsLocal;
+
+    /// <summary>Saves a backup of this till to <paramref name="path"/> before a restore replaces
+    /// it, and checks that the file is there; <see cref="StatusMessage"/> says how it went.</summary>
+    public async Task<bool> VerifyBackupBeforeAccountChangeAsync(string path)
+    {
+        var result = await _backups.BackupAsync(path).ConfigureAwait(true);
+        var saved = result.Succeeded && File.Exists(path);
+        StatusMessage = saved ? Strings.T("Backup saved to {0}.", path) : result.Error ?? Strings.T("The backup could not be saved there.");
+        return saved;
+    }
+
+    /// <summary>Fetches everything the server has for the account's shops again: a backup of
+    /// this till is saved first, beside the database, then each shop's pull position is forgotten
+    /// and a sync sends what waits and pulls the whole feed.</summary>
+    public async Task RestoreFromServerAsync()
+    {
+        var folder = Path.Combine(Path.GetDirectoryName(_connections.DatabasePath) ?? Path.GetTempPath(), "backups");
+        Directory.CreateDirectory(folder);
+        var backup = await _backups.BackupAsync(Path.Combine(folder,
+            $"before-server-restore-{DateTime.Now.ToString("yyyyMMdd-HHmmss", System.Globalization.CultureInfo.InvariantCulture)}.db")).ConfigureAwait(true);
+        if (!backup.Succeeded)
+        {
+            LastSyncMessage = backup.Error;
+            return;
+        }
+        foreach (var shop in AvailableShops) await _backups.ForgetPullPositionAsync(shop.Uuid).ConfigureAwait(true);
+        await SyncAsync().ConfigureAwait(true);
     }
 
     /// <summary>Adds the shops stored on this till that belong to a company the account already
@@ -339,6 +400,7 @@ public sealed partial class ShellViewModel : ObservableObject
             await _history.AddAsync(new SyncRun(started, _automatic, outcome, LastSyncMessage ?? string.Empty, problems,
                 Math.Round((DateTimeOffset.Now - started).TotalSeconds, 1))).ConfigureAwait(true);
             HistoryChanged?.Invoke(this, EventArgs.Empty);
+            if (SyncState == SyncState.Failed) SyncFailed?.Invoke(this, EventArgs.Empty);
         }
     }
 

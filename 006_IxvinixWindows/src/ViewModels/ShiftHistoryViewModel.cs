@@ -32,6 +32,10 @@ public sealed record ShiftHistoryRow(ShiftInfo Shift, string Staff)
     public bool IsOpen => this.Shift.IsOpen;
 
     public bool IsClosed => !this.Shift.IsOpen;
+
+    /// <summary>Whether a closing float can still be counted into the shift: only while it is open,
+    /// since the shifts service takes a count only with the close.</summary>
+    public bool CanCountFloat => this.Shift.IsOpen;
 }
 
 /// <summary>One movement in the drawer, signed for how it reads ("− Rp 600.000").</summary>
@@ -125,7 +129,7 @@ public sealed partial class ShiftHistoryViewModel(IShiftRepository shifts) : Obs
     private bool SeesEveryone => this.Session.Can(ViewAllPermission);
 
     [RelayCommand]
-    public Task LoadAsync(CancellationToken cancellationToken) => this._reloads.RunAsync(async () =>
+    public Task LoadAsync(CancellationToken cancellationToken = default) => this._reloads.RunAsync(async () =>
     {
         // With no shop chosen there is nothing to load, and the current rows are left as they are.
         if (string.IsNullOrEmpty(this.ShopUuid))

@@ -23,6 +23,9 @@ public sealed partial class ShopsViewModel(IAccount account, IShopEditor editor)
 
     public static IReadOnlyList<string> ShopTypes => WelcomeViewModel.ShopTypes;
 
+    /// <summary>What the delete question says for the default shop, which the API keeps.</summary>
+    public const string DefaultCannotBeDeleted = "This is the company's default shop, and the default shop cannot be deleted. Edit it instead.";
+
     public static IReadOnlyList<string> Currencies => WelcomeViewModel.Currencies;
 
     /// <summary>The shop this device records against.</summary>
@@ -91,7 +94,7 @@ public sealed partial class ShopsViewModel(IAccount account, IShopEditor editor)
 
     /// <summary>Read shops.</summary>
     [RelayCommand]
-    public Task LoadAsync(CancellationToken cancellationToken) =>
+    public Task LoadAsync(CancellationToken cancellationToken = default) =>
         _reloads.RunAsync(async () =>
         {
             // Both flags derive from Session, which is a plain property, so they are raised here

@@ -72,7 +72,7 @@ public sealed partial class StockAdjustmentsViewModel(IStockAdjustmentLog log) :
     private Task ShowEveryProductAsync() { FocusedProduct = null; return LoadAsync(CancellationToken.None); }
 
     [RelayCommand]
-    public Task LoadAsync(CancellationToken cancellationToken)
+    public Task LoadAsync(CancellationToken cancellationToken = default)
     {
         return _reloads.RunAsync(async () =>
         {

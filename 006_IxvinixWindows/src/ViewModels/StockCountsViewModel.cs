@@ -76,7 +76,7 @@ public sealed partial class StockCountsViewModel : ObservableObject
     private readonly ReloadGate _reloads = new();
 
     [RelayCommand]
-    public Task LoadAsync(CancellationToken cancellationToken) => _reloads.RunAsync(async () =>
+    public Task LoadAsync(CancellationToken cancellationToken = default) => _reloads.RunAsync(async () =>
     {
         // Without a shop there is nothing to list, and the current rows are left as they were.
         if (ShopUuid is not { Length: > 0 }) return;

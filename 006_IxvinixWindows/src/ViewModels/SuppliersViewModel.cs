@@ -147,7 +147,7 @@ public sealed partial class SuppliersViewModel(ISuppliers suppliers) : Observabl
 
     /// <summary>Loads the shop's suppliers through the reload gate and applies the search.</summary>
     [RelayCommand]
-    public Task LoadAsync(CancellationToken cancellationToken) => _reloads.RunAsync(async () =>
+    public Task LoadAsync(CancellationToken cancellationToken = default) => _reloads.RunAsync(async () =>
     {
         // With no shop selected the load leaves the current rows untouched instead of clearing
         // them.

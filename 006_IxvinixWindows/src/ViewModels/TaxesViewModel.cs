@@ -41,7 +41,7 @@ public sealed partial class TaxesViewModel : ObservableObject
     public string? EditingUuid { get; private set; }
 
     [RelayCommand]
-    public Task LoadAsync(CancellationToken cancellationToken) => _reloads.RunAsync(async () =>
+    public Task LoadAsync(CancellationToken cancellationToken = default) => _reloads.RunAsync(async () =>
     {
         // With no shop selected the load leaves the rows and status as they were.
         if (string.IsNullOrEmpty(ShopUuid)) { return; }

@@ -100,7 +100,7 @@ public sealed partial class TransfersViewModel : ObservableObject
     }
 
     [RelayCommand]
-    public Task LoadAsync(CancellationToken cancellationToken) => _reloads.RunAsync(async () =>
+    public Task LoadAsync(CancellationToken cancellationToken = default) => _reloads.RunAsync(async () =>
     {
         var shopUuid = ShopUuid;
         // Without a current shop there is nothing to list, and the existing rows are left as they

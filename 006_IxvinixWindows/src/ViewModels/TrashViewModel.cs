@@ -58,7 +58,7 @@ public sealed partial class TrashViewModel : ObservableObject
     public event EventHandler? Changed;
 
     [RelayCommand]
-    public Task LoadAsync(CancellationToken cancellationToken) => _reloads.RunAsync(async () =>
+    public Task LoadAsync(CancellationToken cancellationToken = default) => _reloads.RunAsync(async () =>
     {
         IsBusy = true;
         try

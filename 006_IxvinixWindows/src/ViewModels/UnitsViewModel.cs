@@ -117,7 +117,7 @@ public sealed partial class UnitsViewModel : ObservableObject
     public string? EditingUuid { get; private set; }
 
     [RelayCommand]
-    public Task LoadAsync(CancellationToken cancellationToken) =>
+    public Task LoadAsync(CancellationToken cancellationToken = default) =>
         _reloads.RunAsync(() => LoadOnceAsync(cancellationToken));
 
     private async Task LoadOnceAsync(CancellationToken cancellationToken)

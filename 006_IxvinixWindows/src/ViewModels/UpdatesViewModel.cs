@@ -67,6 +67,19 @@ public sealed partial class UpdatesViewModel : ObservableObject
   /// </summary>
   [ObservableProperty, NotifyPropertyChangedFor(nameof(HasNotes))] public partial string? Notes { get; set; }
 
+  /// <summary>This version's release notes as the backend wrote them, for What's new.</summary>
+  [ObservableProperty] public partial string? NotesMarkdown { get; set; }
+
+  /// <summary>The heading of What's new.</summary>
+  public string NotesTitle => Localization.Strings.T("What's new in Ixvinix {0}", CurrentVersion);
+
+  /// <summary>Asks the backend for this version's release notes; false when there are none to show.</summary>
+  public async Task<bool> LoadNotesAsync()
+  {
+    NotesMarkdown = (await PublishedAsync().ConfigureAwait(true)).Notes;
+    return !string.IsNullOrWhiteSpace(NotesMarkdown);
+  }
+
   /// <summary>Whether there is anything to <i>show</i> for <see cref="Notes"/>.</summary>
   public bool HasNotes => !string.IsNullOrWhiteSpace(Notes);
 

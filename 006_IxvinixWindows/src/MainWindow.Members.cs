@@ -1,0 +1,42 @@
+using Microsoft.UI.Dispatching;
+using Microsoft.UI.Xaml;
+using Microsoft.UI.Xaml.Controls;
+using Ixvinix.Windows.ViewModels;
+
+namespace Ixvinix.Windows;
+
+// What the shell's files call on the window and no file of the window held.
+public sealed partial class MainWindow
+{
+    /// <summary>How often the status ping goes out after the first one, sent at start.</summary>
+    private static readonly TimeSpan TelemetryInterval = TimeSpan.FromHours(1);
+
+    /// <summary>The width of the window's own small dialogs, the portion dialog among them.</summary>
+    private const double DialogWidth = 420;
+
+    /// <summary>Looks for a new version once an hour while the window is open.</summary>
+    private DispatcherQueueTimer? _updatePollTimer;
+
+    /// <summary>A run that ended failed is said in a toast, with what went wrong; the sync button
+    /// is the retry.</summary>
+    private void OnSyncFailed(object? sender, EventArgs e) =>
+        Toasts.Show(Shell.LastSyncMessage ?? Localization.Strings.T("The sync did not finish."), InfoBarSeverity.Error);
+
+    /// <summary>
+    /// Reloads a screen after a change, then says what was done: in the element of that name when
+    /// the view has one (a TextBlock), otherwise in a toast.
+    /// </summary>
+    private async Task RunBannerActionAsync(Func<Task> action, string elementName, string message)
+    {
+        await action();
+        if ((Content as FrameworkElement)?.FindName(elementName) is TextBlock banner) banner.Text = message;
+        else Toasts.Show(message);
+    }
+
+    /// <summary>Opens the shown sale's receipt page in the browser, where its print dialog also
+    /// saves it as a PDF.</summary>
+    private async Task OpenSaleReceiptPageAsync()
+    {
+        if (await History.ReceiptHtmlAsync() is { } page) await BrowserPage.OpenAsync(page, "receipt");
+    }
+}
