@@ -18,14 +18,14 @@ public sealed partial class MainWindow : Window
     {
         // Binding the automation name on the root Grid lets screen readers announce each row by
         // the member's name.
-        var root = Bind(new Grid(), AutomationProperties.NameProperty, "Name");
+        var root = BindItem(new Grid(), AutomationProperties.NameProperty, "Name");
         root.Children.Add(new StackPanel
         {
             Children =
             {
-                Bind(new TextBlock(), TextBlock.TextProperty, "Name"),
-                Bind(new TextBlock(), TextBlock.TextProperty, "PhoneText"),
-                Bind(new TextBlock(), TextBlock.TextProperty, "Points"),
+                BindItem(new TextBlock(), TextBlock.TextProperty, "Name"),
+                BindItem(new TextBlock(), TextBlock.TextProperty, "PhoneText"),
+                BindItem(new TextBlock(), TextBlock.TextProperty, "Points"),
             }
         });
         return root;
@@ -39,10 +39,10 @@ public sealed partial class MainWindow : Window
         {
             Children =
             {
-                Bind(new TextBlock(), TextBlock.TextProperty, "Amount"),
-                Bind(new TextBlock(), TextBlock.TextProperty, "Balance"),
-                Bind(new TextBlock(), TextBlock.TextProperty, "Label"),
-                Bind(new TextBlock(), TextBlock.TextProperty, "When"),
+                BindItem(new TextBlock(), TextBlock.TextProperty, "Amount"),
+                BindItem(new TextBlock(), TextBlock.TextProperty, "Balance"),
+                BindItem(new TextBlock(), TextBlock.TextProperty, "Label"),
+                BindItem(new TextBlock(), TextBlock.TextProperty, "When"),
             }
         });
         return root;
@@ -56,8 +56,8 @@ public sealed partial class MainWindow : Window
         {
             Children =
             {
-                Bind(new TextBlock(), TextBlock.TextProperty, "Label"),
-                Bind(new TextBlock(), TextBlock.TextProperty, "Amount"),
+                BindItem(new TextBlock(), TextBlock.TextProperty, "Label"),
+                BindItem(new TextBlock(), TextBlock.TextProperty, "Amount"),
             }
         });
         return root;
@@ -71,11 +71,11 @@ public sealed partial class MainWindow : Window
         {
             Children =
             {
-                Bind(new Border(), UIElement.VisibilityProperty, "IsOpen", BoolToVisibility),
-                Bind(new TextBlock(), UIElement.VisibilityProperty, "IsClosed", BoolToVisibility),
-                Bind(new TextBlock(), TextBlock.TextProperty, "Staff"),
-                Bind(new TextBlock(), TextBlock.TextProperty, "When"),
-                Bind(new TextBlock(), TextBlock.TextProperty, "Detail"),
+                BindItem(new Border(), UIElement.VisibilityProperty, "IsOpen", BoolToVisibility),
+                BindItem(new TextBlock(), UIElement.VisibilityProperty, "IsClosed", BoolToVisibility),
+                BindItem(new TextBlock(), TextBlock.TextProperty, "Staff"),
+                BindItem(new TextBlock(), TextBlock.TextProperty, "When"),
+                BindItem(new TextBlock(), TextBlock.TextProperty, "Detail"),
             }
         });
         return root;
@@ -85,15 +85,15 @@ public sealed partial class MainWindow : Window
     internal static FrameworkElement CreateExpenseCategoryRow()
     {
         // As with loyalty rows, the root's automation name comes from the category Name.
-        var root = Bind(new Grid(), AutomationProperties.NameProperty, "Name");
+        var root = BindItem(new Grid(), AutomationProperties.NameProperty, "Name");
         root.Children.Add(new StackPanel
         {
             Children =
             {
-                Bind(new TextBlock(), TextBlock.TextProperty, "Name"),
-                Bind(new TextBlock(), TextBlock.TextProperty, "DescriptionText"),
-                Bind(new TextBlock(), TextBlock.TextProperty, "CountText"),
-                Bind(new TextBlock(), TextBlock.TextProperty, "SpentText"),
+                BindItem(new TextBlock(), TextBlock.TextProperty, "Name"),
+                BindItem(new TextBlock(), TextBlock.TextProperty, "DescriptionText"),
+                BindItem(new TextBlock(), TextBlock.TextProperty, "CountText"),
+                BindItem(new TextBlock(), TextBlock.TextProperty, "SpentText"),
             }
         });
         return root;
@@ -111,7 +111,7 @@ public sealed partial class MainWindow : Window
     /// binding is OneTime: values are read once from the DataContext, so a later change to an item
     /// property does not refresh the row. The item itself has to be replaced.
     /// </summary>
-    private static T Bind<T>(T element, DependencyProperty property, string path, IValueConverter? converter = null)
+    private static T BindItem<T>(T element, DependencyProperty property, string path, IValueConverter? converter = null)
         where T : FrameworkElement
     {
         element.SetBinding(property, new Binding
@@ -121,21 +121,5 @@ public sealed partial class MainWindow : Window
             Converter = converter,
         });
         return element;
-    }
-
-    private sealed class BoolToVisibilityConverter : IValueConverter
-    {
-        /// <summary>
-        /// Only a boxed true gives Visible. False, null or any non-bool value collapses the
-        /// element.
-        /// </summary>
-        public object Convert(object value, Type targetType, object parameter, string language)
-            => value is true ? Visibility.Visible : Visibility.Collapsed;
-
-        /// <summary>
-        /// Gives true only for Visible. Collapsed and any other value give false.
-        /// </summary>
-        public object ConvertBack(object value, Type targetType, object parameter, string language)
-            => value is Visibility.Visible;
     }
 }

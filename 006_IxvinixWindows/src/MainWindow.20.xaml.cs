@@ -11,7 +11,6 @@ using Microsoft.UI.Xaml.Controls.Primitives;
 using Microsoft.UI.Xaml.Data;
 using Microsoft.UI.Xaml.Input;
 using Microsoft.UI.Xaml.Media;
-using Ixvinix.Application.DTOs;
 using Ixvinix.Windows.ViewModels;
 using WinRT.Interop;
 using WinRT;
@@ -20,10 +19,6 @@ namespace Ixvinix.Windows;
 
 public sealed partial class MainWindow : Microsoft.UI.Xaml.Window
 {
-    /// <summary>
-    /// These converters keep no state, so one instance serves every row.
-    /// </summary>
-    private static readonly IValueConverter VisibleWhenTrue = new VisibilityConverter();
     private static readonly IValueConverter ShortBrushWhenTrue = new ShortBrushConverter();
 
     // One line of the reorder list: the order tick, the product, its stock figure (coloured
@@ -176,21 +171,6 @@ public sealed partial class MainWindow : Microsoft.UI.Xaml.Window
         Mode = BindingMode.TwoWay,
         UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged
     };
-
-    private sealed class VisibilityConverter : IValueConverter
-    {
-        /// <summary>
-        /// Only a boxed true shows the element; false, null or any non-bool value collapses it.
-        /// </summary>
-        public object Convert(object value, Type targetType, object parameter, string language) =>
-            value is true ? Visibility.Visible : Visibility.Collapsed;
-
-        /// <summary>
-        /// Never used by the one-time bindings here, which do not write back to their source.
-        /// </summary>
-        public object ConvertBack(object value, Type targetType, object parameter, string language) =>
-            value is Visibility.Visible;
-    }
 
     private sealed class ShortBrushConverter : IValueConverter
     {

@@ -129,21 +129,4 @@ public sealed partial class MainWindow : Microsoft.UI.Xaml.Window
         };
         return root;
     }
-
-    private sealed class BoolToVisibilityConverter : IValueConverter
-    {
-        public object Convert(object value, Type targetType, object parameter, string language)
-        {
-            // Only a boxed true is Visible; false, null or any non-bool value collapses the
-            // element.
-            return value is true ? Visibility.Visible : Visibility.Collapsed;
-        }
-
-        public object ConvertBack(object value, Type targetType, object parameter, string language)
-        {
-            // Maps Visible back to true and every other value, including non-Visibility input, to
-            // false.
-            return value is Visibility visibility && visibility == Visibility.Visible;
-        }
-    }
 }

@@ -5,7 +5,6 @@ namespace Ixvinix.Windows;
 
 public sealed partial class MainWindow : Window
 {
-    private static Visibility ToVisibility(bool value) => value ? Visibility.Visible : Visibility.Collapsed;
 
     private void UpdateSigningInBindings(bool isSigningIn)
     {

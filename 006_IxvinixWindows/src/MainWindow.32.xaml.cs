@@ -29,7 +29,7 @@ public sealed partial class MainWindow : Window
         Bind(DeadStockList, ItemsControl.ItemsSourceProperty, "Reports.DeadStock");
         Bind(ProductReportList, ItemsControl.ItemsSourceProperty, "Reports.Products");
         Bind(PaymentsPanel, UIElement.VisibilityProperty, "Reports.ShowPayments", converter: VisibleWhenTrue);
-        Bind(CategoriesPanel, UIElement.VisibilityProperty, "Reports.ShowCategories", converter: VisibleWhenTrue);
+        Bind(ReportCategoriesPanel, UIElement.VisibilityProperty, "Reports.ShowCategories", converter: VisibleWhenTrue);
         Bind(ValuationPanel, UIElement.VisibilityProperty, "Reports.ShowValuation", converter: VisibleWhenTrue);
         Bind(ValuationDetailText, TextBlock.TextProperty, "Reports.ValuationDetail");
         Bind(ValuationAtRetailText, TextBlock.TextProperty, "Reports.ValuationAtRetail");

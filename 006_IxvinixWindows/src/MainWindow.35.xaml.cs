@@ -11,12 +11,6 @@ namespace Ixvinix.Windows;
 /// </summary>
 public sealed partial class MainWindow : Window
 {
-    /// <summary>
-    /// One shared converter serves every visibility binding; it keeps no state, so sharing it
-    /// across windows does no harm.
-    /// </summary>
-    private static readonly IValueConverter VisibleWhenTrue = new BoolToVisibilityConverter();
-
     private void BindPanels()
     {
         // Wallet (agency) shift panel
@@ -95,42 +89,5 @@ public sealed partial class MainWindow : Window
         Bind(ShiftHistoryStatusText, TextBlock.TextProperty, "ShiftHistory.StatusMessage");
         Bind(ShiftHistoryList, ItemsControl.ItemsSourceProperty, "ShiftHistory.Rows", BindingMode.OneTime);
         Bind(ShiftHistoryList, Selector.SelectedItemProperty, "ShiftHistory.Selected", BindingMode.TwoWay);
-    }
-
-    /// <summary>
-    /// Defaults to OneWay with no converter, which suits plain text and flag displays; input boxes
-    /// pass TwoWay.
-    /// </summary>
-    private void Bind(DependencyObject target, DependencyProperty property, string path,
-        BindingMode mode = BindingMode.OneWay, IValueConverter? converter = null)
-    {
-        // Source is the window itself, so every path starts at a property on this window
-        // ("Wakala.", "Notifications.", "Loyalty.", "ShiftHistory."); renaming one of those
-        // properties silently breaks every binding under it, since a bad path fails without an
-        // exception.
-        BindingOperations.SetBinding(target, property, new Binding
-        {
-            Source = this,
-            Path = new PropertyPath(path),
-            Mode = mode,
-            Converter = converter,
-        });
-    }
-
-    private sealed class BoolToVisibilityConverter : IValueConverter
-    {
-        /// <summary>
-        /// Only a boxed true shows the element; false, null or any non-bool value collapses it, so
-        /// a path that does not resolve hides the panel instead of showing it.
-        /// </summary>
-        public object Convert(object value, Type targetType, object parameter, string language) =>
-            value is true ? Visibility.Visible : Visibility.Collapsed;
-
-        /// <summary>
-        /// ConvertBack only comes into play for two-way bindings; every use here is one-way, so it
-        /// never runs.
-        /// </summary>
-        public object ConvertBack(object value, Type targetType, object parameter, string language) =>
-            value is Visibility.Visible;
     }
 }

@@ -5,21 +5,13 @@ using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Data;
 using Microsoft.UI.Xaml.Navigation;
 using Ixvinix.Application.Catalog;
-using Ixvinix.Windows.Services;
 using Ixvinix.Windows.ViewModels;
-using Ixvinix.Windows.Views;
 using Windows.ApplicationModel.DataTransfer;
 
 namespace Ixvinix.Windows;
 
 public sealed partial class MainWindow : Window
 {
-    /// <summary>
-    /// One shared converter instance serves every visibility binding in the window; it keeps no
-    /// state, so sharing it across views is harmless.
-    /// </summary>
-    private static readonly IValueConverter VisibleWhenTrue = new BoolToVisibilityConverter();
-
     private StackPanel BuildStockCountsView()
     {
         var listPanel = new StackPanel();
@@ -265,23 +257,5 @@ public sealed partial class MainWindow : Window
             Mode = mode,
             Converter = converter
         });
-    }
-
-    private sealed class BoolToVisibilityConverter : IValueConverter
-    {
-        /// <summary>
-        /// Only a boxed true maps to Visible; false, null or any non-bool value collapses the
-        /// element, so a binding to a missing or misspelled property hides the element rather than
-        /// showing it.
-        /// </summary>
-        public object Convert(object value, Type targetType, object parameter, string language) =>
-            value is true ? Visibility.Visible : Visibility.Collapsed;
-
-        /// <summary>
-        /// Only used by two-way bindings; every visibility binding here is one-way, so this
-        /// direction is never exercised by the shown views.
-        /// </summary>
-        public object ConvertBack(object value, Type targetType, object parameter, string language) =>
-            value is Visibility visibility && visibility == Visibility.Visible;
     }
 }

@@ -6,16 +6,11 @@ using Microsoft.UI.Xaml.Media;
 using Microsoft.UI.Xaml.Media.Animation;
 using Microsoft.UI.Xaml.Media.Imaging;
 using Ixvinix.Application.Catalog;
-using Ixvinix.Application.Customers;
 using Ixvinix.Application.Expenses;
-using Ixvinix.Application.Purchases;
-using Ixvinix.Application.Receipts;
 using Ixvinix.Application.Reporting;
 using Ixvinix.Application.Sales;
 using Ixvinix.Hardware;
-using Ixvinix.Windows.Services;
 using Ixvinix.Windows.ViewModels;
-using Ixvinix.Windows.Views;
 using WinRT.Interop;
 
 namespace Ixvinix.Windows;
