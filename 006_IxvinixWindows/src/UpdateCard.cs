@@ -6,9 +6,9 @@ using Ixvinix.Windows.ViewModels;
 namespace Ixvinix.Windows;
 
 /// <summary>
-/// The update banner: what <see cref="UpdatesViewModel"/> has found, with Restart and Later.
-/// <see cref="LoadAsync"/> looks again; a look the owner did not ask for (<see cref="Manual"/>
-/// false) raises a toast when it turns up a release.
+/// The update card: the version this till runs, what the last look for a release found, and a
+/// button to look again. <see cref="LoadAsync"/> looks; a look the owner did not ask for
+/// (<see cref="Manual"/> false) raises a toast when it turns up a release.
 /// </summary>
 public sealed partial class UpdateCard : UserControl
 {
@@ -20,22 +20,17 @@ public sealed partial class UpdateCard : UserControl
         _updates = updates;
         _toasts = toasts;
         var message = new TextBlock { TextWrapping = TextWrapping.Wrap };
-        Bind(message, TextBlock.TextProperty, nameof(UpdatesViewModel.Message));
-        var notes = new TextBlock { TextWrapping = TextWrapping.Wrap };
-        Bind(notes, TextBlock.TextProperty, nameof(UpdatesViewModel.Notes));
-        var restart = new Button { Content = Localization.Strings.T("Restart to update"), Command = updates.RestartToUpdateCommand };
-        Bind(restart, IsEnabledProperty, nameof(UpdatesViewModel.CanRestart));
-        var later = new Button { Content = Localization.Strings.T("Later"), Command = updates.LaterCommand };
-        Bind(later, IsEnabledProperty, nameof(UpdatesViewModel.CanPutOff));
-        var check = new Button { Content = Localization.Strings.T("Check for updates") };
-        check.Click += async (_, _) => { Manual = true; await LoadAsync(); };
+        message.SetBinding(TextBlock.TextProperty, new Binding { Path = new PropertyPath(nameof(UpdatesViewModel.Message)), Source = updates });
+        var check = new Button { Content = "Check for updates" };
+        check.Click += async (_, _) =>
+        {
+            Manual = true;
+            await LoadAsync();
+        };
         Content = new StackPanel
         {
-            Children =
-            {
-                message, notes,
-                new StackPanel { Orientation = Orientation.Horizontal, Children = { restart, later, check } }
-            }
+            Spacing = 6,
+            Children = { new TextBlock { Text = UpdatesViewModel.CurrentVersion }, message, check },
         };
     }
 
@@ -50,7 +45,4 @@ public sealed partial class UpdateCard : UserControl
         if (!Manual && _updates.IsReady && !wasReady)
             _toasts.Show(_updates.Message, InfoBarSeverity.Informational);
     }
-
-    private void Bind(FrameworkElement element, DependencyProperty property, string path)
-        => element.SetBinding(property, new Binding { Path = new PropertyPath(path), Source = _updates });
 }
