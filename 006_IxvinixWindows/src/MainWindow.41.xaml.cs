@@ -7,7 +7,6 @@ using Microsoft.UI.Xaml.Media.Animation;
 using Microsoft.UI.Xaml.Media.Imaging;
 using Ixvinix.Application.Catalog;
 using Ixvinix.Application.Expenses;
-using Ixvinix.Application.Reporting;
 using Ixvinix.Application.Sales;
 using Ixvinix.Hardware;
 using Ixvinix.Windows.ViewModels;

@@ -23,14 +23,14 @@ public sealed partial class MainWindow
         Toasts.Show(Shell.LastSyncMessage ?? Localization.Strings.T("The sync did not finish."), InfoBarSeverity.Error);
 
     /// <summary>
-    /// Reloads a screen after a change, then says what was done: in the element of that name when
-    /// the view has one (a TextBlock), otherwise in a toast.
+    /// Reloads a screen after a change, brings the screen's status line (the element of that name)
+    /// into view and says what was done in a toast.
     /// </summary>
     private async Task RunBannerActionAsync(Func<Task> action, string elementName, string message)
     {
         await action();
-        if ((Content as FrameworkElement)?.FindName(elementName) is TextBlock banner) banner.Text = message;
-        else Toasts.Show(message);
+        ((Content as FrameworkElement)?.FindName(elementName) as UIElement)?.StartBringIntoView();
+        Toasts.Show(message);
     }
 
     /// <summary>Opens the shown sale's receipt page in the browser, where its print dialog also
