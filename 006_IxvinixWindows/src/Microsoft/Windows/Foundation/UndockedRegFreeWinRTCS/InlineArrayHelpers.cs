@@ -1,8 +1,8 @@
 namespace Microsoft.Windows.Foundation.UndockedRegFreeWinRTCS;
 
 using System;
-using System.Runtime.CompilerServices;
-using System.Runtime.InteropServices;
+using global::System.Runtime.CompilerServices;
+using global::System.Runtime.InteropServices;
 
 /// <summary>
 /// A set of APIs for working with well-known <see langword="struct"/>s.

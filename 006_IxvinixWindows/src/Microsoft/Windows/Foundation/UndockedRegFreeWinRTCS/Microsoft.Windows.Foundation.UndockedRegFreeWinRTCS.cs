@@ -1,6 +1,6 @@
 namespace Microsoft.Windows.Foundation.UndockedRegFreeWinRTCS;
 
-using System.Runtime.InteropServices;
+using global::System.Runtime.InteropServices;
 
 /// <summary>
 /// ExactSpelling means the export is looked up only under this exact name.

@@ -15,7 +15,9 @@ namespace Microsoft.Windows.ApplicationModel.WindowsAppRuntime.Common
         internal static unsafe void InitializeWindowsAppSDK()
         {
             // Call the auto-generated initializer from Microsoft.Windows.Foundation.UndockedRegFreeWinRTCS
+#if MICROSOFT_WINDOWSAPPSDK_AUTOINITIALIZE_UNDOCKEDREGFREEWINRT
             global::Microsoft.Windows.Foundation.UndockedRegFreeWinRTCS.AutoInitialize.AccessWindowsAppSDK();
+#endif
         }
     }
 }
@@ -31,11 +33,11 @@ namespace Microsoft.Windows.Foundation.UndockedRegFreeWinRTCS
         internal static unsafe void AccessWindowsAppSDK()
         {
             // Tell the native code where the Windows App Runtime binaries live: our own base directory.
-            System.Environment.SetEnvironmentVariable("MICROSOFT_WINDOWSAPPRUNTIME_BASE_DIRECTORY", AppContext.BaseDirectory);
+            global::System.Environment.SetEnvironmentVariable("MICROSOFT_WINDOWSAPPRUNTIME_BASE_DIRECTORY", AppContext.BaseDirectory);
 
             // Also pass the current process ID, so that a value inherited from a parent process can be told apart
             // from one set by this process.
-            System.Environment.SetEnvironmentVariable("MICROSOFT_WINDOWSAPPRUNTIME_BASE_DIRECTORY_PID", Environment.ProcessId.ToString(CultureInfo.InvariantCulture));
+            global::System.Environment.SetEnvironmentVariable("MICROSOFT_WINDOWSAPPRUNTIME_BASE_DIRECTORY_PID", Environment.ProcessId.ToString(CultureInfo.InvariantCulture));
 
             // Make sure the library is loaded
             NativeMethods.WindowsAppRuntime_EnsureIsLoaded();
