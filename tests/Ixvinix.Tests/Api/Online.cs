@@ -6,6 +6,7 @@ using Ixvinix.Domain.Pricing;
 using Ixvinix.Sync.Engine;
 using Ixvinix.Tests.Infrastructure;
 using IxvinixApi;
+using Microsoft.Extensions.DependencyInjection;
 
 namespace Ixvinix.Tests.Api;
 
@@ -19,18 +20,22 @@ internal static class Online
         new Dictionary<string, object> { ["reports"] = "premium", ["stock_transfer"] = true };
 
     /// <summary>Creates the business on the till, registers it with the code the stand-in sent, and signs in.</summary>
-    public static async Task<LocalCompanyShop> RegisterAsync(InfrastructureHost till, StandIn api, string email)
+    public static Task<LocalCompanyShop> RegisterAsync(InfrastructureHost till, StandIn api, string email) =>
+        RegisterAsync(till.Services, api, email);
+
+    /// <inheritdoc cref="RegisterAsync(InfrastructureHost, StandIn, string)"/>
+    public static async Task<LocalCompanyShop> RegisterAsync(IServiceProvider till, StandIn api, string email)
     {
-        var business = await till.Get<ILocalBusiness>().CreateAsync(new NewBusiness
+        var business = await till.GetRequiredService<ILocalBusiness>().CreateAsync(new NewBusiness
         {
             CompanyName = "Duka la Asha", BusinessType = "retail", ShopName = "Kariakoo", Location = "Dar es Salaam",
         });
-        var registration = till.Get<IRegistration>();
+        var registration = till.GetRequiredService<IRegistration>();
         var registered = await registration.RegisterAsync("Asha Mushi", email, "0712000000", Password, business);
         Assert.True(registered.Succeeded, registered.Error);
         var verified = await registration.VerifyEmailAsync(email, api.State.VerificationCode(email)!);
         Assert.True(verified.Succeeded, verified.Error);
-        var signedIn = await till.Get<ISessionService>().SignInAsync(email, Password);
+        var signedIn = await till.GetRequiredService<ISessionService>().SignInAsync(email, Password);
         Assert.True(signedIn.Succeeded, signedIn.Message);
         return business;
     }
