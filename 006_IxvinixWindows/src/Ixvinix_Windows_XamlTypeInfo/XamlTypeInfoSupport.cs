@@ -34,21 +34,8 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
 
         public global::Microsoft.UI.Xaml.Markup.IXamlType? GetXamlTypeByType(global::System.Type type)
         {
-            global::Microsoft.UI.Xaml.Markup.IXamlType? xamlType;
-            lock (_xamlTypeCacheByType)
-            {
-                if (_xamlTypeCacheByType.TryGetValue(type, out xamlType))
-                {
-                    return xamlType;
-                }
-                int typeIndex = LookupTypeIndexByType(type);
-                xamlType = typeIndex != -1 ? CreateXamlType(typeIndex) : CheckOtherMetadataProvidersForType(type);
-                if (xamlType != null)
-                {
-                    _xamlTypeCacheByType.Add(type, xamlType);
-                }
-            }
-            return xamlType;
+            int typeIndex = LookupTypeIndexByType(type);
+            return typeIndex != -1 ? GetXamlTypeByName(_typeNameTable![typeIndex]) : Cached(_xamlTypeCacheByType, type, CheckOtherMetadataProvidersForType);
         }
 
         public global::Microsoft.UI.Xaml.Markup.IXamlType? GetXamlTypeByName(string? typeName)
@@ -57,49 +44,38 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
             {
                 return null;
             }
-            global::Microsoft.UI.Xaml.Markup.IXamlType? xamlType;
-            lock (_xamlTypeCacheByName)
+            return Cached(_xamlTypeCacheByName, typeName, name =>
             {
-                if (_xamlTypeCacheByName.TryGetValue(typeName, out xamlType))
-                {
-                    return xamlType;
-                }
-                int typeIndex = LookupTypeIndexByName(typeName);
-                xamlType = typeIndex != -1 ? CreateXamlType(typeIndex) : CheckOtherMetadataProvidersForName(typeName);
-                if (xamlType != null)
-                {
-                    _xamlTypeCacheByName.Add(typeName, xamlType);
-                }
-            }
-            return xamlType;
+                int typeIndex = LookupTypeIndexByName(name);
+                return typeIndex != -1 ? CreateXamlType(typeIndex) : CheckOtherMetadataProvidersForName(name);
+            });
         }
 
-        public global::Microsoft.UI.Xaml.Markup.IXamlMember? GetMemberByLongName(string? longMemberName)
+        public global::Microsoft.UI.Xaml.Markup.IXamlMember? GetMemberByLongName(string? longMemberName) =>
+            string.IsNullOrEmpty(longMemberName) ? null : Cached(_xamlMembers, longMemberName, CreateXamlMember);
+
+        /// <summary>
+        /// Finds an entry in a cache, creating and keeping it the first time; a key that nothing
+        /// describes is not kept, so it is asked again next time.
+        /// </summary>
+        private static TValue? Cached<TKey, TValue>(global::System.Collections.Generic.Dictionary<TKey, TValue> cache, TKey key, global::System.Func<TKey, TValue?> create)
+            where TKey : notnull
+            where TValue : class
         {
-            if (string.IsNullOrEmpty(longMemberName))
+            lock (cache)
             {
-                return null;
-            }
-            global::Microsoft.UI.Xaml.Markup.IXamlMember? xamlMember;
-            lock (_xamlMembers)
-            {
-                if (_xamlMembers.TryGetValue(longMemberName, out xamlMember))
+                if (!cache.TryGetValue(key, out TValue? value) && (value = create(key)) != null)
                 {
-                    return xamlMember;
+                    cache.Add(key, value);
                 }
-                xamlMember = CreateXamlMember(longMemberName);
-                if (xamlMember != null)
-                {
-                    _xamlMembers.Add(longMemberName, xamlMember);
-                }
+                return value;
             }
-            return xamlMember;
         }
 
         [global::System.Diagnostics.CodeAnalysis.MemberNotNull(nameof(_typeNameTable), nameof(_typeTable))]
         private void InitTypeTables()
         {
-            _typeNameTable = new string[120];
+            _typeNameTable = new string[121];
             _typeNameTable[0] = "Microsoft.UI.Xaml.Controls.XamlControlsResources";
             _typeNameTable[1] = "Windows.UI.Color";
             _typeNameTable[2] = "Microsoft.UI.Xaml.Controls.NavigationView";
@@ -121,107 +97,108 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
             _typeNameTable[18] = "System.Collections.Generic.IList`1<Microsoft.UI.Xaml.Controls.TreeViewNode>";
             _typeNameTable[19] = "CommunityToolkit.Mvvm.ComponentModel.ObservableObject";
             _typeNameTable[20] = "Ixvinix.Windows.ViewModels.Toasts";
-            _typeNameTable[21] = "Microsoft.UI.Xaml.Controls.NavigationViewBackButtonVisible";
-            _typeNameTable[22] = "Microsoft.UI.Xaml.Controls.NavigationViewPaneDisplayMode";
-            _typeNameTable[23] = "Microsoft.UI.Xaml.Controls.NavigationViewDisplayMode";
-            _typeNameTable[24] = "Microsoft.UI.Xaml.Controls.NavigationViewOverflowLabelMode";
-            _typeNameTable[25] = "Microsoft.UI.Xaml.Controls.NavigationViewSelectionFollowsFocus";
-            _typeNameTable[26] = "Microsoft.UI.Xaml.Controls.NavigationViewShoulderNavigationEnabled";
-            _typeNameTable[27] = "Microsoft.UI.Xaml.Controls.InfoBarSeverity";
-            _typeNameTable[28] = "Microsoft.UI.Xaml.Controls.UniformGridLayoutItemsStretch";
-            _typeNameTable[29] = "Microsoft.UI.Xaml.Controls.UniformGridLayoutItemsJustification";
-            _typeNameTable[30] = "Microsoft.UI.Xaml.Controls.IndexBasedLayoutOrientation";
-            _typeNameTable[31] = "Microsoft.UI.Xaml.Controls.ExpandDirection";
-            _typeNameTable[32] = "Microsoft.UI.Xaml.Controls.NumberBoxSpinButtonPlacementMode";
-            _typeNameTable[33] = "Microsoft.UI.Xaml.Controls.NumberBoxValidationMode";
-            _typeNameTable[34] = "Ixvinix.Windows.ViewModels.Access";
-            _typeNameTable[35] = "Ixvinix.Windows.ViewModels.AccountViewModel";
-            _typeNameTable[36] = "Ixvinix.Windows.ViewModels.BackupViewModel";
-            _typeNameTable[37] = "Ixvinix.Windows.ViewModels.BarcodeLabelsViewModel";
-            _typeNameTable[38] = "Ixvinix.Windows.ViewModels.CatalogueViewModel";
-            _typeNameTable[39] = "Ixvinix.Windows.ViewModels.CategoriesViewModel";
-            _typeNameTable[40] = "Ixvinix.Windows.ViewModels.CustomersViewModel";
-            _typeNameTable[41] = "Ixvinix.Windows.ViewModels.DashboardViewModel";
-            _typeNameTable[42] = "Ixvinix.Windows.ViewModels.DebtsViewModel";
-            _typeNameTable[43] = "Ixvinix.Windows.ViewModels.DevicesViewModel";
-            _typeNameTable[44] = "Ixvinix.Windows.ViewModels.ExpenseCategoriesViewModel";
-            _typeNameTable[45] = "Ixvinix.Windows.ViewModels.ExpensesViewModel";
-            _typeNameTable[46] = "Ixvinix.Windows.ViewModels.InventoryViewModel";
-            _typeNameTable[47] = "Ixvinix.Windows.ViewModels.LoginViewModel";
-            _typeNameTable[48] = "Ixvinix.Windows.ViewModels.LoyaltyViewModel";
-            _typeNameTable[49] = "Ixvinix.Windows.ViewModels.NotificationsViewModel";
-            _typeNameTable[50] = "Ixvinix.Windows.ViewModels.PaymentMethodsViewModel";
-            _typeNameTable[51] = "Ixvinix.Windows.ViewModels.PlansViewModel";
-            _typeNameTable[52] = "Ixvinix.Windows.ViewModels.ProductEditorViewModel";
-            _typeNameTable[53] = "Ixvinix.Windows.ViewModels.ProductImportViewModel";
-            _typeNameTable[54] = "Ixvinix.Windows.ViewModels.PurchaseReturnsViewModel";
-            _typeNameTable[55] = "Ixvinix.Windows.ViewModels.PurchasesViewModel";
-            _typeNameTable[56] = "Ixvinix.Windows.ViewModels.QuotationsViewModel";
-            _typeNameTable[57] = "Ixvinix.Windows.ViewModels.ReorderViewModel";
-            _typeNameTable[58] = "Ixvinix.Windows.ViewModels.ReportsViewModel";
-            _typeNameTable[59] = "Ixvinix.Windows.ViewModels.ReturnsViewModel";
-            _typeNameTable[60] = "Ixvinix.Windows.ViewModels.SaleHistoryViewModel";
-            _typeNameTable[61] = "Ixvinix.Windows.ViewModels.SellViewModel";
-            _typeNameTable[62] = "Ixvinix.Windows.ViewModels.SettingsViewModel";
-            _typeNameTable[63] = "Ixvinix.Windows.ViewModels.ShellViewModel";
-            _typeNameTable[64] = "Ixvinix.Windows.ViewModels.ShiftHistoryViewModel";
-            _typeNameTable[65] = "Ixvinix.Windows.ViewModels.ShiftViewModel";
-            _typeNameTable[66] = "Ixvinix.Windows.ViewModels.ShopsViewModel";
-            _typeNameTable[67] = "Ixvinix.Windows.ViewModels.StockAdjustmentsViewModel";
-            _typeNameTable[68] = "Ixvinix.Windows.ViewModels.StockCountsViewModel";
-            _typeNameTable[69] = "Ixvinix.Windows.ViewModels.SuppliersViewModel";
-            _typeNameTable[70] = "Ixvinix.Windows.ViewModels.TaxesViewModel";
-            _typeNameTable[71] = "Ixvinix.Windows.ViewModels.TransfersViewModel";
-            _typeNameTable[72] = "Ixvinix.Windows.ViewModels.TrashViewModel";
-            _typeNameTable[73] = "Ixvinix.Windows.ViewModels.UnitsViewModel";
-            _typeNameTable[74] = "Ixvinix.Windows.ViewModels.UpdatesViewModel";
-            _typeNameTable[75] = "Ixvinix.Windows.ViewModels.WakalaViewModel";
-            _typeNameTable[76] = "Ixvinix.Windows.ViewModels.WelcomeViewModel";
-            _typeNameTable[77] = "Object";
-            _typeNameTable[78] = "Boolean";
-            _typeNameTable[79] = "Byte";
-            _typeNameTable[80] = "Double";
-            _typeNameTable[81] = "Int32";
-            _typeNameTable[82] = "String";
-            _typeNameTable[83] = "System.ValueType";
-            _typeNameTable[84] = "System.Enum";
-            _typeNameTable[85] = "Microsoft.UI.Xaml.DependencyObject";
-            _typeNameTable[86] = "Microsoft.UI.Xaml.UIElement";
-            _typeNameTable[87] = "Microsoft.UI.Xaml.FrameworkElement";
-            _typeNameTable[88] = "Microsoft.UI.Xaml.ResourceDictionary";
-            _typeNameTable[89] = "Microsoft.UI.Xaml.Window";
-            _typeNameTable[90] = "Microsoft.UI.Xaml.DataTemplate";
-            _typeNameTable[91] = "Microsoft.UI.Xaml.Style";
-            _typeNameTable[92] = "Microsoft.UI.Xaml.TextReadingOrder";
-            _typeNameTable[93] = "Microsoft.UI.Xaml.Media.Brush";
-            _typeNameTable[94] = "Microsoft.UI.Xaml.Media.SolidColorBrush";
-            _typeNameTable[95] = "Microsoft.UI.Xaml.Media.ImageSource";
-            _typeNameTable[96] = "Microsoft.UI.Xaml.Controls.Control";
-            _typeNameTable[97] = "Microsoft.UI.Xaml.Controls.ContentControl";
-            _typeNameTable[98] = "Microsoft.UI.Xaml.Controls.Primitives.RangeBase";
-            _typeNameTable[99] = "Microsoft.UI.Xaml.Controls.Primitives.ButtonBase";
-            _typeNameTable[100] = "Microsoft.UI.Xaml.Controls.Primitives.FlyoutBase";
-            _typeNameTable[101] = "Microsoft.UI.Xaml.Controls.VirtualizingLayout";
-            _typeNameTable[102] = "Microsoft.UI.Xaml.Controls.AutoSuggestBox";
-            _typeNameTable[103] = "Microsoft.UI.Xaml.Controls.DataTemplateSelector";
-            _typeNameTable[104] = "Microsoft.UI.Xaml.Controls.StyleSelector";
-            _typeNameTable[105] = "Microsoft.UI.Xaml.Controls.IconElement";
-            _typeNameTable[106] = "Microsoft.UI.Xaml.Controls.IconSource";
-            _typeNameTable[107] = "Microsoft.UI.Xaml.Controls.Orientation";
-            _typeNameTable[108] = "Microsoft.UI.Xaml.Controls.InfoBadge";
-            _typeNameTable[109] = "Microsoft.UI.Xaml.Controls.ItemsSourceView";
-            _typeNameTable[110] = "Microsoft.UI.Xaml.Controls.ItemCollectionTransitionProvider";
-            _typeNameTable[111] = "Microsoft.UI.Xaml.Controls.NavigationViewTemplateSettings";
-            _typeNameTable[112] = "Microsoft.UI.Xaml.Controls.InfoBarTemplateSettings";
-            _typeNameTable[113] = "Microsoft.UI.Xaml.Controls.ProgressBarTemplateSettings";
-            _typeNameTable[114] = "Microsoft.UI.Xaml.Controls.PersonPictureTemplateSettings";
-            _typeNameTable[115] = "Microsoft.UI.Xaml.Controls.ExpanderTemplateSettings";
-            _typeNameTable[116] = "Microsoft.UI.Xaml.Controls.ProgressRingTemplateSettings";
-            _typeNameTable[117] = "System.Windows.Input.ICommand";
-            _typeNameTable[118] = "Windows.ApplicationModel.Contacts.Contact";
-            _typeNameTable[119] = "Windows.Globalization.NumberFormatting.INumberFormatter2";
+            _typeNameTable[21] = "Ixvinix.Windows.ShortBrushConverter";
+            _typeNameTable[22] = "Microsoft.UI.Xaml.Controls.NavigationViewBackButtonVisible";
+            _typeNameTable[23] = "Microsoft.UI.Xaml.Controls.NavigationViewPaneDisplayMode";
+            _typeNameTable[24] = "Microsoft.UI.Xaml.Controls.NavigationViewDisplayMode";
+            _typeNameTable[25] = "Microsoft.UI.Xaml.Controls.NavigationViewOverflowLabelMode";
+            _typeNameTable[26] = "Microsoft.UI.Xaml.Controls.NavigationViewSelectionFollowsFocus";
+            _typeNameTable[27] = "Microsoft.UI.Xaml.Controls.NavigationViewShoulderNavigationEnabled";
+            _typeNameTable[28] = "Microsoft.UI.Xaml.Controls.InfoBarSeverity";
+            _typeNameTable[29] = "Microsoft.UI.Xaml.Controls.UniformGridLayoutItemsStretch";
+            _typeNameTable[30] = "Microsoft.UI.Xaml.Controls.UniformGridLayoutItemsJustification";
+            _typeNameTable[31] = "Microsoft.UI.Xaml.Controls.IndexBasedLayoutOrientation";
+            _typeNameTable[32] = "Microsoft.UI.Xaml.Controls.ExpandDirection";
+            _typeNameTable[33] = "Microsoft.UI.Xaml.Controls.NumberBoxSpinButtonPlacementMode";
+            _typeNameTable[34] = "Microsoft.UI.Xaml.Controls.NumberBoxValidationMode";
+            _typeNameTable[35] = "Ixvinix.Windows.ViewModels.Access";
+            _typeNameTable[36] = "Ixvinix.Windows.ViewModels.AccountViewModel";
+            _typeNameTable[37] = "Ixvinix.Windows.ViewModels.BackupViewModel";
+            _typeNameTable[38] = "Ixvinix.Windows.ViewModels.BarcodeLabelsViewModel";
+            _typeNameTable[39] = "Ixvinix.Windows.ViewModels.CatalogueViewModel";
+            _typeNameTable[40] = "Ixvinix.Windows.ViewModels.CategoriesViewModel";
+            _typeNameTable[41] = "Ixvinix.Windows.ViewModels.CustomersViewModel";
+            _typeNameTable[42] = "Ixvinix.Windows.ViewModels.DashboardViewModel";
+            _typeNameTable[43] = "Ixvinix.Windows.ViewModels.DebtsViewModel";
+            _typeNameTable[44] = "Ixvinix.Windows.ViewModels.DevicesViewModel";
+            _typeNameTable[45] = "Ixvinix.Windows.ViewModels.ExpenseCategoriesViewModel";
+            _typeNameTable[46] = "Ixvinix.Windows.ViewModels.ExpensesViewModel";
+            _typeNameTable[47] = "Ixvinix.Windows.ViewModels.InventoryViewModel";
+            _typeNameTable[48] = "Ixvinix.Windows.ViewModels.LoginViewModel";
+            _typeNameTable[49] = "Ixvinix.Windows.ViewModels.LoyaltyViewModel";
+            _typeNameTable[50] = "Ixvinix.Windows.ViewModels.NotificationsViewModel";
+            _typeNameTable[51] = "Ixvinix.Windows.ViewModels.PaymentMethodsViewModel";
+            _typeNameTable[52] = "Ixvinix.Windows.ViewModels.PlansViewModel";
+            _typeNameTable[53] = "Ixvinix.Windows.ViewModels.ProductEditorViewModel";
+            _typeNameTable[54] = "Ixvinix.Windows.ViewModels.ProductImportViewModel";
+            _typeNameTable[55] = "Ixvinix.Windows.ViewModels.PurchaseReturnsViewModel";
+            _typeNameTable[56] = "Ixvinix.Windows.ViewModels.PurchasesViewModel";
+            _typeNameTable[57] = "Ixvinix.Windows.ViewModels.QuotationsViewModel";
+            _typeNameTable[58] = "Ixvinix.Windows.ViewModels.ReorderViewModel";
+            _typeNameTable[59] = "Ixvinix.Windows.ViewModels.ReportsViewModel";
+            _typeNameTable[60] = "Ixvinix.Windows.ViewModels.ReturnsViewModel";
+            _typeNameTable[61] = "Ixvinix.Windows.ViewModels.SaleHistoryViewModel";
+            _typeNameTable[62] = "Ixvinix.Windows.ViewModels.SellViewModel";
+            _typeNameTable[63] = "Ixvinix.Windows.ViewModels.SettingsViewModel";
+            _typeNameTable[64] = "Ixvinix.Windows.ViewModels.ShellViewModel";
+            _typeNameTable[65] = "Ixvinix.Windows.ViewModels.ShiftHistoryViewModel";
+            _typeNameTable[66] = "Ixvinix.Windows.ViewModels.ShiftViewModel";
+            _typeNameTable[67] = "Ixvinix.Windows.ViewModels.ShopsViewModel";
+            _typeNameTable[68] = "Ixvinix.Windows.ViewModels.StockAdjustmentsViewModel";
+            _typeNameTable[69] = "Ixvinix.Windows.ViewModels.StockCountsViewModel";
+            _typeNameTable[70] = "Ixvinix.Windows.ViewModels.SuppliersViewModel";
+            _typeNameTable[71] = "Ixvinix.Windows.ViewModels.TaxesViewModel";
+            _typeNameTable[72] = "Ixvinix.Windows.ViewModels.TransfersViewModel";
+            _typeNameTable[73] = "Ixvinix.Windows.ViewModels.TrashViewModel";
+            _typeNameTable[74] = "Ixvinix.Windows.ViewModels.UnitsViewModel";
+            _typeNameTable[75] = "Ixvinix.Windows.ViewModels.UpdatesViewModel";
+            _typeNameTable[76] = "Ixvinix.Windows.ViewModels.WakalaViewModel";
+            _typeNameTable[77] = "Ixvinix.Windows.ViewModels.WelcomeViewModel";
+            _typeNameTable[78] = "Object";
+            _typeNameTable[79] = "Boolean";
+            _typeNameTable[80] = "Byte";
+            _typeNameTable[81] = "Double";
+            _typeNameTable[82] = "Int32";
+            _typeNameTable[83] = "String";
+            _typeNameTable[84] = "System.ValueType";
+            _typeNameTable[85] = "System.Enum";
+            _typeNameTable[86] = "Microsoft.UI.Xaml.DependencyObject";
+            _typeNameTable[87] = "Microsoft.UI.Xaml.UIElement";
+            _typeNameTable[88] = "Microsoft.UI.Xaml.FrameworkElement";
+            _typeNameTable[89] = "Microsoft.UI.Xaml.ResourceDictionary";
+            _typeNameTable[90] = "Microsoft.UI.Xaml.Window";
+            _typeNameTable[91] = "Microsoft.UI.Xaml.DataTemplate";
+            _typeNameTable[92] = "Microsoft.UI.Xaml.Style";
+            _typeNameTable[93] = "Microsoft.UI.Xaml.TextReadingOrder";
+            _typeNameTable[94] = "Microsoft.UI.Xaml.Media.Brush";
+            _typeNameTable[95] = "Microsoft.UI.Xaml.Media.SolidColorBrush";
+            _typeNameTable[96] = "Microsoft.UI.Xaml.Media.ImageSource";
+            _typeNameTable[97] = "Microsoft.UI.Xaml.Controls.Control";
+            _typeNameTable[98] = "Microsoft.UI.Xaml.Controls.ContentControl";
+            _typeNameTable[99] = "Microsoft.UI.Xaml.Controls.Primitives.RangeBase";
+            _typeNameTable[100] = "Microsoft.UI.Xaml.Controls.Primitives.ButtonBase";
+            _typeNameTable[101] = "Microsoft.UI.Xaml.Controls.Primitives.FlyoutBase";
+            _typeNameTable[102] = "Microsoft.UI.Xaml.Controls.VirtualizingLayout";
+            _typeNameTable[103] = "Microsoft.UI.Xaml.Controls.AutoSuggestBox";
+            _typeNameTable[104] = "Microsoft.UI.Xaml.Controls.DataTemplateSelector";
+            _typeNameTable[105] = "Microsoft.UI.Xaml.Controls.StyleSelector";
+            _typeNameTable[106] = "Microsoft.UI.Xaml.Controls.IconElement";
+            _typeNameTable[107] = "Microsoft.UI.Xaml.Controls.IconSource";
+            _typeNameTable[108] = "Microsoft.UI.Xaml.Controls.Orientation";
+            _typeNameTable[109] = "Microsoft.UI.Xaml.Controls.InfoBadge";
+            _typeNameTable[110] = "Microsoft.UI.Xaml.Controls.ItemsSourceView";
+            _typeNameTable[111] = "Microsoft.UI.Xaml.Controls.ItemCollectionTransitionProvider";
+            _typeNameTable[112] = "Microsoft.UI.Xaml.Controls.NavigationViewTemplateSettings";
+            _typeNameTable[113] = "Microsoft.UI.Xaml.Controls.InfoBarTemplateSettings";
+            _typeNameTable[114] = "Microsoft.UI.Xaml.Controls.ProgressBarTemplateSettings";
+            _typeNameTable[115] = "Microsoft.UI.Xaml.Controls.PersonPictureTemplateSettings";
+            _typeNameTable[116] = "Microsoft.UI.Xaml.Controls.ExpanderTemplateSettings";
+            _typeNameTable[117] = "Microsoft.UI.Xaml.Controls.ProgressRingTemplateSettings";
+            _typeNameTable[118] = "System.Windows.Input.ICommand";
+            _typeNameTable[119] = "Windows.ApplicationModel.Contacts.Contact";
+            _typeNameTable[120] = "Windows.Globalization.NumberFormatting.INumberFormatter2";
 
-            _typeTable = new global::System.Type[120];
+            _typeTable = new global::System.Type[121];
             _typeTable[0] = typeof(global::Microsoft.UI.Xaml.Controls.XamlControlsResources);
             _typeTable[1] = typeof(global::Windows.UI.Color);
             _typeTable[2] = typeof(global::Microsoft.UI.Xaml.Controls.NavigationView);
@@ -243,105 +220,106 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
             _typeTable[18] = typeof(global::System.Collections.Generic.IList<global::Microsoft.UI.Xaml.Controls.TreeViewNode>);
             _typeTable[19] = typeof(global::CommunityToolkit.Mvvm.ComponentModel.ObservableObject);
             _typeTable[20] = typeof(global::Ixvinix.Windows.ViewModels.Toasts);
-            _typeTable[21] = typeof(global::Microsoft.UI.Xaml.Controls.NavigationViewBackButtonVisible);
-            _typeTable[22] = typeof(global::Microsoft.UI.Xaml.Controls.NavigationViewPaneDisplayMode);
-            _typeTable[23] = typeof(global::Microsoft.UI.Xaml.Controls.NavigationViewDisplayMode);
-            _typeTable[24] = typeof(global::Microsoft.UI.Xaml.Controls.NavigationViewOverflowLabelMode);
-            _typeTable[25] = typeof(global::Microsoft.UI.Xaml.Controls.NavigationViewSelectionFollowsFocus);
-            _typeTable[26] = typeof(global::Microsoft.UI.Xaml.Controls.NavigationViewShoulderNavigationEnabled);
-            _typeTable[27] = typeof(global::Microsoft.UI.Xaml.Controls.InfoBarSeverity);
-            _typeTable[28] = typeof(global::Microsoft.UI.Xaml.Controls.UniformGridLayoutItemsStretch);
-            _typeTable[29] = typeof(global::Microsoft.UI.Xaml.Controls.UniformGridLayoutItemsJustification);
-            _typeTable[30] = typeof(global::Microsoft.UI.Xaml.Controls.IndexBasedLayoutOrientation);
-            _typeTable[31] = typeof(global::Microsoft.UI.Xaml.Controls.ExpandDirection);
-            _typeTable[32] = typeof(global::Microsoft.UI.Xaml.Controls.NumberBoxSpinButtonPlacementMode);
-            _typeTable[33] = typeof(global::Microsoft.UI.Xaml.Controls.NumberBoxValidationMode);
-            _typeTable[34] = typeof(global::Ixvinix.Windows.ViewModels.Access);
-            _typeTable[35] = typeof(global::Ixvinix.Windows.ViewModels.AccountViewModel);
-            _typeTable[36] = typeof(global::Ixvinix.Windows.ViewModels.BackupViewModel);
-            _typeTable[37] = typeof(global::Ixvinix.Windows.ViewModels.BarcodeLabelsViewModel);
-            _typeTable[38] = typeof(global::Ixvinix.Windows.ViewModels.CatalogueViewModel);
-            _typeTable[39] = typeof(global::Ixvinix.Windows.ViewModels.CategoriesViewModel);
-            _typeTable[40] = typeof(global::Ixvinix.Windows.ViewModels.CustomersViewModel);
-            _typeTable[41] = typeof(global::Ixvinix.Windows.ViewModels.DashboardViewModel);
-            _typeTable[42] = typeof(global::Ixvinix.Windows.ViewModels.DebtsViewModel);
-            _typeTable[43] = typeof(global::Ixvinix.Windows.ViewModels.DevicesViewModel);
-            _typeTable[44] = typeof(global::Ixvinix.Windows.ViewModels.ExpenseCategoriesViewModel);
-            _typeTable[45] = typeof(global::Ixvinix.Windows.ViewModels.ExpensesViewModel);
-            _typeTable[46] = typeof(global::Ixvinix.Windows.ViewModels.InventoryViewModel);
-            _typeTable[47] = typeof(global::Ixvinix.Windows.ViewModels.LoginViewModel);
-            _typeTable[48] = typeof(global::Ixvinix.Windows.ViewModels.LoyaltyViewModel);
-            _typeTable[49] = typeof(global::Ixvinix.Windows.ViewModels.NotificationsViewModel);
-            _typeTable[50] = typeof(global::Ixvinix.Windows.ViewModels.PaymentMethodsViewModel);
-            _typeTable[51] = typeof(global::Ixvinix.Windows.ViewModels.PlansViewModel);
-            _typeTable[52] = typeof(global::Ixvinix.Windows.ViewModels.ProductEditorViewModel);
-            _typeTable[53] = typeof(global::Ixvinix.Windows.ViewModels.ProductImportViewModel);
-            _typeTable[54] = typeof(global::Ixvinix.Windows.ViewModels.PurchaseReturnsViewModel);
-            _typeTable[55] = typeof(global::Ixvinix.Windows.ViewModels.PurchasesViewModel);
-            _typeTable[56] = typeof(global::Ixvinix.Windows.ViewModels.QuotationsViewModel);
-            _typeTable[57] = typeof(global::Ixvinix.Windows.ViewModels.ReorderViewModel);
-            _typeTable[58] = typeof(global::Ixvinix.Windows.ViewModels.ReportsViewModel);
-            _typeTable[59] = typeof(global::Ixvinix.Windows.ViewModels.ReturnsViewModel);
-            _typeTable[60] = typeof(global::Ixvinix.Windows.ViewModels.SaleHistoryViewModel);
-            _typeTable[61] = typeof(global::Ixvinix.Windows.ViewModels.SellViewModel);
-            _typeTable[62] = typeof(global::Ixvinix.Windows.ViewModels.SettingsViewModel);
-            _typeTable[63] = typeof(global::Ixvinix.Windows.ViewModels.ShellViewModel);
-            _typeTable[64] = typeof(global::Ixvinix.Windows.ViewModels.ShiftHistoryViewModel);
-            _typeTable[65] = typeof(global::Ixvinix.Windows.ViewModels.ShiftViewModel);
-            _typeTable[66] = typeof(global::Ixvinix.Windows.ViewModels.ShopsViewModel);
-            _typeTable[67] = typeof(global::Ixvinix.Windows.ViewModels.StockAdjustmentsViewModel);
-            _typeTable[68] = typeof(global::Ixvinix.Windows.ViewModels.StockCountsViewModel);
-            _typeTable[69] = typeof(global::Ixvinix.Windows.ViewModels.SuppliersViewModel);
-            _typeTable[70] = typeof(global::Ixvinix.Windows.ViewModels.TaxesViewModel);
-            _typeTable[71] = typeof(global::Ixvinix.Windows.ViewModels.TransfersViewModel);
-            _typeTable[72] = typeof(global::Ixvinix.Windows.ViewModels.TrashViewModel);
-            _typeTable[73] = typeof(global::Ixvinix.Windows.ViewModels.UnitsViewModel);
-            _typeTable[74] = typeof(global::Ixvinix.Windows.ViewModels.UpdatesViewModel);
-            _typeTable[75] = typeof(global::Ixvinix.Windows.ViewModels.WakalaViewModel);
-            _typeTable[76] = typeof(global::Ixvinix.Windows.ViewModels.WelcomeViewModel);
-            _typeTable[77] = typeof(global::System.Object);
-            _typeTable[78] = typeof(global::System.Boolean);
-            _typeTable[79] = typeof(global::System.Byte);
-            _typeTable[80] = typeof(global::System.Double);
-            _typeTable[81] = typeof(global::System.Int32);
-            _typeTable[82] = typeof(global::System.String);
-            _typeTable[83] = typeof(global::System.ValueType);
-            _typeTable[84] = typeof(global::System.Enum);
-            _typeTable[85] = typeof(global::Microsoft.UI.Xaml.DependencyObject);
-            _typeTable[86] = typeof(global::Microsoft.UI.Xaml.UIElement);
-            _typeTable[87] = typeof(global::Microsoft.UI.Xaml.FrameworkElement);
-            _typeTable[88] = typeof(global::Microsoft.UI.Xaml.ResourceDictionary);
-            _typeTable[89] = typeof(global::Microsoft.UI.Xaml.Window);
-            _typeTable[90] = typeof(global::Microsoft.UI.Xaml.DataTemplate);
-            _typeTable[91] = typeof(global::Microsoft.UI.Xaml.Style);
-            _typeTable[92] = typeof(global::Microsoft.UI.Xaml.TextReadingOrder);
-            _typeTable[93] = typeof(global::Microsoft.UI.Xaml.Media.Brush);
-            _typeTable[94] = typeof(global::Microsoft.UI.Xaml.Media.SolidColorBrush);
-            _typeTable[95] = typeof(global::Microsoft.UI.Xaml.Media.ImageSource);
-            _typeTable[96] = typeof(global::Microsoft.UI.Xaml.Controls.Control);
-            _typeTable[97] = typeof(global::Microsoft.UI.Xaml.Controls.ContentControl);
-            _typeTable[98] = typeof(global::Microsoft.UI.Xaml.Controls.Primitives.RangeBase);
-            _typeTable[99] = typeof(global::Microsoft.UI.Xaml.Controls.Primitives.ButtonBase);
-            _typeTable[100] = typeof(global::Microsoft.UI.Xaml.Controls.Primitives.FlyoutBase);
-            _typeTable[101] = typeof(global::Microsoft.UI.Xaml.Controls.VirtualizingLayout);
-            _typeTable[102] = typeof(global::Microsoft.UI.Xaml.Controls.AutoSuggestBox);
-            _typeTable[103] = typeof(global::Microsoft.UI.Xaml.Controls.DataTemplateSelector);
-            _typeTable[104] = typeof(global::Microsoft.UI.Xaml.Controls.StyleSelector);
-            _typeTable[105] = typeof(global::Microsoft.UI.Xaml.Controls.IconElement);
-            _typeTable[106] = typeof(global::Microsoft.UI.Xaml.Controls.IconSource);
-            _typeTable[107] = typeof(global::Microsoft.UI.Xaml.Controls.Orientation);
-            _typeTable[108] = typeof(global::Microsoft.UI.Xaml.Controls.InfoBadge);
-            _typeTable[109] = typeof(global::Microsoft.UI.Xaml.Controls.ItemsSourceView);
-            _typeTable[110] = typeof(global::Microsoft.UI.Xaml.Controls.ItemCollectionTransitionProvider);
-            _typeTable[111] = typeof(global::Microsoft.UI.Xaml.Controls.NavigationViewTemplateSettings);
-            _typeTable[112] = typeof(global::Microsoft.UI.Xaml.Controls.InfoBarTemplateSettings);
-            _typeTable[113] = typeof(global::Microsoft.UI.Xaml.Controls.ProgressBarTemplateSettings);
-            _typeTable[114] = typeof(global::Microsoft.UI.Xaml.Controls.PersonPictureTemplateSettings);
-            _typeTable[115] = typeof(global::Microsoft.UI.Xaml.Controls.ExpanderTemplateSettings);
-            _typeTable[116] = typeof(global::Microsoft.UI.Xaml.Controls.ProgressRingTemplateSettings);
-            _typeTable[117] = typeof(global::System.Windows.Input.ICommand);
-            _typeTable[118] = typeof(global::Windows.ApplicationModel.Contacts.Contact);
-            _typeTable[119] = typeof(global::Windows.Globalization.NumberFormatting.INumberFormatter2);
+            _typeTable[21] = typeof(global::Ixvinix.Windows.ShortBrushConverter);
+            _typeTable[22] = typeof(global::Microsoft.UI.Xaml.Controls.NavigationViewBackButtonVisible);
+            _typeTable[23] = typeof(global::Microsoft.UI.Xaml.Controls.NavigationViewPaneDisplayMode);
+            _typeTable[24] = typeof(global::Microsoft.UI.Xaml.Controls.NavigationViewDisplayMode);
+            _typeTable[25] = typeof(global::Microsoft.UI.Xaml.Controls.NavigationViewOverflowLabelMode);
+            _typeTable[26] = typeof(global::Microsoft.UI.Xaml.Controls.NavigationViewSelectionFollowsFocus);
+            _typeTable[27] = typeof(global::Microsoft.UI.Xaml.Controls.NavigationViewShoulderNavigationEnabled);
+            _typeTable[28] = typeof(global::Microsoft.UI.Xaml.Controls.InfoBarSeverity);
+            _typeTable[29] = typeof(global::Microsoft.UI.Xaml.Controls.UniformGridLayoutItemsStretch);
+            _typeTable[30] = typeof(global::Microsoft.UI.Xaml.Controls.UniformGridLayoutItemsJustification);
+            _typeTable[31] = typeof(global::Microsoft.UI.Xaml.Controls.IndexBasedLayoutOrientation);
+            _typeTable[32] = typeof(global::Microsoft.UI.Xaml.Controls.ExpandDirection);
+            _typeTable[33] = typeof(global::Microsoft.UI.Xaml.Controls.NumberBoxSpinButtonPlacementMode);
+            _typeTable[34] = typeof(global::Microsoft.UI.Xaml.Controls.NumberBoxValidationMode);
+            _typeTable[35] = typeof(global::Ixvinix.Windows.ViewModels.Access);
+            _typeTable[36] = typeof(global::Ixvinix.Windows.ViewModels.AccountViewModel);
+            _typeTable[37] = typeof(global::Ixvinix.Windows.ViewModels.BackupViewModel);
+            _typeTable[38] = typeof(global::Ixvinix.Windows.ViewModels.BarcodeLabelsViewModel);
+            _typeTable[39] = typeof(global::Ixvinix.Windows.ViewModels.CatalogueViewModel);
+            _typeTable[40] = typeof(global::Ixvinix.Windows.ViewModels.CategoriesViewModel);
+            _typeTable[41] = typeof(global::Ixvinix.Windows.ViewModels.CustomersViewModel);
+            _typeTable[42] = typeof(global::Ixvinix.Windows.ViewModels.DashboardViewModel);
+            _typeTable[43] = typeof(global::Ixvinix.Windows.ViewModels.DebtsViewModel);
+            _typeTable[44] = typeof(global::Ixvinix.Windows.ViewModels.DevicesViewModel);
+            _typeTable[45] = typeof(global::Ixvinix.Windows.ViewModels.ExpenseCategoriesViewModel);
+            _typeTable[46] = typeof(global::Ixvinix.Windows.ViewModels.ExpensesViewModel);
+            _typeTable[47] = typeof(global::Ixvinix.Windows.ViewModels.InventoryViewModel);
+            _typeTable[48] = typeof(global::Ixvinix.Windows.ViewModels.LoginViewModel);
+            _typeTable[49] = typeof(global::Ixvinix.Windows.ViewModels.LoyaltyViewModel);
+            _typeTable[50] = typeof(global::Ixvinix.Windows.ViewModels.NotificationsViewModel);
+            _typeTable[51] = typeof(global::Ixvinix.Windows.ViewModels.PaymentMethodsViewModel);
+            _typeTable[52] = typeof(global::Ixvinix.Windows.ViewModels.PlansViewModel);
+            _typeTable[53] = typeof(global::Ixvinix.Windows.ViewModels.ProductEditorViewModel);
+            _typeTable[54] = typeof(global::Ixvinix.Windows.ViewModels.ProductImportViewModel);
+            _typeTable[55] = typeof(global::Ixvinix.Windows.ViewModels.PurchaseReturnsViewModel);
+            _typeTable[56] = typeof(global::Ixvinix.Windows.ViewModels.PurchasesViewModel);
+            _typeTable[57] = typeof(global::Ixvinix.Windows.ViewModels.QuotationsViewModel);
+            _typeTable[58] = typeof(global::Ixvinix.Windows.ViewModels.ReorderViewModel);
+            _typeTable[59] = typeof(global::Ixvinix.Windows.ViewModels.ReportsViewModel);
+            _typeTable[60] = typeof(global::Ixvinix.Windows.ViewModels.ReturnsViewModel);
+            _typeTable[61] = typeof(global::Ixvinix.Windows.ViewModels.SaleHistoryViewModel);
+            _typeTable[62] = typeof(global::Ixvinix.Windows.ViewModels.SellViewModel);
+            _typeTable[63] = typeof(global::Ixvinix.Windows.ViewModels.SettingsViewModel);
+            _typeTable[64] = typeof(global::Ixvinix.Windows.ViewModels.ShellViewModel);
+            _typeTable[65] = typeof(global::Ixvinix.Windows.ViewModels.ShiftHistoryViewModel);
+            _typeTable[66] = typeof(global::Ixvinix.Windows.ViewModels.ShiftViewModel);
+            _typeTable[67] = typeof(global::Ixvinix.Windows.ViewModels.ShopsViewModel);
+            _typeTable[68] = typeof(global::Ixvinix.Windows.ViewModels.StockAdjustmentsViewModel);
+            _typeTable[69] = typeof(global::Ixvinix.Windows.ViewModels.StockCountsViewModel);
+            _typeTable[70] = typeof(global::Ixvinix.Windows.ViewModels.SuppliersViewModel);
+            _typeTable[71] = typeof(global::Ixvinix.Windows.ViewModels.TaxesViewModel);
+            _typeTable[72] = typeof(global::Ixvinix.Windows.ViewModels.TransfersViewModel);
+            _typeTable[73] = typeof(global::Ixvinix.Windows.ViewModels.TrashViewModel);
+            _typeTable[74] = typeof(global::Ixvinix.Windows.ViewModels.UnitsViewModel);
+            _typeTable[75] = typeof(global::Ixvinix.Windows.ViewModels.UpdatesViewModel);
+            _typeTable[76] = typeof(global::Ixvinix.Windows.ViewModels.WakalaViewModel);
+            _typeTable[77] = typeof(global::Ixvinix.Windows.ViewModels.WelcomeViewModel);
+            _typeTable[78] = typeof(global::System.Object);
+            _typeTable[79] = typeof(global::System.Boolean);
+            _typeTable[80] = typeof(global::System.Byte);
+            _typeTable[81] = typeof(global::System.Double);
+            _typeTable[82] = typeof(global::System.Int32);
+            _typeTable[83] = typeof(global::System.String);
+            _typeTable[84] = typeof(global::System.ValueType);
+            _typeTable[85] = typeof(global::System.Enum);
+            _typeTable[86] = typeof(global::Microsoft.UI.Xaml.DependencyObject);
+            _typeTable[87] = typeof(global::Microsoft.UI.Xaml.UIElement);
+            _typeTable[88] = typeof(global::Microsoft.UI.Xaml.FrameworkElement);
+            _typeTable[89] = typeof(global::Microsoft.UI.Xaml.ResourceDictionary);
+            _typeTable[90] = typeof(global::Microsoft.UI.Xaml.Window);
+            _typeTable[91] = typeof(global::Microsoft.UI.Xaml.DataTemplate);
+            _typeTable[92] = typeof(global::Microsoft.UI.Xaml.Style);
+            _typeTable[93] = typeof(global::Microsoft.UI.Xaml.TextReadingOrder);
+            _typeTable[94] = typeof(global::Microsoft.UI.Xaml.Media.Brush);
+            _typeTable[95] = typeof(global::Microsoft.UI.Xaml.Media.SolidColorBrush);
+            _typeTable[96] = typeof(global::Microsoft.UI.Xaml.Media.ImageSource);
+            _typeTable[97] = typeof(global::Microsoft.UI.Xaml.Controls.Control);
+            _typeTable[98] = typeof(global::Microsoft.UI.Xaml.Controls.ContentControl);
+            _typeTable[99] = typeof(global::Microsoft.UI.Xaml.Controls.Primitives.RangeBase);
+            _typeTable[100] = typeof(global::Microsoft.UI.Xaml.Controls.Primitives.ButtonBase);
+            _typeTable[101] = typeof(global::Microsoft.UI.Xaml.Controls.Primitives.FlyoutBase);
+            _typeTable[102] = typeof(global::Microsoft.UI.Xaml.Controls.VirtualizingLayout);
+            _typeTable[103] = typeof(global::Microsoft.UI.Xaml.Controls.AutoSuggestBox);
+            _typeTable[104] = typeof(global::Microsoft.UI.Xaml.Controls.DataTemplateSelector);
+            _typeTable[105] = typeof(global::Microsoft.UI.Xaml.Controls.StyleSelector);
+            _typeTable[106] = typeof(global::Microsoft.UI.Xaml.Controls.IconElement);
+            _typeTable[107] = typeof(global::Microsoft.UI.Xaml.Controls.IconSource);
+            _typeTable[108] = typeof(global::Microsoft.UI.Xaml.Controls.Orientation);
+            _typeTable[109] = typeof(global::Microsoft.UI.Xaml.Controls.InfoBadge);
+            _typeTable[110] = typeof(global::Microsoft.UI.Xaml.Controls.ItemsSourceView);
+            _typeTable[111] = typeof(global::Microsoft.UI.Xaml.Controls.ItemCollectionTransitionProvider);
+            _typeTable[112] = typeof(global::Microsoft.UI.Xaml.Controls.NavigationViewTemplateSettings);
+            _typeTable[113] = typeof(global::Microsoft.UI.Xaml.Controls.InfoBarTemplateSettings);
+            _typeTable[114] = typeof(global::Microsoft.UI.Xaml.Controls.ProgressBarTemplateSettings);
+            _typeTable[115] = typeof(global::Microsoft.UI.Xaml.Controls.PersonPictureTemplateSettings);
+            _typeTable[116] = typeof(global::Microsoft.UI.Xaml.Controls.ExpanderTemplateSettings);
+            _typeTable[117] = typeof(global::Microsoft.UI.Xaml.Controls.ProgressRingTemplateSettings);
+            _typeTable[118] = typeof(global::System.Windows.Input.ICommand);
+            _typeTable[119] = typeof(global::Windows.ApplicationModel.Contacts.Contact);
+            _typeTable[120] = typeof(global::Windows.Globalization.NumberFormatting.INumberFormatter2);
         }
 
         private int LookupTypeIndexByName(string typeName)
@@ -400,9 +378,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
                 break;
 
             case 2:   //  Microsoft.UI.Xaml.Controls.NavigationView
-                userType = new global::Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo.XamlUserType(this, typeName, type, GetXamlTypeByName("Microsoft.UI.Xaml.Controls.ContentControl"));
-                userType.Activator = () => new global::Microsoft.UI.Xaml.Controls.NavigationView();
-                xamlType = userType;
+                xamlType = new global::Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo.XamlUserType(this, typeName, type, GetXamlTypeByName("Microsoft.UI.Xaml.Controls.ContentControl")) { Activator = () => new global::Microsoft.UI.Xaml.Controls.NavigationView() };
                 break;
 
             case 3:   //  Microsoft.UI.Xaml.Controls.NavigationViewItemBase
@@ -410,9 +386,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
                 break;
 
             case 4:   //  Microsoft.UI.Xaml.Controls.NavigationViewItem
-                userType = new global::Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo.XamlUserType(this, typeName, type, GetXamlTypeByName("Microsoft.UI.Xaml.Controls.NavigationViewItemBase"));
-                userType.Activator = () => new global::Microsoft.UI.Xaml.Controls.NavigationViewItem();
-                xamlType = userType;
+                xamlType = new global::Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo.XamlUserType(this, typeName, type, GetXamlTypeByName("Microsoft.UI.Xaml.Controls.NavigationViewItemBase")) { Activator = () => new global::Microsoft.UI.Xaml.Controls.NavigationViewItem() };
                 break;
 
             case 5:   //  Microsoft.UI.Xaml.Controls.InfoBar
@@ -423,15 +397,11 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
                 break;
 
             case 6:   //  Microsoft.UI.Xaml.Controls.ProgressBar
-                userType = new global::Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo.XamlUserType(this, typeName, type, GetXamlTypeByName("Microsoft.UI.Xaml.Controls.Primitives.RangeBase"));
-                userType.Activator = () => new global::Microsoft.UI.Xaml.Controls.ProgressBar();
-                xamlType = userType;
+                xamlType = new global::Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo.XamlUserType(this, typeName, type, GetXamlTypeByName("Microsoft.UI.Xaml.Controls.Primitives.RangeBase")) { Activator = () => new global::Microsoft.UI.Xaml.Controls.ProgressBar() };
                 break;
 
             case 7:   //  Microsoft.UI.Xaml.Controls.ProgressRing
-                userType = new global::Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo.XamlUserType(this, typeName, type, GetXamlTypeByName("Microsoft.UI.Xaml.Controls.Control"));
-                userType.Activator = () => new global::Microsoft.UI.Xaml.Controls.ProgressRing();
-                xamlType = userType;
+                xamlType = new global::Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo.XamlUserType(this, typeName, type, GetXamlTypeByName("Microsoft.UI.Xaml.Controls.Control")) { Activator = () => new global::Microsoft.UI.Xaml.Controls.ProgressRing() };
                 break;
 
             case 8:   //  Microsoft.UI.Xaml.Controls.ItemsRepeater
@@ -446,27 +416,19 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
                 break;
 
             case 10:   //  Microsoft.UI.Xaml.Controls.UniformGridLayout
-                userType = new global::Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo.XamlUserType(this, typeName, type, GetXamlTypeByName("Microsoft.UI.Xaml.Controls.VirtualizingLayout"));
-                userType.Activator = () => new global::Microsoft.UI.Xaml.Controls.UniformGridLayout();
-                xamlType = userType;
+                xamlType = new global::Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo.XamlUserType(this, typeName, type, GetXamlTypeByName("Microsoft.UI.Xaml.Controls.VirtualizingLayout")) { Activator = () => new global::Microsoft.UI.Xaml.Controls.UniformGridLayout() };
                 break;
 
             case 11:   //  Microsoft.UI.Xaml.Controls.PersonPicture
-                userType = new global::Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo.XamlUserType(this, typeName, type, GetXamlTypeByName("Microsoft.UI.Xaml.Controls.Control"));
-                userType.Activator = () => new global::Microsoft.UI.Xaml.Controls.PersonPicture();
-                xamlType = userType;
+                xamlType = new global::Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo.XamlUserType(this, typeName, type, GetXamlTypeByName("Microsoft.UI.Xaml.Controls.Control")) { Activator = () => new global::Microsoft.UI.Xaml.Controls.PersonPicture() };
                 break;
 
             case 12:   //  Microsoft.UI.Xaml.Controls.Expander
-                userType = new global::Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo.XamlUserType(this, typeName, type, GetXamlTypeByName("Microsoft.UI.Xaml.Controls.ContentControl"));
-                userType.Activator = () => new global::Microsoft.UI.Xaml.Controls.Expander();
-                xamlType = userType;
+                xamlType = new global::Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo.XamlUserType(this, typeName, type, GetXamlTypeByName("Microsoft.UI.Xaml.Controls.ContentControl")) { Activator = () => new global::Microsoft.UI.Xaml.Controls.Expander() };
                 break;
 
             case 13:   //  Microsoft.UI.Xaml.Controls.NumberBox
-                userType = new global::Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo.XamlUserType(this, typeName, type, GetXamlTypeByName("Microsoft.UI.Xaml.Controls.Control"));
-                userType.Activator = () => new global::Microsoft.UI.Xaml.Controls.NumberBox();
-                xamlType = userType;
+                xamlType = new global::Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo.XamlUserType(this, typeName, type, GetXamlTypeByName("Microsoft.UI.Xaml.Controls.Control")) { Activator = () => new global::Microsoft.UI.Xaml.Controls.NumberBox() };
                 break;
 
             case 14:   //  Microsoft.UI.Xaml.Controls.RadioButtons
@@ -477,9 +439,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
                 break;
 
             case 15:   //  Microsoft.UI.Xaml.Controls.TreeViewNode
-                userType = new global::Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo.XamlUserType(this, typeName, type, GetXamlTypeByName("Microsoft.UI.Xaml.DependencyObject"));
-                userType.Activator = () => new global::Microsoft.UI.Xaml.Controls.TreeViewNode();
-                xamlType = userType;
+                xamlType = new global::Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo.XamlUserType(this, typeName, type, GetXamlTypeByName("Microsoft.UI.Xaml.DependencyObject")) { Activator = () => new global::Microsoft.UI.Xaml.Controls.TreeViewNode() };
                 break;
 
             case 16:   //  Ixvinix.Windows.MainWindow
@@ -508,69 +468,73 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
                 xamlType = new global::Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo.XamlUserType(this, typeName, type, GetXamlTypeByName("Object"));
                 break;
 
-            case 21:   //  Microsoft.UI.Xaml.Controls.NavigationViewBackButtonVisible
-            case 22:   //  Microsoft.UI.Xaml.Controls.NavigationViewPaneDisplayMode
-            case 23:   //  Microsoft.UI.Xaml.Controls.NavigationViewDisplayMode
-            case 24:   //  Microsoft.UI.Xaml.Controls.NavigationViewOverflowLabelMode
-            case 25:   //  Microsoft.UI.Xaml.Controls.NavigationViewSelectionFollowsFocus
-            case 26:   //  Microsoft.UI.Xaml.Controls.NavigationViewShoulderNavigationEnabled
-            case 27:   //  Microsoft.UI.Xaml.Controls.InfoBarSeverity
-            case 28:   //  Microsoft.UI.Xaml.Controls.UniformGridLayoutItemsStretch
-            case 29:   //  Microsoft.UI.Xaml.Controls.UniformGridLayoutItemsJustification
-            case 30:   //  Microsoft.UI.Xaml.Controls.IndexBasedLayoutOrientation
-            case 31:   //  Microsoft.UI.Xaml.Controls.ExpandDirection
-            case 32:   //  Microsoft.UI.Xaml.Controls.NumberBoxSpinButtonPlacementMode
-            case 33:   //  Microsoft.UI.Xaml.Controls.NumberBoxValidationMode
+            case 21:   //  Ixvinix.Windows.ShortBrushConverter
+                xamlType = new global::Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo.XamlUserType(this, typeName, type, GetXamlTypeByName("Object")) { Activator = () => new global::Ixvinix.Windows.ShortBrushConverter() };
+                break;
+
+            case 22:   //  Microsoft.UI.Xaml.Controls.NavigationViewBackButtonVisible
+            case 23:   //  Microsoft.UI.Xaml.Controls.NavigationViewPaneDisplayMode
+            case 24:   //  Microsoft.UI.Xaml.Controls.NavigationViewDisplayMode
+            case 25:   //  Microsoft.UI.Xaml.Controls.NavigationViewOverflowLabelMode
+            case 26:   //  Microsoft.UI.Xaml.Controls.NavigationViewSelectionFollowsFocus
+            case 27:   //  Microsoft.UI.Xaml.Controls.NavigationViewShoulderNavigationEnabled
+            case 28:   //  Microsoft.UI.Xaml.Controls.InfoBarSeverity
+            case 29:   //  Microsoft.UI.Xaml.Controls.UniformGridLayoutItemsStretch
+            case 30:   //  Microsoft.UI.Xaml.Controls.UniformGridLayoutItemsJustification
+            case 31:   //  Microsoft.UI.Xaml.Controls.IndexBasedLayoutOrientation
+            case 32:   //  Microsoft.UI.Xaml.Controls.ExpandDirection
+            case 33:   //  Microsoft.UI.Xaml.Controls.NumberBoxSpinButtonPlacementMode
+            case 34:   //  Microsoft.UI.Xaml.Controls.NumberBoxValidationMode
                 xamlType = new global::Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo.XamlUserType(this, typeName, type, GetXamlTypeByName("System.Enum"));
                 break;
 
-            case 34:   //  Ixvinix.Windows.ViewModels.Access
-            case 35:   //  Ixvinix.Windows.ViewModels.AccountViewModel
-            case 36:   //  Ixvinix.Windows.ViewModels.BackupViewModel
-            case 37:   //  Ixvinix.Windows.ViewModels.BarcodeLabelsViewModel
-            case 38:   //  Ixvinix.Windows.ViewModels.CatalogueViewModel
-            case 39:   //  Ixvinix.Windows.ViewModels.CategoriesViewModel
-            case 40:   //  Ixvinix.Windows.ViewModels.CustomersViewModel
-            case 41:   //  Ixvinix.Windows.ViewModels.DashboardViewModel
-            case 42:   //  Ixvinix.Windows.ViewModels.DebtsViewModel
-            case 43:   //  Ixvinix.Windows.ViewModels.DevicesViewModel
-            case 44:   //  Ixvinix.Windows.ViewModels.ExpenseCategoriesViewModel
-            case 45:   //  Ixvinix.Windows.ViewModels.ExpensesViewModel
-            case 46:   //  Ixvinix.Windows.ViewModels.InventoryViewModel
-            case 47:   //  Ixvinix.Windows.ViewModels.LoginViewModel
-            case 48:   //  Ixvinix.Windows.ViewModels.LoyaltyViewModel
-            case 49:   //  Ixvinix.Windows.ViewModels.NotificationsViewModel
-            case 50:   //  Ixvinix.Windows.ViewModels.PaymentMethodsViewModel
-            case 51:   //  Ixvinix.Windows.ViewModels.PlansViewModel
-            case 52:   //  Ixvinix.Windows.ViewModels.ProductEditorViewModel
-            case 53:   //  Ixvinix.Windows.ViewModels.ProductImportViewModel
-            case 54:   //  Ixvinix.Windows.ViewModels.PurchaseReturnsViewModel
-            case 55:   //  Ixvinix.Windows.ViewModels.PurchasesViewModel
-            case 56:   //  Ixvinix.Windows.ViewModels.QuotationsViewModel
-            case 57:   //  Ixvinix.Windows.ViewModels.ReorderViewModel
-            case 58:   //  Ixvinix.Windows.ViewModels.ReportsViewModel
-            case 59:   //  Ixvinix.Windows.ViewModels.ReturnsViewModel
-            case 60:   //  Ixvinix.Windows.ViewModels.SaleHistoryViewModel
-            case 61:   //  Ixvinix.Windows.ViewModels.SellViewModel
-            case 62:   //  Ixvinix.Windows.ViewModels.SettingsViewModel
-            case 63:   //  Ixvinix.Windows.ViewModels.ShellViewModel
-            case 64:   //  Ixvinix.Windows.ViewModels.ShiftHistoryViewModel
-            case 65:   //  Ixvinix.Windows.ViewModels.ShiftViewModel
-            case 66:   //  Ixvinix.Windows.ViewModels.ShopsViewModel
-            case 67:   //  Ixvinix.Windows.ViewModels.StockAdjustmentsViewModel
-            case 68:   //  Ixvinix.Windows.ViewModels.StockCountsViewModel
-            case 69:   //  Ixvinix.Windows.ViewModels.SuppliersViewModel
-            case 70:   //  Ixvinix.Windows.ViewModels.TaxesViewModel
-            case 71:   //  Ixvinix.Windows.ViewModels.TransfersViewModel
-            case 72:   //  Ixvinix.Windows.ViewModels.TrashViewModel
-            case 73:   //  Ixvinix.Windows.ViewModels.UnitsViewModel
-            case 74:   //  Ixvinix.Windows.ViewModels.UpdatesViewModel
-            case 75:   //  Ixvinix.Windows.ViewModels.WakalaViewModel
-            case 76:   //  Ixvinix.Windows.ViewModels.WelcomeViewModel
+            case 35:   //  Ixvinix.Windows.ViewModels.Access
+            case 36:   //  Ixvinix.Windows.ViewModels.AccountViewModel
+            case 37:   //  Ixvinix.Windows.ViewModels.BackupViewModel
+            case 38:   //  Ixvinix.Windows.ViewModels.BarcodeLabelsViewModel
+            case 39:   //  Ixvinix.Windows.ViewModels.CatalogueViewModel
+            case 40:   //  Ixvinix.Windows.ViewModels.CategoriesViewModel
+            case 41:   //  Ixvinix.Windows.ViewModels.CustomersViewModel
+            case 42:   //  Ixvinix.Windows.ViewModels.DashboardViewModel
+            case 43:   //  Ixvinix.Windows.ViewModels.DebtsViewModel
+            case 44:   //  Ixvinix.Windows.ViewModels.DevicesViewModel
+            case 45:   //  Ixvinix.Windows.ViewModels.ExpenseCategoriesViewModel
+            case 46:   //  Ixvinix.Windows.ViewModels.ExpensesViewModel
+            case 47:   //  Ixvinix.Windows.ViewModels.InventoryViewModel
+            case 48:   //  Ixvinix.Windows.ViewModels.LoginViewModel
+            case 49:   //  Ixvinix.Windows.ViewModels.LoyaltyViewModel
+            case 50:   //  Ixvinix.Windows.ViewModels.NotificationsViewModel
+            case 51:   //  Ixvinix.Windows.ViewModels.PaymentMethodsViewModel
+            case 52:   //  Ixvinix.Windows.ViewModels.PlansViewModel
+            case 53:   //  Ixvinix.Windows.ViewModels.ProductEditorViewModel
+            case 54:   //  Ixvinix.Windows.ViewModels.ProductImportViewModel
+            case 55:   //  Ixvinix.Windows.ViewModels.PurchaseReturnsViewModel
+            case 56:   //  Ixvinix.Windows.ViewModels.PurchasesViewModel
+            case 57:   //  Ixvinix.Windows.ViewModels.QuotationsViewModel
+            case 58:   //  Ixvinix.Windows.ViewModels.ReorderViewModel
+            case 59:   //  Ixvinix.Windows.ViewModels.ReportsViewModel
+            case 60:   //  Ixvinix.Windows.ViewModels.ReturnsViewModel
+            case 61:   //  Ixvinix.Windows.ViewModels.SaleHistoryViewModel
+            case 62:   //  Ixvinix.Windows.ViewModels.SellViewModel
+            case 63:   //  Ixvinix.Windows.ViewModels.SettingsViewModel
+            case 64:   //  Ixvinix.Windows.ViewModels.ShellViewModel
+            case 65:   //  Ixvinix.Windows.ViewModels.ShiftHistoryViewModel
+            case 66:   //  Ixvinix.Windows.ViewModels.ShiftViewModel
+            case 67:   //  Ixvinix.Windows.ViewModels.ShopsViewModel
+            case 68:   //  Ixvinix.Windows.ViewModels.StockAdjustmentsViewModel
+            case 69:   //  Ixvinix.Windows.ViewModels.StockCountsViewModel
+            case 70:   //  Ixvinix.Windows.ViewModels.SuppliersViewModel
+            case 71:   //  Ixvinix.Windows.ViewModels.TaxesViewModel
+            case 72:   //  Ixvinix.Windows.ViewModels.TransfersViewModel
+            case 73:   //  Ixvinix.Windows.ViewModels.TrashViewModel
+            case 74:   //  Ixvinix.Windows.ViewModels.UnitsViewModel
+            case 75:   //  Ixvinix.Windows.ViewModels.UpdatesViewModel
+            case 76:   //  Ixvinix.Windows.ViewModels.WakalaViewModel
+            case 77:   //  Ixvinix.Windows.ViewModels.WelcomeViewModel
                 xamlType = new global::Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo.XamlUserType(this, typeName, type, GetXamlTypeByName("CommunityToolkit.Mvvm.ComponentModel.ObservableObject"));
                 break;
 
-            default:   //  Object … Windows.Globalization.NumberFormatting.INumberFormatter2
+            default:   //  Object, Boolean, ... : the types the framework describes itself
                 xamlType = new global::Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo.XamlSystemBaseType(typeName, type);
                 break;
             }
@@ -581,7 +545,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.UniformGridLayout)instance).MinRowSpacing = (global::System.Double)Value;
         }
-        object get_82_UniformGridLayout_ItemsStretch(object instance)
+        object? get_82_UniformGridLayout_ItemsStretch(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.UniformGridLayout)instance).ItemsStretch;
         }
@@ -589,7 +553,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.UniformGridLayout)instance).ItemsStretch = (global::Microsoft.UI.Xaml.Controls.UniformGridLayoutItemsStretch)Value;
         }
-        object get_83_UniformGridLayout_ItemsJustification(object instance)
+        object? get_83_UniformGridLayout_ItemsJustification(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.UniformGridLayout)instance).ItemsJustification;
         }
@@ -597,7 +561,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.UniformGridLayout)instance).ItemsJustification = (global::Microsoft.UI.Xaml.Controls.UniformGridLayoutItemsJustification)Value;
         }
-        object get_84_UniformGridLayout_MaximumRowsOrColumns(object instance)
+        object? get_84_UniformGridLayout_MaximumRowsOrColumns(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.UniformGridLayout)instance).MaximumRowsOrColumns;
         }
@@ -605,7 +569,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.UniformGridLayout)instance).MaximumRowsOrColumns = (global::System.Int32)Value;
         }
-        object get_85_UniformGridLayout_Orientation(object instance)
+        object? get_85_UniformGridLayout_Orientation(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.UniformGridLayout)instance).Orientation;
         }
@@ -613,11 +577,11 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.UniformGridLayout)instance).Orientation = (global::Microsoft.UI.Xaml.Controls.Orientation)Value;
         }
-        object get_86_Layout_IndexBasedLayoutOrientation(object instance)
+        object? get_86_Layout_IndexBasedLayoutOrientation(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.Layout)instance).IndexBasedLayoutOrientation;
         }
-        object get_87_PersonPicture_DisplayName(object instance)
+        object? get_87_PersonPicture_DisplayName(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.PersonPicture)instance).DisplayName;
         }
@@ -625,7 +589,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.PersonPicture)instance).DisplayName = (global::System.String)Value;
         }
-        object get_88_PersonPicture_BadgeGlyph(object instance)
+        object? get_88_PersonPicture_BadgeGlyph(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.PersonPicture)instance).BadgeGlyph;
         }
@@ -633,7 +597,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.PersonPicture)instance).BadgeGlyph = (global::System.String)Value;
         }
-        object get_89_PersonPicture_BadgeImageSource(object instance)
+        object? get_89_PersonPicture_BadgeImageSource(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.PersonPicture)instance).BadgeImageSource;
         }
@@ -641,7 +605,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.PersonPicture)instance).BadgeImageSource = (global::Microsoft.UI.Xaml.Media.ImageSource)Value;
         }
-        object get_90_PersonPicture_BadgeNumber(object instance)
+        object? get_90_PersonPicture_BadgeNumber(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.PersonPicture)instance).BadgeNumber;
         }
@@ -649,7 +613,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.PersonPicture)instance).BadgeNumber = (global::System.Int32)Value;
         }
-        object get_91_PersonPicture_BadgeText(object instance)
+        object? get_91_PersonPicture_BadgeText(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.PersonPicture)instance).BadgeText;
         }
@@ -657,7 +621,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.PersonPicture)instance).BadgeText = (global::System.String)Value;
         }
-        object get_92_PersonPicture_Contact(object instance)
+        object? get_92_PersonPicture_Contact(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.PersonPicture)instance).Contact;
         }
@@ -665,7 +629,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.PersonPicture)instance).Contact = (global::Windows.ApplicationModel.Contacts.Contact)Value;
         }
-        object get_93_PersonPicture_Initials(object instance)
+        object? get_93_PersonPicture_Initials(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.PersonPicture)instance).Initials;
         }
@@ -673,7 +637,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.PersonPicture)instance).Initials = (global::System.String)Value;
         }
-        object get_94_PersonPicture_IsGroup(object instance)
+        object? get_94_PersonPicture_IsGroup(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.PersonPicture)instance).IsGroup;
         }
@@ -681,7 +645,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.PersonPicture)instance).IsGroup = (global::System.Boolean)Value;
         }
-        object get_95_PersonPicture_PreferSmallImage(object instance)
+        object? get_95_PersonPicture_PreferSmallImage(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.PersonPicture)instance).PreferSmallImage;
         }
@@ -689,7 +653,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.PersonPicture)instance).PreferSmallImage = (global::System.Boolean)Value;
         }
-        object get_96_PersonPicture_ProfilePicture(object instance)
+        object? get_96_PersonPicture_ProfilePicture(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.PersonPicture)instance).ProfilePicture;
         }
@@ -697,11 +661,11 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.PersonPicture)instance).ProfilePicture = (global::Microsoft.UI.Xaml.Media.ImageSource)Value;
         }
-        object get_97_PersonPicture_TemplateSettings(object instance)
+        object? get_97_PersonPicture_TemplateSettings(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.PersonPicture)instance).TemplateSettings;
         }
-        object get_98_Expander_Header(object instance)
+        object? get_98_Expander_Header(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.Expander)instance).Header;
         }
@@ -709,7 +673,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.Expander)instance).Header = (global::System.Object)Value;
         }
-        object get_99_Expander_ExpandDirection(object instance)
+        object? get_99_Expander_ExpandDirection(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.Expander)instance).ExpandDirection;
         }
@@ -717,7 +681,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.Expander)instance).ExpandDirection = (global::Microsoft.UI.Xaml.Controls.ExpandDirection)Value;
         }
-        object get_100_Expander_HeaderTemplate(object instance)
+        object? get_100_Expander_HeaderTemplate(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.Expander)instance).HeaderTemplate;
         }
@@ -725,7 +689,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.Expander)instance).HeaderTemplate = (global::Microsoft.UI.Xaml.DataTemplate)Value;
         }
-        object get_101_Expander_HeaderTemplateSelector(object instance)
+        object? get_101_Expander_HeaderTemplateSelector(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.Expander)instance).HeaderTemplateSelector;
         }
@@ -733,7 +697,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.Expander)instance).HeaderTemplateSelector = (global::Microsoft.UI.Xaml.Controls.DataTemplateSelector)Value;
         }
-        object get_102_Expander_IsExpanded(object instance)
+        object? get_102_Expander_IsExpanded(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.Expander)instance).IsExpanded;
         }
@@ -741,11 +705,11 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.Expander)instance).IsExpanded = (global::System.Boolean)Value;
         }
-        object get_103_Expander_TemplateSettings(object instance)
+        object? get_103_Expander_TemplateSettings(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.Expander)instance).TemplateSettings;
         }
-        object get_104_ProgressRing_IsActive(object instance)
+        object? get_104_ProgressRing_IsActive(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.ProgressRing)instance).IsActive;
         }
@@ -753,7 +717,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.ProgressRing)instance).IsActive = (global::System.Boolean)Value;
         }
-        object get_105_ProgressRing_IsIndeterminate(object instance)
+        object? get_105_ProgressRing_IsIndeterminate(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.ProgressRing)instance).IsIndeterminate;
         }
@@ -761,7 +725,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.ProgressRing)instance).IsIndeterminate = (global::System.Boolean)Value;
         }
-        object get_106_ProgressRing_Maximum(object instance)
+        object? get_106_ProgressRing_Maximum(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.ProgressRing)instance).Maximum;
         }
@@ -769,7 +733,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.ProgressRing)instance).Maximum = (global::System.Double)Value;
         }
-        object get_107_ProgressRing_Minimum(object instance)
+        object? get_107_ProgressRing_Minimum(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.ProgressRing)instance).Minimum;
         }
@@ -777,11 +741,11 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.ProgressRing)instance).Minimum = (global::System.Double)Value;
         }
-        object get_108_ProgressRing_TemplateSettings(object instance)
+        object? get_108_ProgressRing_TemplateSettings(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.ProgressRing)instance).TemplateSettings;
         }
-        object get_109_ProgressRing_Value(object instance)
+        object? get_109_ProgressRing_Value(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.ProgressRing)instance).Value;
         }
@@ -789,7 +753,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.ProgressRing)instance).Value = (global::System.Double)Value;
         }
-        object get_110_NumberBox_Header(object instance)
+        object? get_110_NumberBox_Header(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).Header;
         }
@@ -797,7 +761,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).Header = (global::System.Object)Value;
         }
-        object get_111_NumberBox_Description(object instance)
+        object? get_111_NumberBox_Description(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).Description;
         }
@@ -805,7 +769,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).Description = (global::System.Object)Value;
         }
-        object get_112_NumberBox_SpinButtonPlacementMode(object instance)
+        object? get_112_NumberBox_SpinButtonPlacementMode(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).SpinButtonPlacementMode;
         }
@@ -813,7 +777,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).SpinButtonPlacementMode = (global::Microsoft.UI.Xaml.Controls.NumberBoxSpinButtonPlacementMode)Value;
         }
-        object get_113_NumberBox_Minimum(object instance)
+        object? get_113_NumberBox_Minimum(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).Minimum;
         }
@@ -821,7 +785,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).Minimum = (global::System.Double)Value;
         }
-        object get_114_NumberBox_Value(object instance)
+        object? get_114_NumberBox_Value(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).Value;
         }
@@ -829,7 +793,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).Value = (global::System.Double)Value;
         }
-        object get_115_NumberBox_AcceptsExpression(object instance)
+        object? get_115_NumberBox_AcceptsExpression(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).AcceptsExpression;
         }
@@ -837,7 +801,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).AcceptsExpression = (global::System.Boolean)Value;
         }
-        object get_116_NumberBox_HeaderTemplate(object instance)
+        object? get_116_NumberBox_HeaderTemplate(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).HeaderTemplate;
         }
@@ -845,7 +809,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).HeaderTemplate = (global::Microsoft.UI.Xaml.DataTemplate)Value;
         }
-        object get_117_NumberBox_IsWrapEnabled(object instance)
+        object? get_117_NumberBox_IsWrapEnabled(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).IsWrapEnabled;
         }
@@ -853,7 +817,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).IsWrapEnabled = (global::System.Boolean)Value;
         }
-        object get_118_NumberBox_LargeChange(object instance)
+        object? get_118_NumberBox_LargeChange(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).LargeChange;
         }
@@ -861,7 +825,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).LargeChange = (global::System.Double)Value;
         }
-        object get_119_NumberBox_Maximum(object instance)
+        object? get_119_NumberBox_Maximum(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).Maximum;
         }
@@ -869,7 +833,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).Maximum = (global::System.Double)Value;
         }
-        object get_120_NumberBox_NumberFormatter(object instance)
+        object? get_120_NumberBox_NumberFormatter(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).NumberFormatter;
         }
@@ -877,7 +841,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).NumberFormatter = (global::Windows.Globalization.NumberFormatting.INumberFormatter2)Value;
         }
-        object get_121_NumberBox_PlaceholderText(object instance)
+        object? get_121_NumberBox_PlaceholderText(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).PlaceholderText;
         }
@@ -885,7 +849,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).PlaceholderText = (global::System.String)Value;
         }
-        object get_122_NumberBox_PreventKeyboardDisplayOnProgrammaticFocus(object instance)
+        object? get_122_NumberBox_PreventKeyboardDisplayOnProgrammaticFocus(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).PreventKeyboardDisplayOnProgrammaticFocus;
         }
@@ -893,7 +857,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).PreventKeyboardDisplayOnProgrammaticFocus = (global::System.Boolean)Value;
         }
-        object get_123_NumberBox_SelectionFlyout(object instance)
+        object? get_123_NumberBox_SelectionFlyout(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).SelectionFlyout;
         }
@@ -901,7 +865,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).SelectionFlyout = (global::Microsoft.UI.Xaml.Controls.Primitives.FlyoutBase)Value;
         }
-        object get_124_NumberBox_SelectionHighlightColor(object instance)
+        object? get_124_NumberBox_SelectionHighlightColor(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).SelectionHighlightColor;
         }
@@ -909,7 +873,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).SelectionHighlightColor = (global::Microsoft.UI.Xaml.Media.SolidColorBrush)Value;
         }
-        object get_125_NumberBox_SmallChange(object instance)
+        object? get_125_NumberBox_SmallChange(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).SmallChange;
         }
@@ -917,7 +881,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).SmallChange = (global::System.Double)Value;
         }
-        object get_126_NumberBox_Text(object instance)
+        object? get_126_NumberBox_Text(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).Text;
         }
@@ -925,7 +889,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).Text = (global::System.String)Value;
         }
-        object get_127_NumberBox_TextReadingOrder(object instance)
+        object? get_127_NumberBox_TextReadingOrder(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).TextReadingOrder;
         }
@@ -933,7 +897,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).TextReadingOrder = (global::Microsoft.UI.Xaml.TextReadingOrder)Value;
         }
-        object get_128_NumberBox_ValidationMode(object instance)
+        object? get_128_NumberBox_ValidationMode(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).ValidationMode;
         }
@@ -941,11 +905,11 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.NumberBox)instance).ValidationMode = (global::Microsoft.UI.Xaml.Controls.NumberBoxValidationMode)Value;
         }
-        object get_129_RadioButtons_Items(object instance)
+        object? get_129_RadioButtons_Items(object instance)
         {
             return (global::System.Collections.Generic.IList<object>)((global::Microsoft.UI.Xaml.Controls.RadioButtons)instance).Items;
         }
-        object get_130_RadioButtons_MaxColumns(object instance)
+        object? get_130_RadioButtons_MaxColumns(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.RadioButtons)instance).MaxColumns;
         }
@@ -953,7 +917,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.RadioButtons)instance).MaxColumns = (global::System.Int32)Value;
         }
-        object get_131_RadioButtons_SelectedIndex(object instance)
+        object? get_131_RadioButtons_SelectedIndex(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.RadioButtons)instance).SelectedIndex;
         }
@@ -961,7 +925,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.RadioButtons)instance).SelectedIndex = (global::System.Int32)Value;
         }
-        object get_132_RadioButtons_Header(object instance)
+        object? get_132_RadioButtons_Header(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.RadioButtons)instance).Header;
         }
@@ -969,7 +933,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.RadioButtons)instance).Header = (global::System.Object)Value;
         }
-        object get_133_RadioButtons_HeaderTemplate(object instance)
+        object? get_133_RadioButtons_HeaderTemplate(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.RadioButtons)instance).HeaderTemplate;
         }
@@ -977,7 +941,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.RadioButtons)instance).HeaderTemplate = (global::Microsoft.UI.Xaml.DataTemplate)Value;
         }
-        object get_134_RadioButtons_ItemTemplate(object instance)
+        object? get_134_RadioButtons_ItemTemplate(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.RadioButtons)instance).ItemTemplate;
         }
@@ -985,7 +949,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.RadioButtons)instance).ItemTemplate = (global::System.Object)Value;
         }
-        object get_135_RadioButtons_ItemsSource(object instance)
+        object? get_135_RadioButtons_ItemsSource(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.RadioButtons)instance).ItemsSource;
         }
@@ -993,7 +957,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.RadioButtons)instance).ItemsSource = (global::System.Object)Value;
         }
-        object get_136_RadioButtons_SelectedItem(object instance)
+        object? get_136_RadioButtons_SelectedItem(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.RadioButtons)instance).SelectedItem;
         }
@@ -1001,187 +965,187 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.RadioButtons)instance).SelectedItem = (global::System.Object)Value;
         }
-        object get_137_MainWindow_Account(object instance)
+        object? get_137_MainWindow_Account(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Account;
         }
-        object get_138_MainWindow_Backup(object instance)
+        object? get_138_MainWindow_Backup(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Backup;
         }
-        object get_139_MainWindow_BarcodeLabels(object instance)
+        object? get_139_MainWindow_BarcodeLabels(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).BarcodeLabels;
         }
-        object get_140_MainWindow_Categories(object instance)
+        object? get_140_MainWindow_Categories(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Categories;
         }
-        object get_141_MainWindow_Units(object instance)
+        object? get_141_MainWindow_Units(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Units;
         }
-        object get_142_MainWindow_Debts(object instance)
+        object? get_142_MainWindow_Debts(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Debts;
         }
-        object get_143_MainWindow_Devices(object instance)
+        object? get_143_MainWindow_Devices(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Devices;
         }
-        object get_144_MainWindow_ExpenseCategories(object instance)
+        object? get_144_MainWindow_ExpenseCategories(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).ExpenseCategories;
         }
-        object get_145_MainWindow_Expenses(object instance)
+        object? get_145_MainWindow_Expenses(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Expenses;
         }
-        object get_146_MainWindow_Inventory(object instance)
+        object? get_146_MainWindow_Inventory(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Inventory;
         }
-        object get_147_MainWindow_Loyalty(object instance)
+        object? get_147_MainWindow_Loyalty(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Loyalty;
         }
-        object get_148_MainWindow_Notifications(object instance)
+        object? get_148_MainWindow_Notifications(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Notifications;
         }
-        object get_149_MainWindow_Plans(object instance)
+        object? get_149_MainWindow_Plans(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Plans;
         }
-        object get_150_MainWindow_ProductImport(object instance)
+        object? get_150_MainWindow_ProductImport(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).ProductImport;
         }
-        object get_151_MainWindow_PurchaseReturns(object instance)
+        object? get_151_MainWindow_PurchaseReturns(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).PurchaseReturns;
         }
-        object get_152_MainWindow_Suppliers(object instance)
+        object? get_152_MainWindow_Suppliers(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Suppliers;
         }
-        object get_153_MainWindow_Purchases(object instance)
+        object? get_153_MainWindow_Purchases(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Purchases;
         }
-        object get_154_MainWindow_Reports(object instance)
+        object? get_154_MainWindow_Reports(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Reports;
         }
-        object get_155_MainWindow_Quotations(object instance)
+        object? get_155_MainWindow_Quotations(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Quotations;
         }
-        object get_156_MainWindow_Reorder(object instance)
+        object? get_156_MainWindow_Reorder(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Reorder;
         }
-        object get_157_MainWindow_StockAdjustments(object instance)
+        object? get_157_MainWindow_StockAdjustments(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).StockAdjustments;
         }
-        object get_158_MainWindow_Returns(object instance)
+        object? get_158_MainWindow_Returns(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Returns;
         }
-        object get_159_MainWindow_Settings(object instance)
+        object? get_159_MainWindow_Settings(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Settings;
         }
-        object get_160_MainWindow_ShiftHistory(object instance)
+        object? get_160_MainWindow_ShiftHistory(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).ShiftHistory;
         }
-        object get_161_MainWindow_Customers(object instance)
+        object? get_161_MainWindow_Customers(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Customers;
         }
-        object get_162_MainWindow_Taxes(object instance)
+        object? get_162_MainWindow_Taxes(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Taxes;
         }
-        object get_163_MainWindow_PaymentMethods(object instance)
+        object? get_163_MainWindow_PaymentMethods(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).PaymentMethods;
         }
-        object get_164_MainWindow_Shops(object instance)
+        object? get_164_MainWindow_Shops(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Shops;
         }
-        object get_165_MainWindow_StockCounts(object instance)
+        object? get_165_MainWindow_StockCounts(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).StockCounts;
         }
-        object get_166_MainWindow_Toasts(object instance)
+        object? get_166_MainWindow_Toasts(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Toasts;
         }
-        object get_167_MainWindow_Transfers(object instance)
+        object? get_167_MainWindow_Transfers(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Transfers;
         }
-        object get_168_MainWindow_Trash(object instance)
+        object? get_168_MainWindow_Trash(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Trash;
         }
-        object get_169_MainWindow_Wakala(object instance)
+        object? get_169_MainWindow_Wakala(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Wakala;
         }
-        object get_170_MainWindow_Welcome(object instance)
+        object? get_170_MainWindow_Welcome(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Welcome;
         }
-        object get_171_MainWindow_Shell(object instance)
+        object? get_171_MainWindow_Shell(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Shell;
         }
-        object get_172_MainWindow_Access(object instance)
+        object? get_172_MainWindow_Access(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Access;
         }
-        object get_173_MainWindow_Updates(object instance)
+        object? get_173_MainWindow_Updates(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Updates;
         }
-        object get_174_MainWindow_Catalogue(object instance)
+        object? get_174_MainWindow_Catalogue(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Catalogue;
         }
-        object get_175_MainWindow_Dashboard(object instance)
+        object? get_175_MainWindow_Dashboard(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Dashboard;
         }
-        object get_176_MainWindow_Login(object instance)
+        object? get_176_MainWindow_Login(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Login;
         }
-        object get_177_MainWindow_Editor(object instance)
+        object? get_177_MainWindow_Editor(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Editor;
         }
-        object get_178_MainWindow_Sell(object instance)
+        object? get_178_MainWindow_Sell(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Sell;
         }
-        object get_179_MainWindow_Shift(object instance)
+        object? get_179_MainWindow_Shift(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).Shift;
         }
-        object get_180_MainWindow_History(object instance)
+        object? get_180_MainWindow_History(object instance)
         {
             return ((global::Ixvinix.Windows.MainWindow)instance).History;
         }
-        object get_181_TreeViewNode_Children(object instance)
+        object? get_181_TreeViewNode_Children(object instance)
         {
             return (global::System.Collections.Generic.IList<global::Microsoft.UI.Xaml.Controls.TreeViewNode>)((global::Microsoft.UI.Xaml.Controls.TreeViewNode)instance).Children;
         }
-        object get_182_TreeViewNode_Content(object instance)
+        object? get_182_TreeViewNode_Content(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.TreeViewNode)instance).Content;
         }
@@ -1189,15 +1153,15 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.TreeViewNode)instance).Content = (global::System.Object)Value;
         }
-        object get_183_TreeViewNode_Depth(object instance)
+        object? get_183_TreeViewNode_Depth(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.TreeViewNode)instance).Depth;
         }
-        object get_184_TreeViewNode_HasChildren(object instance)
+        object? get_184_TreeViewNode_HasChildren(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.TreeViewNode)instance).HasChildren;
         }
-        object get_185_TreeViewNode_HasUnrealizedChildren(object instance)
+        object? get_185_TreeViewNode_HasUnrealizedChildren(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.TreeViewNode)instance).HasUnrealizedChildren;
         }
@@ -1205,7 +1169,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.TreeViewNode)instance).HasUnrealizedChildren = (global::System.Boolean)Value;
         }
-        object get_186_TreeViewNode_IsExpanded(object instance)
+        object? get_186_TreeViewNode_IsExpanded(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.TreeViewNode)instance).IsExpanded;
         }
@@ -1213,7 +1177,7 @@ namespace Ixvinix.Windows.Ixvinix_Windows_XamlTypeInfo
         {
             ((global::Microsoft.UI.Xaml.Controls.TreeViewNode)instance).IsExpanded = (global::System.Boolean)Value;
         }
-        object get_187_TreeViewNode_Parent(object instance)
+        object? get_187_TreeViewNode_Parent(object instance)
         {
             return ((global::Microsoft.UI.Xaml.Controls.TreeViewNode)instance).Parent;
         }
