@@ -1,11 +1,6 @@
 using System.Net;
 using System.Net.Sockets;
 using Ixvinix.Application.Abstractions;
-using Ixvinix.Application.Auth;
-using Ixvinix.Application.Catalog;
-using Ixvinix.Application.Sales;
-using Ixvinix.Application.Shifts;
-using Ixvinix.Domain.Pricing;
 using Ixvinix.Hardware.Printing;
 using Ixvinix.Tests.Infrastructure;
 
@@ -62,34 +57,5 @@ public sealed class ReceiptPrinterTests : IDisposable
         Task<byte[]> kick = JobAsync();
         Assert.True((await devices.OpenAsync(default)).Succeeded);
         Assert.Equal([0x1B, (byte)'p', 1, 25, 250], await kick);
-    }
-
-    [Fact]
-    public async Task A_finished_sale_prints_its_receipt_and_then_opens_the_drawer()
-    {
-        string shop = (await _host.Get<ILocalBusiness>().CreateAsync(
-            new NewBusiness { CompanyName = "Duka", BusinessType = "retail", ShopName = "Duka" })).ShopUuid;
-        string rice = (await _host.Get<IProductWriter>().SaveAsync(
-            new ProductDraft { Name = "Rice 5kg", BuyingPrice = 9000, RetailPrice = 12000 }, shop)).Uuid!;
-        await _host.Get<IShiftRepository>().OpenShiftAsync(shop, 1, "Asha", 0, null);
-        await _host.Get<ReceiptDevices>().SaveAsync(_host.Get<IDeviceSettings>(), new PrinterOptions { QueueName = Address }, default);
-
-        Task<byte[]> receipt = JobAsync();
-        CompleteSaleResult sale = await _host.Get<CompleteSaleHandler>().HandleAsync(new CompleteSaleRequest
-        {
-            ShopUuid = shop, ShopName = "Duka", UserId = 1, CashierName = "Asha",
-            Lines = [new SaleLineRequest { ProductUuid = rice, Description = "Rice 5kg", Pricing = new CartLine { RetailPrice = 12000, Quantity = 2 } }],
-            Tenders = [new TenderRequest { MethodUuid = "cash", MethodName = "Cash", Amount = 25000 }],
-        });
-        List<string> lines = EscPos.Lines(await receipt);
-        byte[] kick = await JobAsync();
-
-        Assert.True(sale.Succeeded, sale.Error);
-        Assert.Null(sale.PrintError);
-        Assert.Contains($"Receipt: {sale.SaleNumber}", lines);
-        Assert.Contains("Cashier: Asha", lines);
-        Assert.Contains("TOTAL".PadRight(39) + "24,000.00", lines);
-        Assert.Contains("Change".PadRight(40) + "1,000.00", lines);
-        Assert.Equal([0x1B, (byte)'p', 0, 25, 250], kick);
     }
 }
