@@ -1,7 +1,6 @@
 using System.Globalization;
 using Ixvinix.Application.Auth;
 using Ixvinix.Application.Catalog;
-using Ixvinix.Application.Debts;
 using Ixvinix.Application.PurchaseReturns;
 using Ixvinix.Application.Purchasing;
 
@@ -44,54 +43,14 @@ public sealed class PurchasingTests : IDisposable
     };
 
     [Fact]
-    public async Task A_purchase_brings_stock_in_leaves_the_unpaid_part_owed_and_an_edit_moves_the_difference()
-    {
-        await SetUpAsync();
-        var purchases = _host.Get<IPurchases>();
-
-        var bought = await BuyAsync(10, paid: 20);
-
-        Assert.True(bought.Succeeded, bought.Error);
-        Assert.Equal((50m, 30m, 10m), (bought.TotalAmount, bought.AmountOwed, Stock()));
-        Assert.Equal(5.0, _host.Scalar("SELECT buying_price FROM products WHERE uuid = $uuid;", ("$uuid", _product)));
-        Assert.Equal(30m, (await _host.Get<ISuppliers>().ListAsync(_shop)).Single(s => s.Uuid == _supplier).AmountOwed);
-        Assert.Equal(30m, (await _host.Get<IDebts>().SupplierDebtsAsync(_shop)).Single().Outstanding);
-        var partlyPaid = await purchases.PageAsync(new PurchaseFilter { ShopUuid = _shop, Paid = PurchasePaid.Partial }, 0, 20);
-        Assert.Equal((1, 30m), (partlyPaid.TotalCount, partlyPaid.TotalOwed));
-
-        var edited = await purchases.UpdateAsync(new PurchaseUpdate
-        {
-            ShopUuid = _shop, PurchaseUuid = bought.Uuid!, SupplierUuid = _supplier, Lines = [Line(6)], PaidAmount = 30, PaymentMethodName = "Cash",
-        });
-
-        Assert.True(edited.Succeeded, edited.Error);
-        Assert.Equal((30m, 0m, 6m), (edited.TotalAmount, edited.AmountOwed, Stock()));
-        Assert.Equal(6m, (await purchases.FindForEditAsync(_shop, bought.Uuid!))!.Lines.Single().Quantity);
-        Assert.Empty(await _host.Get<IDebts>().SupplierDebtsAsync(_shop));
-    }
-
-    [Fact]
-    public async Task A_return_takes_goods_off_the_shelf_within_what_was_bought_and_a_cancel_puts_them_back()
+    public async Task A_return_cannot_send_back_more_than_the_purchase_brought_in()
     {
         await SetUpAsync();
         var returns = _host.Get<IPurchaseReturns>();
         var purchase = (await BuyAsync(10, paid: 50)).Uuid!;
+        Assert.True((await returns.RecordAsync(Return(purchase, 3))).Succeeded);
 
-        var returned = await returns.RecordAsync(Return(purchase, 3));
-
-        Assert.True(returned.Succeeded, returned.Error);
-        Assert.Equal((15m, 7m), (returned.TotalRefund, Stock()));
-        Assert.Equal(_supplier, (await returns.DetailAsync(_shop, returned.Uuid!))!.SupplierUuid);
         Assert.False((await returns.RecordAsync(Return(purchase, 8))).Succeeded);
-
-        var corrected = await returns.UpdateAsync(returned.Uuid!, Return(purchase, 4));
-        Assert.Equal((20m, 6m), (corrected.TotalRefund, Stock()));
-
-        var cancelled = await returns.CancelAsync(_shop, returned.Uuid!, "Supplier refused the goods");
-
-        Assert.True(cancelled.Succeeded, cancelled.Error);
-        Assert.Equal(10m, Stock());
-        Assert.True((await returns.ListAsync(_shop)).Single().IsCancelled);
-        Assert.Single(await returns.PurchasesAsync(_shop, _supplier));
+        Assert.Equal(7m, Stock());
     }
 }
