@@ -47,6 +47,12 @@ public sealed partial class MainWindow
     private async void OnWakalaAddWalletClick(object sender, RoutedEventArgs e)
         => await Wakala.AddWalletAsync(null);
 
+    private async void OnWakalaCloseShiftClick(object sender, RoutedEventArgs e)
+    {
+        // Closes on what was typed in each wallet's Counted box; a count that is refused is said.
+        if (await Wakala.CloseAsync() is { } failure) Toasts.Show(Strings.T(failure), InfoBarSeverity.Error);
+    }
+
     private void RefreshHomeKind()
     {
         // Neither home is showing — another screen is up, leave it be.

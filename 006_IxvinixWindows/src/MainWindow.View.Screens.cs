@@ -74,7 +74,7 @@ public sealed partial class MainWindow
     {
         RowsOf<WakalaBalanceRow>(WakalaBalancesSummaryList, BuildWakalaFloatCard);
         RowsOf<WakalaOpeningRow>(WakalaOpeningsList, BuildWakalaOpeningRow);
-        // The count of each wallet is typed beside its balance, for Count and close.
+        // The count of each wallet is typed beside its balance, for Close shift.
         RowsOf<WakalaBalanceRow>(WakalaBalancesList, row =>
         {
             var counted = new NumberBox { Header = "Counted" };
@@ -91,8 +91,9 @@ public sealed partial class MainWindow
 
         Into(WakalaNoShiftPanel, WakalaNoShiftHint, WakalaEmployeeNameBox, WakalaShiftLabelBox, WakalaOpeningsList, WakalaStartButton);
         Into(WakalaOpenPanel, WakalaShiftTitleText, WakalaTotalsText, WakalaBalancesList, Say("Movements"), WakalaMovementsList);
-        Into(WakalaOpenActions, Act("Money in", OnWakalaMoneyInClick), Act("Money out", OnWakalaMoneyOutClick), WakalaReconcileButton);
-        Into(WakalaCountedPanel, WakalaShiftTitleHeader, WakalaCountedInfoBar);
+        Into(WakalaOpenActions, Act("Money in", OnWakalaMoneyInClick), Act("Money out", OnWakalaMoneyOutClick),
+            Act("Close shift", OnWakalaCloseShiftClick));
+        Into(WakalaCountedPanel, WakalaShiftTitleHeader, WakalaCountedInfoBar, WakalaReconcileButton);
         Into(WakalaPanel, WakalaStatusText, WakalaNoShiftPanel, WakalaOpenPanel, WakalaOpenActions, WakalaCountedPanel);
 
         var suggested = new ComboBox { Header = "Suggested wallets" };

@@ -211,7 +211,7 @@ public sealed partial class MainWindow
     private readonly ListView WakalaBalancesList = new(), WakalaBalancesSummaryList = new(), WakalaMovementsList = new(),
         WakalaOpeningsList = new(), NotificationTeamList = new(), NotificationsList = new(), LoyaltyMembersList = new(),
         LoyaltyHistoryList = new(), ShiftHistoryList = new();
-    private readonly Button WakalaReconcileButton = new() { Content = "Count and close" }, WakalaStartButton = new() { Content = "Start shift" },
+    private readonly Button WakalaReconcileButton = new() { Content = "Complete reconciliation" }, WakalaStartButton = new() { Content = "Start shift" },
         NotificationSendButton = new() { Content = "Send" }, NotificationRemoveAttachmentButton = new() { Content = "Remove" },
         NotificationsLoadMoreButton = new() { Content = "Load more" }, NotificationsRefreshButton = new() { Content = "Refresh" },
         NotificationsMarkAllReadButton = new() { Content = "Mark all read" }, LoyaltyApplyButton = new() { Content = "Apply" };
