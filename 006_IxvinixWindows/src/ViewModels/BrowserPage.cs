@@ -19,6 +19,8 @@ public static class BrowserPage
         Directory.CreateDirectory(folder);
         var path = Path.Combine(folder, $"{kind}-{DateTime.Now.ToString("yyyyMMdd-HHmmss", CultureInfo.InvariantCulture)}.html");
         await File.WriteAllTextAsync(path, html).ConfigureAwait(true);
+        // The launcher is WinRT's, which only Windows has; elsewhere the page stays written.
+        if (!OperatingSystem.IsWindows()) throw new PlatformNotSupportedException("The browser is opened through Windows.");
         await global::Windows.System.Launcher.LaunchUriAsync(new Uri(path));
         return path;
     }

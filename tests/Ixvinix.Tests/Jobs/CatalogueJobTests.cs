@@ -225,8 +225,8 @@ public sealed class CatalogueJobTests
 
         var folder = Path.Combine(Path.GetTempPath(), "Ixvinix", "labels");
         var earlier = Directory.Exists(folder) ? Directory.GetFiles(folder) : [];
-        // OnPrintLabelsClick: the sheet is written, then the WinRT launcher that opens the browser cannot load here.
-        await Assert.ThrowsAsync<DllNotFoundException>(labels.PrintLocalAsync);
+        // OnPrintLabelsClick: the sheet is written, then the browser, opened through Windows, cannot open here.
+        await Assert.ThrowsAsync<PlatformNotSupportedException>(labels.PrintLocalAsync);
         var written = Assert.Single(Directory.GetFiles(folder).Except(earlier));
         var sheet = await File.ReadAllTextAsync(written);
         File.Delete(written);
