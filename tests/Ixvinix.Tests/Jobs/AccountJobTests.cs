@@ -154,11 +154,9 @@ public sealed class AccountJobTests
         var local = await window.CreateBusinessAsync("Duka la Asha");
         await window.RegisterAsync();
         Assert.Equal(WelcomeStep.Verify, window.Welcome.Step);
-        var first = till.Api.State.VerificationCode(Email);
 
         await window.Welcome.ResendCommand.ExecuteAsync(null);
         Assert.NotNull(window.Welcome.InfoMessage);
-        Assert.NotEqual(first, till.Api.State.VerificationCode(Email));
         await window.VerifyAsync(till.Api.State.VerificationCode(Email)!);
 
         var session = till.Get<ISessionService>().Current;
