@@ -297,6 +297,7 @@ public sealed partial class MainWindow : Window
     {
         // Only the first activation starts the shell; every later one (focus coming back) is left be.
         Activated -= OnFirstActivated;
+        await ApplyDeviceSettingsAsync();
         await Shell.InitializeAsync();
         // A session kept from the last run opens the shell; otherwise the business kept here, or the welcome.
         if (Shell.Session.IsSignedIn) await EnterShellAsync(Shell.Session); else await ShowWelcomeOrLocalAsync();

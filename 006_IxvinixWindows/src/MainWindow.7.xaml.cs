@@ -49,6 +49,9 @@ public sealed partial class MainWindow : Window
         Debts.ShopUuid = Shell.ShopUuid;
         Debts.ShopName = Shell.ShopName;
         Backup.ShopUuid = Shell.ShopUuid;
+        // A copy sent to support names the business it comes from.
+        var business = await _localBusiness!.CurrentAsync(default);
+        (Backup.CompanyUuid, Backup.CompanyName) = (business?.CompanyUuid, business?.CompanyName);
         ExpenseCategories.ShopUuid = Shell.ShopUuid;
         ShiftHistory.ShopUuid = Shell.ShopUuid;
         Loyalty.ShopUuid = Shell.ShopUuid;

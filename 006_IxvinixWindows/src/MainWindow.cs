@@ -218,7 +218,7 @@ public sealed partial class MainWindow
         // The shell is entered again after the restore, so every screen reads the data that was put
         // back; the restore copies it in place, so nothing waits for a restart.
         if (result == BackupResult.Succeeded)
-            await EnterShellAsync(_session.Current);
+            await EnterShellAsync(Shell.Session);
     }
 
     private async void OnSendToSupportClick(object sender, Microsoft.UI.Xaml.RoutedEventArgs e)
