@@ -1,8 +1,7 @@
+using Microsoft.Extensions.DependencyInjection;
 using Ixvinix.Application.Abstractions;
 using Ixvinix.Application.Auth;
 using Ixvinix.Application.Catalog;
-using Ixvinix.Application.Sales;
-using Ixvinix.Domain.Pricing;
 using Ixvinix.Sync.Engine;
 using Ixvinix.Tests.Infrastructure;
 using IxvinixApi;
@@ -18,19 +17,22 @@ internal static class Online
     public static readonly IReadOnlyDictionary<string, object> Premium =
         new Dictionary<string, object> { ["reports"] = "premium", ["stock_transfer"] = true };
 
+    public static Task<LocalCompanyShop> RegisterAsync(InfrastructureHost till, StandIn api, string email) =>
+        RegisterAsync(till.Services, api, email);
+
     /// <summary>Creates the business on the till, registers it with the code the stand-in sent, and signs in.</summary>
-    public static async Task<LocalCompanyShop> RegisterAsync(InfrastructureHost till, StandIn api, string email)
+    public static async Task<LocalCompanyShop> RegisterAsync(IServiceProvider till, StandIn api, string email)
     {
-        var business = await till.Get<ILocalBusiness>().CreateAsync(new NewBusiness
+        var business = await till.GetRequiredService<ILocalBusiness>().CreateAsync(new NewBusiness
         {
             CompanyName = "Duka la Asha", BusinessType = "retail", ShopName = "Kariakoo", Location = "Dar es Salaam",
         });
-        var registration = till.Get<IRegistration>();
+        var registration = till.GetRequiredService<IRegistration>();
         var registered = await registration.RegisterAsync("Asha Mushi", email, "0712000000", Password, business);
         Assert.True(registered.Succeeded, registered.Error);
         var verified = await registration.VerifyEmailAsync(email, api.State.VerificationCode(email)!);
         Assert.True(verified.Succeeded, verified.Error);
-        var signedIn = await till.Get<ISessionService>().SignInAsync(email, Password);
+        var signedIn = await till.GetRequiredService<ISessionService>().SignInAsync(email, Password);
         Assert.True(signedIn.Succeeded, signedIn.Message);
         return business;
     }
@@ -71,21 +73,5 @@ internal static class Online
             new ProductDraft { Name = name, BuyingPrice = 800, RetailPrice = 1000, Stock = stock }, shop);
         Assert.True(saved.Succeeded, saved.Error);
         return saved.Uuid!;
-    }
-
-    /// <summary>A cash sale of one product line, written as the till writes it.</summary>
-    public static SaleToWrite Sale(InfrastructureHost till, string shop, string product, decimal quantity)
-    {
-        var line = new CartLine { RetailPrice = 1000, BuyingPrice = 800, Quantity = quantity };
-        var totals = CartCalculator.Calculate([line]);
-        var cash = (string)till.Scalar("SELECT uuid FROM payment_methods WHERE name = 'Cash' AND shop_uuid = $shop;", ("$shop", shop))!;
-        return new SaleToWrite
-        {
-            Uuid = Guid.NewGuid().ToString(), SaleNumber = "S-0001", ShopUuid = shop, At = DateTimeOffset.UtcNow,
-            Totals = totals, PayableTotal = totals.GrandTotal, AmountPaid = totals.GrandTotal, AmountDue = 0,
-            PaymentStatus = "paid", PrimaryMethodName = "Cash",
-            Lines = [new SaleLineRequest { ProductUuid = product, Description = "Sabuni", Pricing = line }],
-            Tenders = [new TenderRequest { MethodUuid = cash, MethodName = "Cash", Amount = totals.GrandTotal }],
-        };
     }
 }

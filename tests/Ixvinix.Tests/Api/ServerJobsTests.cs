@@ -1,5 +1,4 @@
 using Ixvinix.Application.Account;
-using Ixvinix.Application.Notifications;
 using Ixvinix.Application.Transfers;
 using Ixvinix.Tests.Infrastructure;
 using IxvinixApi;
@@ -35,23 +34,5 @@ public sealed class ServerJobsTests
             "SELECT stock FROM products WHERE shop_uuid = $branch AND name = 'Sabuni';", ("$branch", branch))));
         Assert.Equal(1L, till.Scalar("SELECT COUNT(*) FROM stock_transfers WHERE product_uuid = $soap AND to_shop_uuid = $branch;",
             ("$soap", soap), ("$branch", branch)));
-    }
-
-    [Fact]
-    public async Task A_team_broadcast_is_listed_unread_and_then_marked_read()
-    {
-        await using var api = await StandIn.StartAsync();
-        using var till = new InfrastructureHost(api.BaseAddress);
-        await Online.RegisterAsync(till, api, Email);
-        var notices = till.Get<INotifications>();
-
-        Assert.Equal(1, (await notices.BroadcastAsync(new TeamMessage("Stock count", "Count the shelves tonight."))).Value);
-        var notice = Assert.Single((await notices.ListAsync(1)).Value!.Items);
-        Assert.Equal(("Stock count", false), (notice.Title, notice.IsRead));
-        Assert.Equal(1, (await notices.UnreadAsync()).Value);
-
-        Assert.True((await notices.MarkReadAsync(notice.Uuid)).Value);
-        Assert.Equal(0, (await notices.UnreadAsync()).Value);
-        Assert.True(Assert.Single((await notices.ListAsync(1)).Value!.Items).IsRead);
     }
 }

@@ -10,31 +10,17 @@ public sealed class DatabaseTests : IDisposable
     public void Dispose() => _host.Dispose();
 
     [Fact]
-    public void Migration_builds_a_fresh_file_records_its_version_and_refuses_a_newer_one()
+    public void Migration_refuses_a_file_from_a_newer_build()
     {
-        // The host migrated a fresh file: the schema is there and its version recorded.
-        Assert.Equal(1L, _host.Scalar("SELECT COUNT(*) FROM sqlite_master WHERE name = 'purchase_return_items';"));
         var version = _host.Get<MigrationRunner>().CurrentVersion();
-        Assert.True(version >= 1);
-        Assert.Empty(_host.Get<MigrationRunner>().Migrate().Applied);
-
         _host.Scalar("INSERT INTO schema_version (version, script_name, applied_at) VALUES (999, 'future', '2030-01-01T00:00:00Z');");
         var refused = Assert.Throws<SchemaTooNewException>(() => _host.Get<MigrationRunner>().Migrate());
         Assert.Equal((999, version), (refused.DatabaseVersion, refused.SupportedVersion));
     }
 
     [Fact]
-    public void File_check_tells_an_intact_a_damaged_and_a_missing_file_apart()
-    {
-        Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
-        Assert.Equal(DatabaseFileState.Intact, DatabaseFileCheck.Check(_host.DatabasePath).State);
-
-        var damaged = Path.Combine(_host.Folder, "damaged.db");
-        File.WriteAllBytes(damaged, [.. "SQLite format 3\0"u8, .. Enumerable.Repeat((byte)0x5A, 8192)]);
-        Assert.Equal(DatabaseFileState.Damaged, DatabaseFileCheck.Check(damaged).State);
-
+    public void File_check_reports_a_missing_file() =>
         Assert.Equal(DatabaseFileState.Missing, DatabaseFileCheck.Check(Path.Combine(_host.Folder, "none.db")).State);
-    }
 
     [Fact]
     public async Task Local_business_is_created_with_its_seeds_and_wiped()

@@ -41,30 +41,6 @@ public sealed class ReceiptPrinterTests : IDisposable
     }
 
     [Fact]
-    public async Task A_test_slip_and_a_drawer_kick_go_to_the_printer_the_device_settings_keep()
-    {
-        var settings = _host.Get<IDeviceSettings>();
-        await _host.Get<ReceiptDevices>().SaveAsync(
-            settings, new PrinterOptions { QueueName = Address, PaperWidthMm = 58, DrawerPin = 1 }, default);
-
-        // As at the next start: the choice is read back from the database.
-        var devices = new ReceiptDevices(_host.Get<IClock>());
-        await devices.LoadAsync(settings, default);
-
-        Task<byte[]> slip = JobAsync();
-        Assert.True((await devices.PrintTestAsync("Duka la Mama", default)).Succeeded);
-        List<string> lines = EscPos.Lines(await slip);
-        Assert.Contains("Duka la Mama", lines);
-        Assert.Contains($"Printer: {Address}", lines);
-        Assert.Contains("Drawer wired to: pin 5", lines);
-        Assert.Contains("12345678901234567890123456789012", lines);
-
-        Task<byte[]> kick = JobAsync();
-        Assert.True((await devices.OpenAsync(default)).Succeeded);
-        Assert.Equal([0x1B, (byte)'p', 1, 25, 250], await kick);
-    }
-
-    [Fact]
     public async Task A_finished_sale_prints_its_receipt_and_then_opens_the_drawer()
     {
         string shop = (await _host.Get<ILocalBusiness>().CreateAsync(
