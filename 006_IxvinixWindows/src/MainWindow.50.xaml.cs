@@ -84,61 +84,6 @@ public sealed partial class MainWindow : Window
         }.ShowAsync();
     }
 
-    private async void PrintLabelsAsync()
-    {
-        var uncoded = BarcodeLabels.Uncoded;
-        // The save offer appears only when some lines lack a barcode; otherwise printing starts at
-        // once.
-        if (uncoded.Count > 0)
-        {
-            // At most five names are listed, with the rest counted: eight uncoded products show
-            // five names and "and 3 more".
-            var names = string.Join(", ", uncoded.Take(5).Select(line => line.Name));
-            if (uncoded.Count > 5)
-            {
-                names += $" and {uncoded.Count - 5} more";
-            }
-            var offer = new ContentDialog
-            {
-                XamlRoot = Content.XamlRoot,
-                Title = uncoded.Count == 1
-                    ? "1 product has no barcode"
-                    : Strings.T("{0} products have no barcode", uncoded.Count),
-                Content = new TextBlock
-                {
-                    TextWrapping = TextWrapping.Wrap,
-                    Text = $"{names} will get a new code on the label. Save those codes to the products so the labels scan at the till? They are sent to your other devices with the next sync.",
-                },
-                PrimaryButtonText = "Save codes and print",
-                SecondaryButtonText = "Print without saving",
-                CloseButtonText = "Cancel",
-                DefaultButton = ContentDialogButton.Primary,
-            };
-            var answer = await offer.ShowAsync();
-            // None is the Cancel button or a dismissed dialog; only Primary saves codes, and
-            // Secondary goes straight to printing with the unsaved codes.
-            if (answer == ContentDialogResult.None)
-            {
-                return;
-            }
-            if (answer == ContentDialogResult.Primary)
-            {
-                // A failed save stops here without printing, so no label carries a code the till
-                // would not find.
-                if (!await BarcodeLabels.SaveNewCodesAsync())
-                {
-                    return;
-                }
-                // Reload the catalogue so the codes just saved show on the products; the sheet
-                // below is built after this, so it reads the saved state.
-                await Catalogue.LoadAsync(CancellationToken.None);
-                await Shell.RefreshPendingAsync();
-            }
-        }
-
-        await BarcodeLabels.PrintLocalAsync();
-    }
-
     /// <summary>
     /// Put a backup back: one till's file over this copy. The picker is the
     /// only place a file comes from, and the confirmation names what gets replaced.

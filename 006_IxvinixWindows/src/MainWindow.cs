@@ -257,7 +257,7 @@ public sealed partial class MainWindow
     {
         try
         {
-            await BarcodeLabels!.PrintLocalAsync();
+            await PrintLabelsAsync();
         }
         catch (Exception ex)
         {
@@ -265,6 +265,61 @@ public sealed partial class MainWindow
             // void handler would not return to the caller.
             BarcodeLabels!.StatusMessage = Strings.T("Could not start printing. {0}", ex.Message);
         }
+    }
+
+    private async Task PrintLabelsAsync()
+    {
+        var uncoded = BarcodeLabels!.Uncoded;
+        // The save offer appears only when some lines lack a barcode; otherwise printing starts at
+        // once.
+        if (uncoded.Count > 0)
+        {
+            // At most five names are listed, with the rest counted: eight uncoded products show
+            // five names and "and 3 more".
+            var names = string.Join(", ", uncoded.Take(5).Select(line => line.Name));
+            if (uncoded.Count > 5)
+            {
+                names += $" and {uncoded.Count - 5} more";
+            }
+            var offer = new ContentDialog
+            {
+                XamlRoot = Content.XamlRoot,
+                Title = uncoded.Count == 1
+                    ? "1 product has no barcode"
+                    : Strings.T("{0} products have no barcode", uncoded.Count),
+                Content = new TextBlock
+                {
+                    TextWrapping = TextWrapping.Wrap,
+                    Text = $"{names} will get a new code on the label. Save those codes to the products so the labels scan at the till? They are sent to your other devices with the next sync.",
+                },
+                PrimaryButtonText = "Save codes and print",
+                SecondaryButtonText = "Print without saving",
+                CloseButtonText = "Cancel",
+                DefaultButton = ContentDialogButton.Primary,
+            };
+            var answer = await offer.ShowAsync();
+            // None is the Cancel button or a dismissed dialog; only Primary saves codes, and
+            // Secondary goes straight to printing with the unsaved codes.
+            if (answer == ContentDialogResult.None)
+            {
+                return;
+            }
+            if (answer == ContentDialogResult.Primary)
+            {
+                // A failed save stops here without printing, so no label carries a code the till
+                // would not find.
+                if (!await BarcodeLabels.SaveNewCodesAsync())
+                {
+                    return;
+                }
+                // Reload the catalogue so the codes just saved show on the products; the sheet
+                // below is built after this, so it reads the saved state.
+                await Catalogue.LoadAsync(CancellationToken.None);
+                await Shell.RefreshPendingAsync();
+            }
+        }
+
+        await BarcodeLabels.PrintLocalAsync();
     }
     #endregion
 
@@ -324,9 +379,10 @@ public sealed partial class MainWindow
             T("Move products to"));
         if (answer is null) return;
 
-        // A null answer means the dialog was cancelled. The catalogue deletes a category without a
-        // successor (IProductCategories has no move), so its products become uncategorised.
-        if (await Categories!.DeleteAsync(row))
+        // An answer that yields a GUID moves the products to that category. Anything else,
+        // including a blank answer, deletes without a successor and leaves the products
+        // uncategorised. A null answer means the dialog was cancelled.
+        if (Guid.TryParse(ApiItemAssignment.IdOf(answer), out var successor) ? await Categories!.DeleteAsync(row, successor) : await Categories!.DeleteAsync(row))
             await RunBannerActionAsync(() => Categories.LoadAsync(), "CategoryStatus", Strings.T("{0} was deleted.", row.Name));
     }
 
@@ -363,8 +419,9 @@ public sealed partial class MainWindow
             T("Replace with"));
         if (answer is null) return;
 
-        // As with categories, the unit is deleted without a replacement (IProductUnits has none).
-        if (await Units!.DeleteAsync(row))
+        // As with categories, only an answer that yields a GUID picks a replacement unit.
+        // Otherwise the unit is deleted without one.
+        if (Guid.TryParse(ApiItemAssignment.IdOf(answer), out var successor) ? await Units!.DeleteAsync(row, successor) : await Units!.DeleteAsync(row))
             await RunBannerActionAsync(() => Units.LoadAsync(), "UnitStatus", T("{0} was deleted.", row.NameText));
     }
 

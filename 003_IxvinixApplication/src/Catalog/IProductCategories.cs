@@ -27,4 +27,11 @@ public interface IProductCategories
     /// still use it.
     /// </summary>
     Task<CatalogueChangeResult> DeleteAsync(string shopUuid, string uuid, CancellationToken cancellationToken = default);
+
+    /// <summary>
+    /// Removes a category after moving its products to <paramref name="successorUuid"/>, another of
+    /// the shop's categories, so they stay filed rather than read as uncategorised; a null
+    /// successor moves nothing.
+    /// </summary>
+    Task<CatalogueChangeResult> DeleteAsync(string shopUuid, string uuid, string? successorUuid, CancellationToken cancellationToken = default);
 }

@@ -64,6 +64,12 @@ public interface IProductUnits
     Task<CatalogueChangeResult> DeleteAsync(string shopUuid, string uuid, CancellationToken cancellationToken = default);
 
     /// <summary>
+    /// Soft-delete one of the shop's units after moving the products that sell in it to
+    /// <paramref name="successorUuid" />, the unit that replaces it; a null successor moves nothing.
+    /// </summary>
+    Task<CatalogueChangeResult> DeleteAsync(string shopUuid, string uuid, string? successorUuid, CancellationToken cancellationToken = default);
+
+    /// <summary>
     /// The eleven units an original has always shipped, put into a shop's own
     /// table the first time it is opened — otherwise the dropdowns have
     /// nothing in them at all.

@@ -181,9 +181,10 @@ public sealed partial class CategoriesViewModel : ObservableObject
     /// <summary>
     /// Deletes the row. The caller is expected to have asked first — <see cref="DeleteQuestion"/>
     /// produces the wording, because a category still holding products should be worded
-    /// differently from one that is empty.
+    /// differently from one that is empty. With a <paramref name="successor"/> its products move
+    /// to that category first.
     /// </summary>
-    public async Task<bool> DeleteAsync(CategoryRow row)
+    public async Task<bool> DeleteAsync(CategoryRow row, Guid? successor = null)
     {
         ArgumentNullException.ThrowIfNull(row);
 
@@ -195,7 +196,7 @@ public sealed partial class CategoriesViewModel : ObservableObject
 
         // Deletes go by uuid, so a rename made since the row was loaded does not affect which
         // category is removed.
-        var result = await _categories.DeleteAsync(shop, row.Uuid, CancellationToken.None)
+        var result = await _categories.DeleteAsync(shop, row.Uuid, successor?.ToString(), CancellationToken.None)
             .ConfigureAwait(true);
         if (!result.Succeeded)
         {

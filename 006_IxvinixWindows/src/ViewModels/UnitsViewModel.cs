@@ -280,9 +280,10 @@ public sealed partial class UnitsViewModel : ObservableObject
 
     /// <summary>
     /// Removes a unit for good. Returns <c>false</c> when nothing was removed, so the
-    /// caller can say something rather than pretend.
+    /// caller can say something rather than pretend. With a <paramref name="successor"/> the
+    /// products that sell in it move to that unit first.
     /// </summary>
-    public async Task<bool> DeleteAsync(UnitRow row)
+    public async Task<bool> DeleteAsync(UnitRow row, Guid? successor = null)
     {
         // Unlike BeginEdit, a null row here throws rather than being ignored.
         ArgumentNullException.ThrowIfNull(row);
@@ -291,7 +292,7 @@ public sealed partial class UnitsViewModel : ObservableObject
             return false;
         }
 
-        var result = await _units.DeleteAsync(ShopUuid, row.Uuid, CancellationToken.None);
+        var result = await _units.DeleteAsync(ShopUuid, row.Uuid, successor?.ToString(), CancellationToken.None);
         if (!result.Succeeded)
         {
             // Delete failures go to the page's status line, because no form is open to carry them.

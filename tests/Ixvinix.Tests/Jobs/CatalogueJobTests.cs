@@ -1,5 +1,6 @@
 using Ixvinix.Application.Auth;
 using Ixvinix.Application.Catalog;
+using Ixvinix.Windows;
 using Ixvinix.Windows.ViewModels;
 
 namespace Ixvinix.Tests.Jobs;
@@ -101,7 +102,7 @@ public sealed class CatalogueJobTests
     }
 
     [Fact]
-    public async Task A_category_is_added_renamed_and_deleted_leaving_its_products_uncategorised()
+    public async Task A_category_is_added_renamed_and_deleted_moving_its_products_to_the_one_named_and_one_deleted_unnamed_leaves_them_uncategorised()
     {
         await using var till = await Till.StartAsync();
         var shop = await LocalShopAsync(till);
@@ -123,15 +124,27 @@ public sealed class CatalogueJobTests
         Assert.Equal("Vinywaji baridi", Assert.Single(categories.Rows).Name);
         Assert.Equal("1 category", categories.CountText);
 
+        // OnCategoryDeleteClick: the answer carries the id of the category the products move to.
+        var soda = (await till.Get<IProductCategories>().CreateAsync(shop, "Soda", null)).Uuid!;
+        await categories.LoadAsync();
+        Assert.True(Guid.TryParse(ApiItemAssignment.IdOf($"Soda ({soda})"), out var successor));
+        Assert.True(await categories.DeleteAsync(categories.Rows.Single(r => r.Name == "Vinywaji baridi"), successor));
+        Assert.Equal(("Soda", 1), (Assert.Single(categories.Rows).Name, categories.Rows[0].ProductCount));
+        var catalogue = Catalogue(till, shop);
+        await catalogue.LoadAsync();
+        Assert.Equal("Soda", catalogue.Products.Single(p => p.Uuid == juice).CategoryName);
+        Assert.Contains($"\"categoryUuid\":\"{soda}\"", (string)till.Scalar("SELECT payload_json FROM outbox WHERE entity_uuid = $p;", ("$p", juice))!);
+
+        // A blank answer yields no id: the category goes and its products read as uncategorised.
+        Assert.False(Guid.TryParse(ApiItemAssignment.IdOf(""), out _));
         Assert.True(await categories.DeleteAsync(categories.Rows[0]));
         Assert.Empty(categories.Rows);
-        var catalogue = Catalogue(till, shop);
         await catalogue.LoadAsync();
         Assert.Null(catalogue.Products.Single(p => p.Uuid == juice).CategoryName);
     }
 
     [Fact]
-    public async Task A_unit_of_my_own_is_added_switched_off_and_deleted()
+    public async Task A_unit_of_my_own_is_added_switched_off_and_deleted_its_products_moving_to_the_unit_named()
     {
         await using var till = await Till.StartAsync();
         var shop = await LocalShopAsync(till);
@@ -160,9 +173,17 @@ public sealed class CatalogueJobTests
         await units.SaveCommand.ExecuteAsync(null);
         Assert.False(units.Rows.Single(row => row.Uuid == bunch.Uuid).Unit.IsActive);
 
-        Assert.True(await units.DeleteAsync(units.Rows.Single(row => row.Uuid == bunch.Uuid)));
-        Assert.Equal(before, units.Rows.Count);
+        // OnUnitDeleteClick: the answer carries the id of the unit that replaces it.
+        var kilo = (await till.Get<IProductUnits>().CreateAsync(shop, "Kilogram", "kg", UnitTypes.Weight, true)).Uuid;
+        var greens = await ProductAsync(till, shop, "Mchicha", 10, unit: bunch.Uuid);
+        await units.LoadAsync();
+        Assert.True(Guid.TryParse(ApiItemAssignment.IdOf(kilo), out var successor));
+        Assert.True(await units.DeleteAsync(units.Rows.Single(row => row.Uuid == bunch.Uuid), successor));
+        Assert.Equal(before + 1, units.Rows.Count);
         Assert.DoesNotContain(await till.Get<IProductUnits>().ListAsync(shop), unit => unit.Uuid == bunch.Uuid);
+        var catalogue = Catalogue(till, shop);
+        await catalogue.LoadAsync();
+        Assert.Equal("kg", catalogue.Products.Single(p => p.Uuid == greens).UnitSymbol);
     }
 
     [Fact]
@@ -215,7 +236,7 @@ public sealed class CatalogueJobTests
         var code = Assert.Single(labels.Uncoded).Code;
         Assert.Equal("3 labels on 1 sheet · 24 per sheet", labels.SheetText);
 
-        // The offer before printing (PrintLabelsAsync, MainWindow.50, out of the build): save the new codes.
+        // OnPrintLabelsClick → PrintLabelsAsync: the offer's "Save codes and print" saves the new codes first.
         Assert.True(await labels.SaveNewCodesAsync());
         Assert.Empty(labels.Uncoded);
         var catalogue = Catalogue(till, shop);
@@ -225,7 +246,7 @@ public sealed class CatalogueJobTests
 
         var folder = Path.Combine(Path.GetTempPath(), "Ixvinix", "labels");
         var earlier = Directory.Exists(folder) ? Directory.GetFiles(folder) : [];
-        // OnPrintLabelsClick: the sheet is written, then the WinRT launcher that opens the browser cannot load here.
+        // Then PrintLocalAsync: the sheet is written, then the WinRT launcher that opens the browser cannot load here.
         await Assert.ThrowsAsync<DllNotFoundException>(labels.PrintLocalAsync);
         var written = Assert.Single(Directory.GetFiles(folder).Except(earlier));
         var sheet = await File.ReadAllTextAsync(written);
@@ -248,11 +269,11 @@ public sealed class CatalogueJobTests
     }
 
     internal static async Task<string> ProductAsync(Till till, string shop, string name, decimal stock,
-        string? barcode = null, string? category = null, decimal? reorderLevel = null)
+        string? barcode = null, string? category = null, decimal? reorderLevel = null, string? unit = null)
     {
         var saved = await till.Get<IProductWriter>().SaveAsync(new ProductDraft
         {
-            Name = name, BuyingPrice = 800, RetailPrice = 1000, Stock = stock, Barcode = barcode, CategoryUuid = category,
+            Name = name, BuyingPrice = 800, RetailPrice = 1000, Stock = stock, Barcode = barcode, CategoryUuid = category, UnitUuid = unit,
             ReorderLevel = reorderLevel, ReorderQuantity = reorderLevel * 2, SetStockSettings = reorderLevel is not null,
         }, shop);
         Assert.True(saved.Succeeded, saved.Error);

@@ -85,6 +85,35 @@ internal static class LocalWrite
     public static string? ShopName(SqliteConnection connection, SqliteTransaction transaction, string shopUuid) =>
         Scalar(connection, transaction, "SELECT name FROM shops WHERE uuid = $shop;", ("$shop", shopUuid)) as string;
 
+    /// <summary>
+    /// Moves the shop's live products from one category or unit to another — <paramref name="column"/>
+    /// on the row, <paramref name="field"/> in the sync document — and queues each product moved, so
+    /// the other devices file it under its new one too.
+    /// </summary>
+    public static void MoveProducts(
+        SqliteConnection connection, SqliteTransaction transaction, string shopUuid, string column, string field, string from, string to, string now)
+    {
+        var moved = new List<(string Uuid, string CreatedAt)>();
+        using (var command = Command(connection, transaction,
+            $"SELECT uuid, created_at FROM products WHERE shop_uuid = $shop AND {column} = $from AND is_deleted = 0;",
+            [("$shop", shopUuid), ("$from", from)]))
+        using (var reader = command.ExecuteReader())
+        {
+            while (reader.Read())
+                moved.Add((reader.GetString(0), reader.GetString(1)));
+        }
+
+        foreach (var (uuid, createdAt) in moved)
+        {
+            Execute(connection, transaction,
+                $"UPDATE products SET {column} = $to, updated_at = $at, sync_status = 'pending' WHERE uuid = $uuid;",
+                ("$to", to), ("$at", now), ("$uuid", uuid));
+            var record = Record("Products", uuid, shopUuid, createdAt, now);
+            record[field] = to;
+            Enqueue(connection, transaction, "Products", shopUuid, record);
+        }
+    }
+
     private static SqliteCommand Command(
         SqliteConnection connection, SqliteTransaction transaction, string sql, (string Name, object? Value)[] parameters)
     {

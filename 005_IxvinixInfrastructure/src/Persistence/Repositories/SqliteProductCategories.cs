@@ -163,6 +163,9 @@ public sealed class SqliteProductCategories : IProductCategories
     }
 
     public Task<CatalogueChangeResult> DeleteAsync(string shopUuid, string uuid, CancellationToken cancellationToken = default)
+        => DeleteAsync(shopUuid, uuid, null, cancellationToken);
+
+    public Task<CatalogueChangeResult> DeleteAsync(string shopUuid, string uuid, string? successorUuid, CancellationToken cancellationToken = default)
     {
         using var connection = _connectionFactory.Open();
         using var transaction = connection.BeginTransaction();
@@ -174,6 +177,14 @@ public sealed class SqliteProductCategories : IProductCategories
             return Task.FromResult(CatalogueChangeResult.Failed("That category is no longer here."));
 
         var now = Iso(_clock.Now);
+        // The products move in the delete's own transaction, so none is left filed under a category
+        // that is gone.
+        if (successorUuid is not null)
+        {
+            if (CreatedAt(connection, transaction, shopUuid, successorUuid) is null)
+                return Task.FromResult(CatalogueChangeResult.Failed("The category to move the products to is not here."));
+            LocalWrite.MoveProducts(connection, transaction, shopUuid, "category_uuid", "categoryUuid", uuid, successorUuid, now);
+        }
         Execute(connection, transaction,
             "UPDATE product_categories\n" +
             "SET is_deleted = 1, updated_at = $at, sync_status = 'pending'\n" +

@@ -294,6 +294,10 @@ public sealed class SqliteProductUnits : IProductUnits
 
     public Task<CatalogueChangeResult> DeleteAsync(
         string shopUuid, string uuid, CancellationToken cancellationToken = default)
+        => DeleteAsync(shopUuid, uuid, null, cancellationToken);
+
+    public Task<CatalogueChangeResult> DeleteAsync(
+        string shopUuid, string uuid, string? successorUuid, CancellationToken cancellationToken = default)
     {
         using var connection = _connectionFactory.Open();
         using var transaction = connection.BeginTransaction();
@@ -302,6 +306,17 @@ public sealed class SqliteProductUnits : IProductUnits
         if (createdAt is null)
         {
             return Task.FromResult(CatalogueChangeResult.Failed("That unit is no longer here."));
+        }
+
+        // The products move to the replacement first, in the same transaction, so the count below
+        // finds the unit free and the products never point at a unit that is gone.
+        if (successorUuid is not null)
+        {
+            if (UnitCreatedAt(connection, transaction, shopUuid, successorUuid) is null)
+            {
+                return Task.FromResult(CatalogueChangeResult.Failed("The unit to replace it with is not here."));
+            }
+            LocalWrite.MoveProducts(connection, transaction, shopUuid, "unit_uuid", "unitUuid", uuid, successorUuid, Iso(_clock.Now));
         }
 
         using (var count = connection.CreateCommand())
