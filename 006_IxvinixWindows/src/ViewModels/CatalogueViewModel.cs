@@ -303,13 +303,13 @@ public sealed partial class CatalogueViewModel
         // after this point already sees a different _pending and its token is cancelled;
         // cancelling first would leave a window where the old token still looks current.
         _pending = new CancellationTokenSource();
+        var token = _pending.Token;
         if (previous is not null)
         {
             await previous.CancelAsync().ConfigureAwait(true);
             previous.Dispose();
         }
 
-        var token = _pending.Token;
         try
         {
             // A cancelled delay throws OperationCanceledException, caught below, so a term typed
