@@ -5,6 +5,7 @@ using Microsoft.UI.Xaml.Input;
 using Ixvinix.Application.Auth;
 using Ixvinix.Application.Catalog;
 using Ixvinix.Application.Sales;
+using Ixvinix.Hardware.EscPos;
 using Ixvinix.Infrastructure.Telemetry;
 using Ixvinix.Windows.Localization;
 using Ixvinix.Windows.ViewModels;
@@ -639,37 +640,27 @@ public sealed partial class MainWindow : Window
 
 	private async void OnSendTransferClick(object sender, RoutedEventArgs e)
 	{
-		// Read the destination before anything awaits.
-		var destination = Transfers.SelectedDestination;
-		// With no destination or no lines, SendAsync runs without asking first.
-		if (destination is null || !Transfers.HasLines)
-		{
-			await Transfers.SendAsync();
-			return;
-		}
+		// A full shelf cannot send a single unit, and dragging a ten-unit move down one unit
+		// at a time after finding out that was always the intent here.
+		int steps = Access.Reads(SyncService.StockLimited) ? 1 : 10;
+		var dialog = TransferMenus.Create(
+			Strings.T("New Transfer"),
+			Strings.T("The shops are the ones with an address, because a transfer is delivered rather than picked up."),
+			StockTransferShop.Labels(Transfers.Destinations), Transfers.ShopIndex, v => Transfers.ShopIndex = v,
+			Transfers.Lines, TransferLineEditor.RemoveLineGlyph,
+			row => TransferMenus.AmountRow(row, steps));
+		dialog.XamlRoot = Content.XamlRoot;
 
-		// The count is read once for the title. For example, 1 gives "1 product" and 3 gives "3
-		// products".
-		var lines = Transfers.Lines.Count;
-		// Here Primary is the default button, so pressing Enter confirms. Any other result leaves
-		// the transfer unsent.
-		var confirmation = new ContentDialog
-		{
-			XamlRoot = Content.XamlRoot,
-			Title = $"Send {(lines == 1 ? "1 product" : $"{lines} products")} to {destination.Name}?",
-			Content = new TextBlock
-			{
-				TextWrapping = TextWrapping.Wrap,
-				Text = "The stock leaves this shop and arrives in the other straight away. " +
-					   "To undo it, send it back the same way."
-			},
-			PrimaryButtonText = "Confirm transfer",
-			CloseButtonText = "Not yet",
-			DefaultButton = ContentDialogButton.Primary
-		};
+		// Only the primary button creates the transfer. Closing the dialog leaves the lines as
+		// they were.
+		if (await dialog.ShowAsync() != ContentDialogResult.Primary) return;
 
-		if (await confirmation.ShowAsync() == ContentDialogResult.Primary)
-			await Transfers.SendAsync();
+		// The reference is minted when the transfer is physically made, so Create does it
+		// before the ticket is sent: the record and the paper agree on the number.
+		var result = await Transfers.CreateAsync();
+		// A ticket prints only when creation returned a record. A failed create prints nothing.
+		if (result.Record is { } record)
+			await Shell.Printer.PrintAsync(ThermalDocuments.StockTransfer(record, Shell.BrandingFooter));
 	}
 
 	private void OnRemoveTransferLine(object sender, RoutedEventArgs e)

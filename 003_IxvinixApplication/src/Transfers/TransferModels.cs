@@ -32,11 +32,21 @@ public sealed record TransferRequest
 /// English sentence, ready to show.</summary>
 public sealed record TransferResult(bool Succeeded, string? Error = null, int Count = 0)
 {
+    /// <summary>The transfer as it was made, for its ticket; null when nothing was made.</summary>
+    public TransferRecord? Record { get; init; }
+
     /// <summary>
     /// Count is always 0 on a failure.
     /// </summary>
     public static TransferResult Failed(string error) => new(false, error, 0);
 }
+
+/// <summary>
+/// A transfer as it was made: the reference minted for it, the shops it left and reached by name,
+/// what it carried and when. What its ticket prints.
+/// </summary>
+public sealed record TransferRecord(
+    string Reference, string FromShopName, string ToShopName, IReadOnlyList<TransferLine> Lines, DateTimeOffset At, string? Note);
 
 /// <summary>
 /// A stock transfer as the shop's list shows it — one row, seen from the

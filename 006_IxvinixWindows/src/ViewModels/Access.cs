@@ -38,4 +38,7 @@ public sealed partial class Access : ObservableObject
     /// accessible: the generated XAML code-behind calls it directly.
     /// </summary>
     public bool Can(string permission) => Session.Can(permission);
+
+    /// <summary>Whether the session's plan reads the feature switch as on; never on a free plan.</summary>
+    public bool Reads(string flag) => Session.Plan?.Allows(flag) == true;
 }

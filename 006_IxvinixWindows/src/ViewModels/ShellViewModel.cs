@@ -4,7 +4,9 @@ using CommunityToolkit.Mvvm.Input;
 using Ixvinix.Application.Auth;
 using Ixvinix.Application.Abstractions;
 using Ixvinix.Application.Catalog;
+using Ixvinix.Application.Sales;
 using Ixvinix.Application.Sync;
+using Ixvinix.Hardware.Printing;
 using Ixvinix.Infrastructure.Persistence;
 using Ixvinix.Sync.Engine;
 using Ixvinix.Windows.Localization;
@@ -25,11 +27,15 @@ public sealed partial class ShellViewModel : ObservableObject
     private readonly ISyncHistory _history;
     private readonly IBackups _backups;
     private readonly ISqliteConnectionFactory _connections;
+    private readonly IReceiptHeader _header;
     private bool _automatic;
 
     public ShellViewModel(IShopDirectory shops, ISessionService session, PullPipeline pull, PushPipeline push, IOutbox outbox,
-        ISeedReconciler seeds, ISyncHistory history, IBackups backups, ISqliteConnectionFactory connections)
+        ISeedReconciler seeds, ISyncHistory history, IBackups backups, ISqliteConnectionFactory connections,
+        ReceiptDevices printer, IReceiptHeader header)
     {
+        Printer = printer;
+        _header = header;
         _backups = backups;
         _connections = connections;
         _history = history;
@@ -57,6 +63,17 @@ public sealed partial class ShellViewModel : ObservableObject
     public event EventHandler? ShopChanged;
 
     public SessionState Session { get; private set; } = SessionState.SignedOut;
+
+    /// <summary>The till's receipt printer, for the documents the shell prints besides receipts.</summary>
+    public ReceiptDevices Printer { get; }
+
+    /// <summary>
+    /// The shop's own receipt footer where the plan allows custom branding; null for the fixed one.
+    /// The header is read from the till's own database, so its task is already complete.
+    /// </summary>
+    public string? BrandingFooter => Session.Plan?.Allows("custom_receipt_branding") == true && ShopUuid is { } shop
+        ? _header.ForShopAsync(shop).GetAwaiter().GetResult()?.Footer
+        : null;
 
     [ObservableProperty] public partial string ShopName { get; set; } = "No shop selected";
     [ObservableProperty] public partial string? ShopUuid { get; set; }

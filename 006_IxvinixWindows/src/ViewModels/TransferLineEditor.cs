@@ -9,6 +9,9 @@ namespace Ixvinix.Windows.ViewModels;
 /// </summary>
 public sealed partial class TransferLineEditor : ObservableObject
 {
+    /// <summary>The Segoe Fluent Icons glyph on the button that takes a line off the transfer.</summary>
+    public const string RemoveLineGlyph = "\uE74D";
+
     public required ProductSummary Product { get; init; }
 
     public string Name => Product.Name;

@@ -1,6 +1,8 @@
 using System.Collections.ObjectModel;
+using System.Globalization;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
+using Ixvinix.Application.Abstractions;
 using Ixvinix.Application.Auth;
 using Ixvinix.Application.Catalog;
 using Ixvinix.Application.Transfers;
@@ -20,10 +22,13 @@ public sealed partial class TransfersViewModel : ObservableObject
     private readonly IStockTransferHistory _history;
     private readonly TransferHandler _handler;
     private readonly IProductSearch _search;
+    private readonly IClock _clock;
     private readonly ReloadGate _reloads = new();
+    private string? _shopName;
 
-    public TransfersViewModel(IStockTransferHistory history, TransferHandler handler, IProductSearch search)
+    public TransfersViewModel(IStockTransferHistory history, TransferHandler handler, IProductSearch search, IClock clock)
     {
+        _clock = clock;
         _history = history;
         _handler = handler;
         _search = search;
@@ -67,6 +72,16 @@ public sealed partial class TransfersViewModel : ObservableObject
     [ObservableProperty]
     public partial SessionShop? SelectedDestination { get; set; }
 
+    /// <summary>
+    /// <see cref="SelectedDestination"/> as its place in <see cref="Destinations"/>, -1 for none:
+    /// what the new-transfer dialog's shop list chooses.
+    /// </summary>
+    public int ShopIndex
+    {
+        get => SelectedDestination is { } shop ? Destinations.IndexOf(shop) : -1;
+        set => SelectedDestination = value >= 0 && value < Destinations.Count ? Destinations[value] : null;
+    }
+
     /// <summary>The product-picker search text.</summary>
     [ObservableProperty]
     public partial string SearchTerm { get; set; } = string.Empty;
@@ -91,6 +106,8 @@ public sealed partial class TransfersViewModel : ObservableObject
         ArgumentNullException.ThrowIfNull(shops);
 
         Destinations.Clear();
+        // The current shop's own name, which a transfer's ticket prints as where the stock left.
+        _shopName = shops.FirstOrDefault(shop => shop.Uuid == ShopUuid)?.Name;
         // The current shop is excluded by comparing with ShopUuid, so ShopUuid must be set before
         // this is called.
         foreach (var shop in shops.Where(shop => shop.IsWritable && shop.Uuid != ShopUuid))
@@ -185,7 +202,14 @@ public sealed partial class TransfersViewModel : ObservableObject
     }
 
     [RelayCommand]
-    public async Task SendAsync()
+    public Task SendAsync() => CreateAsync();
+
+    /// <summary>
+    /// Sends the form's transfer. A transfer that was made comes back with its
+    /// <see cref="TransferResult.Record"/>, under a reference minted as it is made, for its ticket;
+    /// one refused or not sent comes back without one.
+    /// </summary>
+    public async Task<TransferResult> CreateAsync()
     {
         FormError = null;
 
@@ -193,7 +217,7 @@ public sealed partial class TransfersViewModel : ObservableObject
         if (string.IsNullOrEmpty(shopUuid))
         {
             FormError = "No shop is selected.";
-            return;
+            return TransferResult.Failed(FormError);
         }
 
         var request = new TransferRequest
@@ -217,7 +241,7 @@ public sealed partial class TransfersViewModel : ObservableObject
         if (problem is not null)
         {
             FormError = problem;
-            return;
+            return TransferResult.Failed(problem);
         }
 
         IsBusy = true;
@@ -236,8 +260,13 @@ public sealed partial class TransfersViewModel : ObservableObject
             if (!result.Succeeded)
             {
                 FormError = result.Error;
-                return;
+                return result;
             }
+
+            var at = _clock.Now;
+            var record = new TransferRecord(
+                "TRF-" + at.ToLocalTime().ToString("yyyyMMdd-HHmmss", CultureInfo.InvariantCulture),
+                _shopName ?? string.Empty, SelectedDestination?.Name ?? string.Empty, request.Lines, at, request.Note);
 
             IsFormOpen = false;
             Lines.Clear();
@@ -251,6 +280,7 @@ public sealed partial class TransfersViewModel : ObservableObject
             StatusMessage =
                 $"Sent {(result.Count == 1 ? "1 product" : $"{result.Count} products")} to {SelectedDestination?.Name}.";
             await LoadAsync(CancellationToken.None).ConfigureAwait(true);
+            return result with { Record = record };
         }
         finally
         {

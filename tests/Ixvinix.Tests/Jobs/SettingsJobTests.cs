@@ -91,7 +91,7 @@ public sealed class SettingsJobTests
     };
 
     /// <summary>One print job: everything sent over one connection, up to its close.</summary>
-    private static async Task<byte[]> JobAsync(TcpListener printer)
+    internal static async Task<byte[]> JobAsync(TcpListener printer)
     {
         using var connection = await printer.AcceptTcpClientAsync();
         using var job = new MemoryStream();

@@ -1,7 +1,11 @@
+using System.Net;
+using System.Net.Sockets;
 using Ixvinix.Application.Account;
 using Ixvinix.Application.Auth;
 using Ixvinix.Application.Catalog;
+using Ixvinix.Hardware.EscPos;
 using Ixvinix.Tests.Api;
+using Ixvinix.Tests.Windows;
 using Ixvinix.Windows.ViewModels;
 using static Ixvinix.Tests.Jobs.CatalogueJobTests;
 
@@ -88,7 +92,7 @@ public sealed class StockJobTests
     }
 
     [Fact]
-    public async Task Stock_sent_to_another_shop_of_the_company_leaves_this_shop_and_arrives_there_after_the_sync()
+    public async Task Stock_sent_to_another_shop_of_the_company_leaves_this_shop_prints_its_ticket_and_arrives_there_after_the_sync()
     {
         const string email = "asha@duka.example";
         await using var till = await Till.StartAsync();
@@ -103,6 +107,12 @@ public sealed class StockJobTests
         var branch = (await till.Get<IShopEditor>().SaveAsync(new ShopEdit { Name = "Mbezi", Currency = "TZS" }, main)).Uuid!;
         await shell.IncludeLocalShopsAsync();
         var soap = await ProductAsync(till, main, "Sabuni", 10);
+        using var printer = new TcpListener(IPAddress.Loopback, 0);
+        printer.Start();
+        var settings = till.Get<SettingsViewModel>();
+        settings.Load();
+        settings.NetworkAddress = $"127.0.0.1:{((IPEndPoint)printer.LocalEndpoint).Port}";
+        await settings.UseNetworkPrinterCommand.ExecuteAsync(null);
 
         // AttachTransfersScreen and LoadTransfersAsync, then New transfer.
         var transfers = till.Get<TransfersViewModel>();
@@ -114,10 +124,21 @@ public sealed class StockJobTests
         Assert.Equal("Mbezi", transfers.SelectedDestination?.Name);
         transfers.AddLine(transfers.SearchResults.Single(p => p.Uuid == soap));
         (transfers.Lines[0].QuantityText, transfers.Note) = ("3", "Kwa duka jipya");
-        // OnSendTransferClick, once confirmed.
-        await transfers.SendCommand.ExecuteAsync(null);
+        // OnSendTransferClick, whose dialog cannot open here: its shop choice, then once confirmed
+        // CreateAsync and the ticket of the record it returns, in the handler's order.
+        transfers.ShopIndex = 0;
+        var ticket = SettingsJobTests.JobAsync(printer);
+        var result = await transfers.CreateAsync();
+        if (result.Record is { } record)
+            await shell.Printer.PrintAsync(ThermalDocuments.StockTransfer(record, shell.BrandingFooter));
 
         Assert.Null(transfers.FormError);
+        var lines = EscPos.Lines(await ticket.WaitAsync(TimeSpan.FromSeconds(10)));
+        Assert.Contains(result.Record!.Reference, lines);
+        Assert.StartsWith("TRF-", result.Record.Reference);
+        Assert.Contains("From: Kariakoo", lines);
+        Assert.Contains("To: Mbezi", lines);
+        Assert.Contains(lines, line => line.StartsWith("Sabuni") && line.EndsWith(" 3"));
         Assert.Equal("Sent 1 product to Mbezi.", transfers.StatusMessage);
         var sent = Assert.Single(transfers.Rows);
         Assert.Equal(("Sabuni", "Mbezi", true, "Kwa duka jipya"), (sent.Product, sent.OtherShop, sent.IsOutgoing, sent.NoteText));

@@ -21,7 +21,7 @@ public static class EscPosReceiptFormatter
     private const byte Lf = 0x0A;
 
     // The fixed footer, used when the plan does not allow the shop's own.
-    private const string DefaultFooter = "Asante kwa kununua nasi — Thank you for your business!";
+    internal const string DefaultFooter = "Asante kwa kununua nasi — Thank you for your business!";
     private const string PoweredBy = "Powered by IxviNix Pro · till-vendor.example";
 
     // Code page 437 with '?' for whatever it lacks, without registering the provider process-wide.
@@ -164,14 +164,14 @@ public static class EscPosReceiptFormatter
     private static string Money(decimal amount) => amount.ToString("#,##0.00", CultureInfo.InvariantCulture);
 
     /// <summary>Up to three decimals with trailing zeros dropped, and the unit after it when there is one.</summary>
-    private static string Quantity(decimal quantity, string? unit)
+    internal static string Quantity(decimal quantity, string? unit)
     {
         string figure = quantity.ToString("0.###", CultureInfo.InvariantCulture);
         return string.IsNullOrWhiteSpace(unit) ? figure : $"{figure} {unit.Trim()}";
     }
 
     /// <summary>The job being written: text lines of a fixed width between ESC/POS commands.</summary>
-    private sealed class Slip
+    internal sealed class Slip
     {
         private readonly List<byte> _bytes = [Esc, (byte)'@', Esc, (byte)'t', 0];
         private readonly int _width;

@@ -81,6 +81,10 @@ public sealed class ReceiptDevices : IReceiptPrinter
         return SendAsync(options, EscPosReceiptFormatter.Format(receipt, options.PaperWidthMm), receipt.SaleNumber, cancellationToken);
     }
 
+    /// <summary>Prints a document already laid out as ESC/POS, such as a stock transfer's ticket.</summary>
+    public Task<HardwareResult> PrintAsync(byte[] document, CancellationToken cancellationToken = default) =>
+        SendAsync(Options, document, "Document", cancellationToken);
+
     /// <summary>Prints a test slip headed with the shop's name.</summary>
     public Task<HardwareResult> PrintTestAsync(string shopName, CancellationToken cancellationToken)
     {
