@@ -135,6 +135,7 @@ public sealed partial class MainWindow : Window
 			Minimum = 0,
 			Maximum = double.MaxValue,
 			SpinButtonPlacementMode = NumberBoxSpinButtonPlacementMode.Inline,
+			Style = InputStyle
 		};
 
 		var reason = new TextBox
@@ -144,6 +145,7 @@ public sealed partial class MainWindow : Window
 			TextWrapping = TextWrapping.Wrap,
 			AcceptsReturn = true,
 			MinHeight = 64,
+			Style = InputStyle
 		};
 
 		var heading = new TextBlock

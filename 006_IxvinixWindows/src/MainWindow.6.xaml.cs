@@ -305,6 +305,7 @@ public sealed partial class MainWindow : Window
         // SyncCompleted and the shift's ShiftChanged are already handled from the constructor.
         Shell.SyncFailed += OnSyncFailed;        // visible retry + diagnostics, never a silent dead counter
         Shell.ShopChanged += OnShopChanged;
+        Notifications.NavigateRequested += OnNotifyNavigate;
         Notifications.RefreshUnreadAsync();      // bell badge from whatever's cached
         _updatePollTimer = DispatcherQueue.CreateTimer();
         _updatePollTimer.Interval = TimeSpan.FromHours(1);
@@ -347,6 +348,17 @@ public sealed partial class MainWindow : Window
         _isWakala = await Wakala.IsWakalaBusinessAsync();
         ApplyScreenPermissions(Shell.Session);
         RefreshHomeKind();
+        // A customer a message points at opens their account on the Debts screen.
+        Notifications.OpenLoanCustomer = c =>
+        {
+            // The shop is set before the customer lookup below, so it works on this shop's data.
+            Debts.ShopUuid = Shell.ShopUuid;
+            // ShowTab runs first so the Debts panel is visible, then SelectNavItem moves the
+            // highlight without adding a history entry.
+            ShowTab("Debts");
+            SelectNavItem("Debts");
+            _ = Debts.OpenCustomerFor(c.CustomerUuid);
+        };
         Quotations.ShopUuid = Shell.ShopUuid;
         PurchaseReturns.ShopUuid = Shell.ShopUuid;
         StockCounts.ShopUuid = Shell.ShopUuid;

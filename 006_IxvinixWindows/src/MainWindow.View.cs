@@ -68,6 +68,12 @@ public sealed partial class MainWindow
     private StackPanel CompanyPanel = null!;
     private StackPanel ShopsPanel = null!;
 
+    /// <summary>
+    /// The style of a dialog's input boxes: as wide as the window's other dialog inputs (320), made
+    /// when a dialog first asks for it.
+    /// </summary>
+    private Style InputStyle => field ??= new Style(typeof(Control)) { Setters = { new Setter(FrameworkElement.WidthProperty, 320d) } };
+
     // ----- What ApplyEditor and ApplyWelcome fill; the editor's inputs are WireTwoWayInputs' boxes.
     private readonly StackPanel nameOnlyPanel = new(), servicePricing = new(), serviceOptions = new();
     private readonly TextBlock title = new(), editorError = new(), portionsNote = new(), portionError = new(),

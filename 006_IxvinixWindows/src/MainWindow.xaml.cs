@@ -372,6 +372,75 @@ public sealed partial class MainWindow : Window
             await Notifications.OpenAsync(row);
     }
 
+    /// <summary>
+    /// Shows the record an opened message points at (OpenAsync asks for it): its details, items
+    /// and payments, or why it could not be read.
+    /// </summary>
+    private async void OnNotifyNavigate(object? sender, Application.Notifications.Attachment attachment)
+    {
+        var result = await Notifications.OpenAttachmentAsync(attachment);
+        var body = new StackPanel { Spacing = 6, MinWidth = 380 };
+        if (result.Value is { } record)
+        {
+            /// <summary>
+            /// Empty or null parts are dropped so the separator never stands alone; a record with
+            /// only a shop shows just the shop name.
+            /// </summary>
+            var meta = string.Join(" · ", new[] { record.Shop, record.CreatedAt }
+                .Where(part => part?.Length > 0));
+            if (meta.Length > 0)
+            {
+                body.Children.Add(new TextBlock { FontSize = 12, Opacity = 0.7, Text = meta });
+            }
+            foreach (var (label, value) in record.Rows)
+            {
+                body.Children.Add(Across(Say(label), Say(value)));
+            }
+            if (record.Items.Count > 0)
+            {
+                body.Children.Add(new TextBlock
+                {
+                    FontWeight = Microsoft.UI.Text.FontWeights.SemiBold,
+                    Margin = new Thickness(0, 8, 0, 0),
+                    Text = "Items",
+                });
+                foreach (var (name, quantity, lineTotal) in record.Items)
+                {
+                    body.Children.Add(Across(
+                        Say($"{quantity.ToString("0.###", System.Globalization.CultureInfo.CurrentCulture)} × {name}"),
+                        Say(lineTotal)));
+                }
+            }
+            if (record.Payments.Count > 0)
+            {
+                body.Children.Add(new TextBlock
+                {
+                    FontWeight = Microsoft.UI.Text.FontWeights.SemiBold,
+                    Margin = new Thickness(0, 8, 0, 0),
+                    Text = "Payments",
+                });
+                foreach (var (to, amount) in record.Payments)
+                {
+                    body.Children.Add(Across(Say(to), Say(amount)));
+                }
+            }
+        }
+        else
+        {
+            // On failure the body holds only the error text, and the dialog title falls back to
+            // the attachment label.
+            body.Children.Add(new TextBlock { TextWrapping = TextWrapping.Wrap, Text = result.Error ?? string.Empty });
+        }
+
+        await new ContentDialog
+        {
+            XamlRoot = Content.XamlRoot,
+            Title = result.Value?.Title ?? attachment.Label,
+            Content = new ScrollViewer { MaxHeight = 480, Content = body },
+            CloseButtonText = "Close",
+        }.ShowAsync();
+    }
+
     private void OnMessageAudienceChanged(object sender, SelectionChangedEventArgs e)
     {
         if (sender is RadioButtons { } radio)

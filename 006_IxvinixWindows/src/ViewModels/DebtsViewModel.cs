@@ -189,6 +189,18 @@ public sealed partial class DebtsViewModel : ObservableObject
         });
     }
 
+    /// <summary>
+    /// Opens one customer's account: the customers' list loads with that customer selected, when
+    /// they owe something.
+    /// </summary>
+    public async Task OpenCustomerFor(string customerUuid)
+    {
+        // A customer's account is only on the customers' side.
+        SelectedView = CustomersView;
+        await LoadAsync(CancellationToken.None).ConfigureAwait(true);
+        if (Debtors.FirstOrDefault(row => row.Debt.CustomerUuid == customerUuid) is { } debtor) SelectedDebtor = debtor;
+    }
+
     private async Task LoadDetailAsync(DebtorRow? debtor)
     {
         var shop = ShopUuid;

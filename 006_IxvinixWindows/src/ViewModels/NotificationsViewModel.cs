@@ -35,6 +35,15 @@ public sealed partial class NotificationsViewModel : ObservableObject
     /// <summary>Raised with the new count, so the nav entry's badge can follow the inbox.</summary>
     public event EventHandler<int>? UnreadChanged;
 
+    /// <summary>Raised when an opened message points at a record, for the window to show that record.</summary>
+    public event EventHandler<Attachment>? NavigateRequested;
+
+    /// <summary>
+    /// Opens the customer an opened message points at on the debts screen; set by the window.
+    /// Unset, a customer is shown like any other record.
+    /// </summary>
+    public Action<AttachedCustomer>? OpenLoanCustomer { get; set; }
+
     public ObservableCollection<NotificationRow> Rows { get; } = new();
 
     [ObservableProperty]
@@ -125,10 +134,14 @@ public sealed partial class NotificationsViewModel : ObservableObject
         Unread = (await _notifications.UnreadAsync().ConfigureAwait(true)).Value;
     }
 
-    /// <summary>Open one, marking it read once the server has agreed.</summary>
+    /// <summary>Open one, showing the record it points at, and mark it read once the server has agreed.</summary>
     public async Task OpenAsync(NotificationRow row)
     {
         System.ArgumentNullException.ThrowIfNull(row);
+        // A message that points at a record takes the reader to it, read or not: a customer to
+        // their account, anything else to the record itself.
+        if (row.Attachment is { Type: "customers" } customer && OpenLoanCustomer is { } open) open(new AttachedCustomer(customer.Uuid));
+        else if (row.Attachment is { } attachment) NavigateRequested?.Invoke(this, attachment);
         // Already read: no server call, so the unread count cannot be decremented twice for one
         // row.
         if (row.IsRead)
@@ -343,3 +356,6 @@ public sealed partial class NotificationsViewModel : ObservableObject
         }
     }
 }
+
+/// <summary>The customer a message points at, for the debts screen to open.</summary>
+public sealed record AttachedCustomer(string CustomerUuid);
