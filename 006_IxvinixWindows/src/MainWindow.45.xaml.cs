@@ -108,17 +108,4 @@ public sealed partial class MainWindow : Window
         /// </summary>
         internal void OnCountChanged(Microsoft.UI.Xaml.Controls.NumberBox sender, Microsoft.UI.Xaml.Controls.NumberBoxValueChangedEventArgs args) => row.CountAmount = args.NewValue;
     }
-
-    private sealed partial class az
-    {
-        public MainWindow bet;
-        public Microsoft.UI.Xaml.Controls.ComboBox period;
-        public Ixvinix.Application.Debts.CustomerStatement statement;
-        public Microsoft.UI.Xaml.Controls.StackPanel body;
-
-        /// <summary>
-        /// The statement is reloaded on every period selection change.
-        /// </summary>
-        internal async void bev(object sender, Microsoft.UI.Xaml.Controls.SelectionChangedEventArgs e) => await beu();
-    }
 }

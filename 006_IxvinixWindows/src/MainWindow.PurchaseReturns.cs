@@ -59,4 +59,13 @@ public sealed partial class MainWindow
         if (sender is FrameworkElement { DataContext: PurchaseReturnRow row })
             await PurchaseReturns.EditReturnAsync(row);
     }
+
+    private async void OnCancelPurchaseReturn(object sender, RoutedEventArgs e)
+    {
+        if ((sender as FrameworkElement)?.DataContext is not PurchaseReturnRow row) return;
+
+        if (await AskCancelReturnAsync(row.Refund,
+                "The goods go back on the shelf, and the return stays in the list marked cancelled.") is { } reason)
+            await PurchaseReturns.CancelReturnAsync(row, reason);
+    }
 }

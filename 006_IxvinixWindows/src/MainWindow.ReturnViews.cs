@@ -80,6 +80,44 @@ public sealed partial class MainWindow
         }
     }
 
+    /// <summary>
+    /// Asks before a return of either kind is cancelled, saying what the cancel does; the reason
+    /// typed, or null when the return is kept.
+    /// </summary>
+    private async Task<string?> AskCancelReturnAsync(string refund, string consequence)
+    {
+        var reason = new TextBox
+        {
+            PlaceholderText = "Why (optional)",
+            AcceptsReturn = false,
+        };
+        var dialog = new ContentDialog
+        {
+            XamlRoot = Content.XamlRoot,
+            Title = Strings.T("Cancel this return of {0}?", refund),
+            Content = new StackPanel
+            {
+                Spacing = 8,
+                Children =
+                {
+                    new TextBlock
+                    {
+                        Text = consequence,
+                        TextWrapping = TextWrapping.Wrap,
+                    },
+                    reason,
+                },
+            },
+            PrimaryButtonText = "Cancel return",
+            CloseButtonText = "Keep it",
+            DefaultButton = ContentDialogButton.Close,
+        };
+        // Anything other than the primary button, including Escape, leaves the return untouched.
+        if (await dialog.ShowAsync() != ContentDialogResult.Primary) return null;
+        // The reason is optional, so an untouched box passes an empty string rather than null.
+        return reason.Text;
+    }
+
     // The total alone, in the same colour card as the sale timeline's hero.
     private static Border Hero(ReturnView view)
     {

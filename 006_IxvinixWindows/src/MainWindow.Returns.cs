@@ -1,3 +1,4 @@
+using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Ixvinix.Application.Catalog;
 using Ixvinix.Windows.ViewModels;
@@ -17,5 +18,14 @@ public sealed partial class MainWindow
     {
         Returns = returns;
         Returns.Changed += OnReturnsChanged;
+    }
+
+    private async void OnCancelReturn(object sender, RoutedEventArgs e)
+    {
+        if ((sender as FrameworkElement)?.DataContext is not ReturnRow row) return;
+
+        if (await AskCancelReturnAsync(row.Refund,
+                "It stays in the list marked cancelled, and its refund no longer counts against revenue.") is { } reason)
+            await Returns.CancelReturnAsync(row, reason);
     }
 }

@@ -2,6 +2,7 @@ using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Controls.Primitives;
 using Microsoft.UI.Xaml.Data;
+using Microsoft.UI.Xaml.Input;
 using Ixvinix.Application.Catalog;
 using Ixvinix.Application.Dashboard;
 using Ixvinix.Application.Purchasing;
@@ -531,7 +532,8 @@ public sealed partial class MainWindow
                 Across(Shown("PurchaseReturns.CountText"), Do("Send goods back", "PurchaseReturns.BeginReturnCommand")),
                 ListOf<PurchaseReturnRow>("PurchaseReturns.Rows", row => Across(Say(row.DateText), Say(row.Who), Say(row.AgainstText),
                     Say(row.ItemsText), Say(row.Refund), Say(row.StatusText),
-                    Act("Edit", OnEditPurchaseReturnClick).Also(b => b.Visibility = ToVisibility(row.CanEdit))),
+                    Act("Edit", OnEditPurchaseReturnClick).Also(b => b.Visibility = ToVisibility(row.CanEdit)),
+                    Act("Cancel return", OnCancelPurchaseReturn).Also(b => b.Visibility = ToVisibility(row.CanCancel))),
                     OnPurchaseReturnRowClick)), "PurchaseReturns.IsListShown"),
             When(Stack(
                 Shown("PurchaseReturns.FormTitle"),
@@ -675,7 +677,8 @@ public sealed partial class MainWindow
                 Across(Shown("Returns.SummaryLabel"), Shown("Returns.SummaryTotal"), Shown("Returns.SummaryChange")),
                 Across(Shown("Returns.CountText"), Do("New return", "Returns.BeginReturnCommand")),
                 ListOf<ReturnRow>("Returns.Rows", row => Across(Say(row.When), Say(row.Who), Say(row.ItemsText), Say(row.Refund),
-                    Say(row.MethodText), Say(row.StatusText)), OnSaleReturnRowClick),
+                    Say(row.MethodText), Say(row.StatusText),
+                    Act("Cancel return", OnCancelReturn).Also(b => b.Visibility = ToVisibility(row.CanCancel))), OnSaleReturnRowClick),
                 When(Do("Load more", "Returns.LoadMoreCommand"), "Returns.HasMore")), "Returns.IsListShown"),
             Unless(Stack(
                 Input("Add a product", "Returns.SearchTerm"),
@@ -751,14 +754,17 @@ public sealed partial class MainWindow
 
     private void BuildNotifications()
     {
-        RowsOf<NotificationRow>(NotificationsList, row => CreateNotificationView(row).Also(b => b.Click += OnNotificationClick));
+        RowsOf<NotificationRow>(NotificationsList, row => CreateNotificationView(row).Also(b => b.Click += OnNotificationClick)
+            // The row's link opens the record it points at; a button marks its taps handled, so handled ones are asked for too.
+            .Also(b => Inside<HyperlinkButton>(b).First().AddHandler(UIElement.TappedEvent, new TappedEventHandler(Attachment_Tapped), true)));
         RowsOf<MemberChoice>(NotificationTeamList, CreateMemberChoiceView);
         var audience = new RadioButtons { Header = "Send to", Items = { "Everyone", "Chosen people" }, SelectedIndex = 0 };
         audience.SelectionChanged += OnMessageAudienceChanged;
         Into(NotificationsPeoplePanel, NotificationTeamList);
         Into(NotificationAttachmentPanel, NotificationAttachedText, NotificationRemoveAttachmentButton);
         Into(NotificationsPanel,
-            Across(NotificationsRefreshButton, NotificationsMarkAllReadButton, NotificationsBusyRing),
+            Across(NotificationsRefreshButton, NotificationsMarkAllReadButton,
+                Act("Clear", async (_, _) => await Notifications.ClearAsync()), NotificationsBusyRing),
             NotificationsList,
             NotificationsLoadMoreButton,
             NotificationsStatusText,
@@ -880,7 +886,8 @@ public sealed partial class MainWindow
             Across(Say("Total"), Shown("Debts.TotalText")),
             debtors,
             When(Stack(Shown("Debts.LinesTitle"), unpaid, Say("Payments"), payments,
-                Shown("Debts.PaymentTitle"), Input("Amount", "Debts.AmountText"), method, Shown("Debts.PaymentError"), take),
+                Shown("Debts.PaymentTitle"), Input("Amount", "Debts.AmountText"), method, Shown("Debts.PaymentError"), take,
+                When(Act("Statement…", OnStatementClick), "Debts.IsCustomerView")),
                 "Debts.HasSelection"),
             Shown("Debts.StatusMessage"));
 

@@ -3,10 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using CommunityToolkit.Mvvm.Input;
 using Microsoft.UI;
+using Microsoft.UI.Text;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Media;
 using Ixvinix.Application.Catalog;
+using Ixvinix.Application.Debts;
 using Ixvinix.Application.Sales;
 using Ixvinix.Windows.ViewModels;
 using Windows.ApplicationModel.DataTransfer;
@@ -166,6 +168,84 @@ public sealed partial class MainWindow : Window
         row.Children.Add(new TextBlock { Text = label });
         row.Children.Add(value);
         return row;
+    }
+
+    /// <summary>
+    /// The chosen customer's statement over a period picked above it: the balances, then each sale
+    /// and payment with the balance after it.
+    /// </summary>
+    private async void OnStatementClick(object sender, RoutedEventArgs e)
+    {
+        var period = new ComboBox { Header = Loc.Strings.T("Period"), ItemsSource = DebtsViewModel.StatementPeriods, SelectedIndex = 0 };
+        var body = new StackPanel { Spacing = 4 };
+
+        async Task ReloadAsync()
+        {
+            CustomerStatement? statement = await Debts.StatementAsync((string)period.SelectedItem);
+            // The old lines are cleared before the null check so a failed load leaves an empty
+            // body rather than a stale statement.
+            body.Children.Clear();
+            if (statement == null)
+            {
+                return;
+            }
+
+            body.Children.Add(Line("Opening balance", statement.Opening, false));
+            body.Children.Add(Line("Charged", statement.Charged, false));
+            body.Children.Add(Line("Paid", statement.Paid, false));
+            // Only the closing balance line is flagged true, to set it apart from the three lines
+            // above it.
+            body.Children.Add(Line("Balance owed", statement.Closing, true));
+            StackPanel rows = new StackPanel
+            {
+                Spacing = 2,
+                Margin = new Thickness(0, 8, 0, 0)
+            };
+            foreach (StatementRow row in statement.Rows)
+            {
+                // Payments show as a minus of Paid and everything else as a plus of Charged, each
+                // followed by the running balance after that row.
+                string text = row.IsPayment
+                    ? $"{Format.DayAndTime(row.At)} · Payment · {row.Reference}  −{Format.Money(row.Paid)}"
+                    : $"{Format.DayAndTime(row.At)} · {row.Reference}  +{Format.Money(row.Charged)}";
+                rows.Children.Add(new TextBlock
+                {
+                    FontSize = 12,
+                    TextWrapping = TextWrapping.Wrap,
+                    Text = text + "  →  " + Format.Money(row.Balance)
+                });
+            }
+
+            // An empty period still shows a line, so the list never looks like it failed to load.
+            if (statement.Rows.Count == 0)
+            {
+                rows.Children.Add(new TextBlock
+                {
+                    FontSize = 12,
+                    Text = "Nothing moved on this account in the period."
+                });
+            }
+
+            // The rows scroll within 280 pixels so a long period does not push the dialog past the
+            // window.
+            body.Children.Add(new ScrollViewer
+            {
+                MaxHeight = 280,
+                Content = rows
+            });
+        }
+
+        // The statement is reloaded on every period selection change.
+        period.SelectionChanged += async (_, _) => await ReloadAsync();
+        await ReloadAsync();
+        await new ContentDialog
+        {
+            XamlRoot = Content.XamlRoot,
+            Title = Debts.SelectedDebtor?.Name,
+            Content = new StackPanel { Spacing = 12, MinWidth = 380, Children = { period, body } },
+            CloseButtonText = Loc.Strings.T("Close"),
+            DefaultButton = ContentDialogButton.Close,
+        }.ShowAsync();
     }
 
     /// <summary>
@@ -370,6 +450,80 @@ public sealed partial class MainWindow : Window
     {
         if (sender is FrameworkElement { DataContext: NotificationRow row })
             await Notifications.OpenAsync(row);
+    }
+
+    private async void Attachment_Tapped(object sender, Microsoft.UI.Xaml.Input.TappedRoutedEventArgs e)
+    {
+        if (sender is not FrameworkElement { DataContext: NotificationRow row }
+            || row.Attachment is not { } attachment)
+        {
+            return;
+        }
+        // The notification is opened before its attachment loads; this runs even if loading the
+        // attachment then fails.
+        await Notifications.OpenAsync(row);
+
+        var result = await Notifications.OpenAttachmentAsync(attachment);
+        var body = new StackPanel { Spacing = 6, MinWidth = 380 };
+        if (result.Value is { } record)
+        {
+            /// <summary>
+            /// Empty or null parts are dropped so the separator never stands alone; a record with
+            /// only a shop shows just the shop name.
+            /// </summary>
+            var meta = string.Join(" · ", new[] { record.Shop, record.CreatedAt }
+                .Where(part => part?.Length > 0));
+            if (meta.Length > 0)
+            {
+                body.Children.Add(new TextBlock { FontSize = 12, Opacity = 0.7, Text = meta });
+            }
+            foreach (var (label, value) in record.Rows)
+            {
+                body.Children.Add(Across(Say(label), Say(value)));
+            }
+            if (record.Items.Count > 0)
+            {
+                body.Children.Add(new TextBlock
+                {
+                    FontWeight = FontWeights.SemiBold,
+                    Margin = new Thickness(0, 8, 0, 0),
+                    Text = "Items",
+                });
+                foreach (var (name, quantity, lineTotal) in record.Items)
+                {
+                    body.Children.Add(Across(
+                        Say($"{quantity.ToString("0.###", System.Globalization.CultureInfo.CurrentCulture)} × {name}"),
+                        Say(lineTotal)));
+                }
+            }
+            if (record.Payments.Count > 0)
+            {
+                body.Children.Add(new TextBlock
+                {
+                    FontWeight = FontWeights.SemiBold,
+                    Margin = new Thickness(0, 8, 0, 0),
+                    Text = "Payments",
+                });
+                foreach (var (to, amount) in record.Payments)
+                {
+                    body.Children.Add(Across(Say(to), Say(amount)));
+                }
+            }
+        }
+        else
+        {
+            // On failure the body holds only the error text, and the dialog title falls back to
+            // the attachment label.
+            body.Children.Add(new TextBlock { TextWrapping = TextWrapping.Wrap, Text = result.Error ?? string.Empty });
+        }
+
+        await new ContentDialog
+        {
+            XamlRoot = Content.XamlRoot,
+            Title = result.Value?.Title ?? attachment.Label,
+            Content = new ScrollViewer { MaxHeight = 480, Content = body },
+            CloseButtonText = "Close",
+        }.ShowAsync();
     }
 
     private void OnMessageAudienceChanged(object sender, SelectionChangedEventArgs e)
