@@ -2,7 +2,6 @@ using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Controls.Primitives;
 using Microsoft.UI.Xaml.Data;
-using Microsoft.UI.Xaml.Input;
 using Ixvinix.Application.Catalog;
 using Ixvinix.Application.Dashboard;
 using Ixvinix.Application.Purchasing;
@@ -754,9 +753,7 @@ public sealed partial class MainWindow
 
     private void BuildNotifications()
     {
-        RowsOf<NotificationRow>(NotificationsList, row => CreateNotificationView(row).Also(b => b.Click += OnNotificationClick)
-            // The row's link opens the record it points at; a button marks its taps handled, so handled ones are asked for too.
-            .Also(b => Inside<HyperlinkButton>(b).First().AddHandler(UIElement.TappedEvent, new TappedEventHandler(Attachment_Tapped), true)));
+        RowsOf<NotificationRow>(NotificationsList, row => CreateNotificationView(row).Also(b => b.Click += OnNotificationClick));
         RowsOf<MemberChoice>(NotificationTeamList, CreateMemberChoiceView);
         var audience = new RadioButtons { Header = "Send to", Items = { "Everyone", "Chosen people" }, SelectedIndex = 0 };
         audience.SelectionChanged += OnMessageAudienceChanged;

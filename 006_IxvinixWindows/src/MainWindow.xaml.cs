@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using CommunityToolkit.Mvvm.Input;
 using Microsoft.UI;
-using Microsoft.UI.Text;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Media;
@@ -450,80 +449,6 @@ public sealed partial class MainWindow : Window
     {
         if (sender is FrameworkElement { DataContext: NotificationRow row })
             await Notifications.OpenAsync(row);
-    }
-
-    private async void Attachment_Tapped(object sender, Microsoft.UI.Xaml.Input.TappedRoutedEventArgs e)
-    {
-        if (sender is not FrameworkElement { DataContext: NotificationRow row }
-            || row.Attachment is not { } attachment)
-        {
-            return;
-        }
-        // The notification is opened before its attachment loads; this runs even if loading the
-        // attachment then fails.
-        await Notifications.OpenAsync(row);
-
-        var result = await Notifications.OpenAttachmentAsync(attachment);
-        var body = new StackPanel { Spacing = 6, MinWidth = 380 };
-        if (result.Value is { } record)
-        {
-            /// <summary>
-            /// Empty or null parts are dropped so the separator never stands alone; a record with
-            /// only a shop shows just the shop name.
-            /// </summary>
-            var meta = string.Join(" · ", new[] { record.Shop, record.CreatedAt }
-                .Where(part => part?.Length > 0));
-            if (meta.Length > 0)
-            {
-                body.Children.Add(new TextBlock { FontSize = 12, Opacity = 0.7, Text = meta });
-            }
-            foreach (var (label, value) in record.Rows)
-            {
-                body.Children.Add(Across(Say(label), Say(value)));
-            }
-            if (record.Items.Count > 0)
-            {
-                body.Children.Add(new TextBlock
-                {
-                    FontWeight = FontWeights.SemiBold,
-                    Margin = new Thickness(0, 8, 0, 0),
-                    Text = "Items",
-                });
-                foreach (var (name, quantity, lineTotal) in record.Items)
-                {
-                    body.Children.Add(Across(
-                        Say($"{quantity.ToString("0.###", System.Globalization.CultureInfo.CurrentCulture)} × {name}"),
-                        Say(lineTotal)));
-                }
-            }
-            if (record.Payments.Count > 0)
-            {
-                body.Children.Add(new TextBlock
-                {
-                    FontWeight = FontWeights.SemiBold,
-                    Margin = new Thickness(0, 8, 0, 0),
-                    Text = "Payments",
-                });
-                foreach (var (to, amount) in record.Payments)
-                {
-                    body.Children.Add(Across(Say(to), Say(amount)));
-                }
-            }
-        }
-        else
-        {
-            // On failure the body holds only the error text, and the dialog title falls back to
-            // the attachment label.
-            body.Children.Add(new TextBlock { TextWrapping = TextWrapping.Wrap, Text = result.Error ?? string.Empty });
-        }
-
-        await new ContentDialog
-        {
-            XamlRoot = Content.XamlRoot,
-            Title = result.Value?.Title ?? attachment.Label,
-            Content = new ScrollViewer { MaxHeight = 480, Content = body },
-            CloseButtonText = "Close",
-        }.ShowAsync();
     }
 
     private void OnMessageAudienceChanged(object sender, SelectionChangedEventArgs e)
