@@ -531,7 +531,8 @@ public sealed partial class MainWindow
                 Across(Shown("PurchaseReturns.CountText"), Do("Send goods back", "PurchaseReturns.BeginReturnCommand")),
                 ListOf<PurchaseReturnRow>("PurchaseReturns.Rows", row => Across(Say(row.DateText), Say(row.Who), Say(row.AgainstText),
                     Say(row.ItemsText), Say(row.Refund), Say(row.StatusText),
-                    Act("Edit", OnEditPurchaseReturnClick).Also(b => b.Visibility = ToVisibility(row.CanEdit))),
+                    Act("Edit", OnEditPurchaseReturnClick).Also(b => b.Visibility = ToVisibility(row.CanEdit)),
+                    Act("Cancel return", OnCancelPurchaseReturn).Also(b => b.Visibility = ToVisibility(row.CanCancel))),
                     OnPurchaseReturnRowClick)), "PurchaseReturns.IsListShown"),
             When(Stack(
                 Shown("PurchaseReturns.FormTitle"),
@@ -675,7 +676,8 @@ public sealed partial class MainWindow
                 Across(Shown("Returns.SummaryLabel"), Shown("Returns.SummaryTotal"), Shown("Returns.SummaryChange")),
                 Across(Shown("Returns.CountText"), Do("New return", "Returns.BeginReturnCommand")),
                 ListOf<ReturnRow>("Returns.Rows", row => Across(Say(row.When), Say(row.Who), Say(row.ItemsText), Say(row.Refund),
-                    Say(row.MethodText), Say(row.StatusText)), OnSaleReturnRowClick),
+                    Say(row.MethodText), Say(row.StatusText),
+                    Act("Cancel return", OnCancelReturn).Also(b => b.Visibility = ToVisibility(row.CanCancel))), OnSaleReturnRowClick),
                 When(Do("Load more", "Returns.LoadMoreCommand"), "Returns.HasMore")), "Returns.IsListShown"),
             Unless(Stack(
                 Input("Add a product", "Returns.SearchTerm"),
@@ -758,7 +760,8 @@ public sealed partial class MainWindow
         Into(NotificationsPeoplePanel, NotificationTeamList);
         Into(NotificationAttachmentPanel, NotificationAttachedText, NotificationRemoveAttachmentButton);
         Into(NotificationsPanel,
-            Across(NotificationsRefreshButton, NotificationsMarkAllReadButton, NotificationsBusyRing),
+            Across(NotificationsRefreshButton, NotificationsMarkAllReadButton,
+                Act("Clear", async (_, _) => await Notifications.ClearAsync()), NotificationsBusyRing),
             NotificationsList,
             NotificationsLoadMoreButton,
             NotificationsStatusText,
@@ -880,7 +883,8 @@ public sealed partial class MainWindow
             Across(Say("Total"), Shown("Debts.TotalText")),
             debtors,
             When(Stack(Shown("Debts.LinesTitle"), unpaid, Say("Payments"), payments,
-                Shown("Debts.PaymentTitle"), Input("Amount", "Debts.AmountText"), method, Shown("Debts.PaymentError"), take),
+                Shown("Debts.PaymentTitle"), Input("Amount", "Debts.AmountText"), method, Shown("Debts.PaymentError"), take,
+                When(Act("Statement…", OnStatementClick), "Debts.IsCustomerView")),
                 "Debts.HasSelection"),
             Shown("Debts.StatusMessage"));
 
