@@ -1,7 +1,6 @@
 // The stand-in for the Ixvinix API server (not the real server): the account page's calls — the
 // profile, password and two-factor sign-in, the company's members, roles and permissions, and the
 // company's letterhead details.
-using System.Text.Json.Nodes;
 using Ixvinix.Contracts.Generated;
 using QRCoder;
 

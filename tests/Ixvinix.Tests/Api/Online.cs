@@ -1,11 +1,9 @@
 using Microsoft.Extensions.DependencyInjection;
-using Ixvinix.Application.Abstractions;
 using Ixvinix.Application.Auth;
 using Ixvinix.Application.Catalog;
 using Ixvinix.Sync.Engine;
 using Ixvinix.Tests.Infrastructure;
 using IxvinixApi;
-using Microsoft.Extensions.DependencyInjection;
 
 namespace Ixvinix.Tests.Api;
 

@@ -1,6 +1,4 @@
-using Ixvinix.Application.Abstractions;
 using Ixvinix.Application.Auth;
-using Ixvinix.Application.Catalog;
 using Ixvinix.Sync.Engine;
 using Ixvinix.Tests.Infrastructure;
 using IxvinixApi;

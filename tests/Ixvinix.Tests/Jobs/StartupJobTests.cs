@@ -1,5 +1,4 @@
 using Microsoft.Data.Sqlite;
-using Ixvinix.Application.Abstractions;
 using Ixvinix.Application.Auth;
 using Ixvinix.Application.Catalog;
 using Ixvinix.Application.Shifts;

@@ -2,7 +2,6 @@ using System.Net;
 using System.Net.Sockets;
 using Ixvinix.Application.Account;
 using Ixvinix.Application.Auth;
-using Ixvinix.Application.Catalog;
 using Ixvinix.Hardware.EscPos;
 using Ixvinix.Tests.Api;
 using Ixvinix.Tests.Windows;

@@ -2,7 +2,6 @@ using System.Runtime.CompilerServices;
 using Microsoft.Data.Sqlite;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
-using Ixvinix.Application.Abstractions;
 using Ixvinix.Infrastructure.Configuration;
 using Ixvinix.Infrastructure.Persistence;
 using Ixvinix.Windows;
