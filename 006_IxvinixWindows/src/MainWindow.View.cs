@@ -462,13 +462,6 @@ public sealed partial class MainWindow
         return toggle;
     }
 
-    private CalendarDatePicker Follow(CalendarDatePicker picker, string header, string path)
-    {
-        picker.Header = header;
-        Bind(picker, CalendarDatePicker.DateProperty, path, BindingMode.TwoWay);
-        return picker;
-    }
-
     /// <summary>A picker: its items are a list, or a path when they are a window property's.</summary>
     private ComboBox Choice(string header, object items, string selectedPath, string? display = null)
     {
@@ -505,13 +498,6 @@ public sealed partial class MainWindow
         var button = new Button { Content = label, CommandParameter = parameter };
         Bind(button, ButtonBase.CommandProperty, commandPath);
         return button;
-    }
-
-    private static CheckBox Check(string label, string path)
-    {
-        var box = new CheckBox { Content = label };
-        box.SetBinding(ToggleButton.IsCheckedProperty, TwoWay(path));
-        return box;
     }
 
     private T When<T>(T element, string path) where T : UIElement
