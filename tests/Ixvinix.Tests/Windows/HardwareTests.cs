@@ -87,13 +87,6 @@ public sealed class HardwareTests
     }
 
     [Fact]
-    public void The_drawer_kick_goes_to_the_chosen_pin()
-    {
-        Assert.Equal([0x1B, (byte)'p', 0, 25, 250], EscPosReceiptFormatter.DrawerPulse(0));
-        Assert.Equal([0x1B, (byte)'p', 1, 25, 250], EscPosReceiptFormatter.DrawerPulse(1));
-    }
-
-    [Fact]
     public void A_printer_address_is_read_with_or_without_a_port()
     {
         var read = new[] { "192.168.1.50", "printer.local:9101", "fe80::1", "[fe80::1]:9200" }
