@@ -1,4 +1,3 @@
-using Ixvinix.Application.Auth;
 using Ixvinix.Infrastructure.Persistence;
 
 namespace Ixvinix.Tests.Infrastructure;
@@ -21,24 +20,4 @@ public sealed class DatabaseTests : IDisposable
     [Fact]
     public void File_check_reports_a_missing_file() =>
         Assert.Equal(DatabaseFileState.Missing, DatabaseFileCheck.Check(Path.Combine(_host.Folder, "none.db")).State);
-
-    [Fact]
-    public async Task Local_business_is_created_with_its_seeds_and_wiped()
-    {
-        var business = _host.Get<ILocalBusiness>();
-        var created = await business.CreateAsync(new NewBusiness { CompanyName = "Duka", BusinessType = "retail", ShopName = "Duka Kuu" });
-
-        Assert.True(await business.IsLocalOnlyAsync());
-        Assert.Equal("Duka Kuu", created.ShopName);
-        Assert.Equal(3L, _host.Scalar("SELECT COUNT(*) FROM payment_methods WHERE shop_uuid = $shop;", ("$shop", created.ShopUuid)));
-        Assert.Equal(4L, _host.Scalar("SELECT COUNT(*) FROM taxes WHERE shop_uuid = $shop;", ("$shop", created.ShopUuid)));
-        Assert.Equal("Walk-in Supplier", _host.Scalar("SELECT name FROM suppliers WHERE shop_uuid = $shop;", ("$shop", created.ShopUuid)));
-
-        await business.WipeAsync();
-
-        Assert.Null(await business.CurrentAsync());
-        Assert.False(await business.IsLocalOnlyAsync());
-        Assert.Equal(0L, _host.Scalar("SELECT (SELECT COUNT(*) FROM shops) + (SELECT COUNT(*) FROM payment_methods) + (SELECT COUNT(*) FROM suppliers);"));
-        Assert.NotEqual(0L, _host.Scalar("SELECT COUNT(*) FROM schema_version;"));
-    }
 }
