@@ -5,7 +5,7 @@ using Ixvinix.Windows.ViewModels;
 
 namespace Ixvinix.Windows;
 
-// What the shell's files call on the window and no file of the window held.
+// The window's timings, the sync-failure toast, the banner action and the receipt page.
 public sealed partial class MainWindow
 {
     /// <summary>How often the status ping goes out after the first one, sent at start.</summary>
