@@ -1,19 +1,15 @@
-using System.Text.RegularExpressions;
-
 namespace Ixvinix.Windows;
 
 /// <summary>
-/// Reads which item a typed answer assigns: the id the answer carries, pasted on its own or
-/// within the text around it (a link, or a name followed by its id).
+/// Reads which item a typed answer assigns: the one whose name the user typed, as the dialogs ask.
 /// </summary>
-public static partial class ApiItemAssignment
+public static class ApiItemAssignment
 {
     /// <summary>
-    /// The first GUID in <paramref name="answer"/>, or <c>null</c> when it holds none, so the
-    /// caller's parse fails and nothing is assigned.
+    /// The id of the item in <paramref name="items"/> named <paramref name="answer"/> (case and the
+    /// spaces around it aside), or <c>null</c> when none is, so the caller's parse fails and nothing
+    /// is assigned.
     /// </summary>
-    public static string? IdOf(string answer) => Id().Match(answer) is { Success: true } match ? match.Value : null;
-
-    [GeneratedRegex("[0-9A-Fa-f]{8}-[0-9A-Fa-f]{4}-[0-9A-Fa-f]{4}-[0-9A-Fa-f]{4}-[0-9A-Fa-f]{12}")]
-    private static partial Regex Id();
+    public static string? IdOf(string answer, IEnumerable<(string Name, string Id)> items) =>
+        items.FirstOrDefault(item => string.Equals(item.Name.Trim(), answer.Trim(), StringComparison.CurrentCultureIgnoreCase)).Id;
 }

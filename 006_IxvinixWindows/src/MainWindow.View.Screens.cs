@@ -6,6 +6,7 @@ using Ixvinix.Application.Catalog;
 using Ixvinix.Application.Dashboard;
 using Ixvinix.Application.Purchasing;
 using Ixvinix.Application.Sales;
+using Ixvinix.Domain.Pricing;
 using Ixvinix.Windows.ViewModels;
 
 namespace Ixvinix.Windows;
@@ -82,7 +83,11 @@ public sealed partial class MainWindow
             return Across(Spread((Grid)BuildWakalaBalanceRow(row)), counted);
         });
         RowsOf<WakalaMovementRow>(WakalaMovementsList, row => Across(Say(row.Title), Say(row.Detail), Say(row.Amount),
-            new Button { Content = "Change", Visibility = ToVisibility(row.CanChange) }.Also(b => b.Click += OnWakalaEditMovementClick)));
+            new Button { Content = "Change", Visibility = ToVisibility(row.CanChange) }.Also(b => b.Click += OnWakalaEditMovementClick),
+            Act("Delete", async (sender, _) =>
+            {
+                if (sender is FrameworkElement { DataContext: WakalaMovementRow movement }) await Wakala.DeleteAsync(movement);
+            }).Also(b => b.Visibility = ToVisibility(row.CanChange))));
 
         Into(WakalaHomePanel, WakalaGreetingText, WakalaTodayText, WakalaShiftStatusText, WakalaShiftStartedText,
             Across(Say("Total now"), WakalaTotalNowText), WakalaBalancesSummaryList,
@@ -138,9 +143,13 @@ public sealed partial class MainWindow
         redeem.Header = "Redeem points";
         var discount = CreateSellDiscountBox();
         discount.Header = "Discount";
-        // The handler reads index 1 as a percentage and anything else as an amount.
-        var discountType = new ComboBox { Header = "As", Items = { "Amount", "Percent" }, SelectedIndex = 0 };
+        // The handler reads index 1 as a percentage and anything else as an amount. The box shows the
+        // type the sale uses: from the start, and when a sale opened for editing brings its own.
+        var discountType = new ComboBox { Header = "As", Items = { "Amount", "Percent" } };
         discountType.SelectionChanged += OnDiscountTypeChanged;
+        void ShowDiscountType() => discountType.SelectedIndex = Sell.DiscountType == DiscountType.Percent ? 1 : 0;
+        ShowDiscountType();
+        Sell.PropertyChanged += (_, e) => { if (e.PropertyName == nameof(SellViewModel.DiscountType)) ShowDiscountType(); };
 
         var method = CreateSellPaymentMethodBox();
         method.Header = "Paid with";
@@ -372,6 +381,7 @@ public sealed partial class MainWindow
     private async void OnChooseProductFileClick(object sender, RoutedEventArgs e)
     {
         var picker = new global::Windows.Storage.Pickers.FileOpenPicker();
+        WinRT.Interop.InitializeWithWindow.Initialize(picker, WinRT.Interop.WindowNative.GetWindowHandle(this));
         foreach (var type in new[] { ".xlsx", ".xls", ".csv" }) picker.FileTypeFilter.Add(type);
         var file = await picker.PickSingleFileAsync();
         if (file is not null) await ProductImport.OpenAsync(file.Path, CancellationToken.None);
@@ -380,6 +390,7 @@ public sealed partial class MainWindow
     private async void OnSaveProductTemplateClick(object sender, RoutedEventArgs e)
     {
         var picker = new global::Windows.Storage.Pickers.FileSavePicker { SuggestedFileName = "Ixvinix products" };
+        WinRT.Interop.InitializeWithWindow.Initialize(picker, WinRT.Interop.WindowNative.GetWindowHandle(this));
         picker.FileTypeChoices.Add("CSV", [".csv"]);
         var file = await picker.PickSaveFileAsync();
         if (file is null) return;

@@ -429,11 +429,13 @@ public sealed partial class MainWindow
         return box;
     }
 
-    /// <summary>A box for a window property.</summary>
+    /// <summary>A box for a window property, which it updates as the user types.</summary>
     private TextBox Input(string header, string path)
     {
         var box = new TextBox { Header = header };
-        Bind(box, TextBox.TextProperty, path, BindingMode.TwoWay);
+        var binding = TwoWay(path);
+        binding.Source = this;
+        box.SetBinding(TextBox.TextProperty, binding);
         return box;
     }
 

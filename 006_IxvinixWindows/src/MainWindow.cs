@@ -149,6 +149,7 @@ public sealed partial class MainWindow
     private async void OnSaveBackupClick(object sender, Microsoft.UI.Xaml.RoutedEventArgs e)
     {
         var picker = new global::Windows.Storage.Pickers.FileSavePicker();
+        WinRT.Interop.InitializeWithWindow.Initialize(picker, WinRT.Interop.WindowNative.GetWindowHandle(this));
         picker.FileTypeChoices.Add("Ixvinix backup", [".ixvinix-backup"]);
         // The timestamp in the suggested name keeps repeated backups from suggesting the same
         // file.
@@ -176,6 +177,7 @@ public sealed partial class MainWindow
     private async void OnRestoreBackupClick(object sender, Microsoft.UI.Xaml.RoutedEventArgs e)
     {
         var picker = new global::Windows.Storage.Pickers.FileOpenPicker();
+        WinRT.Interop.InitializeWithWindow.Initialize(picker, WinRT.Interop.WindowNative.GetWindowHandle(this));
         picker.FileTypeFilter.Add(".ixvinix-backup");
         var file = await picker.PickSingleFileAsync();
         if (file is null) return;
@@ -184,6 +186,7 @@ public sealed partial class MainWindow
         if (Shell.CanSwitchBusiness)
         {
             var savePicker = new global::Windows.Storage.Pickers.FileSavePicker();
+            WinRT.Interop.InitializeWithWindow.Initialize(savePicker, WinRT.Interop.WindowNative.GetWindowHandle(this));
             savePicker.FileTypeChoices.Add("Ixvinix backup", [".ixvinix-backup"]);
             savePicker.SuggestedFileName = $"Ixvinix-before-restore-{DateTime.Now:yyyy-MM-dd-HHmm}";
             var backupTarget = await savePicker.PickSaveFileAsync();
@@ -379,10 +382,11 @@ public sealed partial class MainWindow
             T("Move products to"));
         if (answer is null) return;
 
-        // An answer that yields a GUID moves the products to that category. Anything else,
+        // An answer that names another category moves the products to it. Anything else,
         // including a blank answer, deletes without a successor and leaves the products
         // uncategorised. A null answer means the dialog was cancelled.
-        if (Guid.TryParse(ApiItemAssignment.IdOf(answer), out var successor) ? await Categories!.DeleteAsync(row, successor) : await Categories!.DeleteAsync(row))
+        var others = Categories!.Rows.Where(c => c.Uuid != row.Uuid).Select(c => (c.Name, c.Uuid));
+        if (Guid.TryParse(ApiItemAssignment.IdOf(answer, others), out var successor) ? await Categories!.DeleteAsync(row, successor) : await Categories!.DeleteAsync(row))
             await RunBannerActionAsync(() => Categories.LoadAsync(), "CategoryStatus", Strings.T("{0} was deleted.", row.Name));
     }
 
@@ -419,9 +423,10 @@ public sealed partial class MainWindow
             T("Replace with"));
         if (answer is null) return;
 
-        // As with categories, only an answer that yields a GUID picks a replacement unit.
+        // As with categories, only an answer that names one of the other units picks a replacement.
         // Otherwise the unit is deleted without one.
-        if (Guid.TryParse(ApiItemAssignment.IdOf(answer), out var successor) ? await Units!.DeleteAsync(row, successor) : await Units!.DeleteAsync(row))
+        var others = Units.Rows.Where(c => c.Uuid != row.Uuid).Select(c => (c.NameText, c.Uuid));
+        if (Guid.TryParse(ApiItemAssignment.IdOf(answer, others), out var successor) ? await Units!.DeleteAsync(row, successor) : await Units!.DeleteAsync(row))
             await RunBannerActionAsync(() => Units.LoadAsync(), "UnitStatus", T("{0} was deleted.", row.NameText));
     }
 

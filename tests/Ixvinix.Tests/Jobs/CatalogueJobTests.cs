@@ -124,19 +124,21 @@ public sealed class CatalogueJobTests
         Assert.Equal("Vinywaji baridi", Assert.Single(categories.Rows).Name);
         Assert.Equal("1 category", categories.CountText);
 
-        // OnCategoryDeleteClick: the answer carries the id of the category the products move to.
+        // OnCategoryDeleteClick: the user names the other category the products move to.
         var soda = (await till.Get<IProductCategories>().CreateAsync(shop, "Soda", null)).Uuid!;
         await categories.LoadAsync();
-        Assert.True(Guid.TryParse(ApiItemAssignment.IdOf($"Soda ({soda})"), out var successor));
-        Assert.True(await categories.DeleteAsync(categories.Rows.Single(r => r.Name == "Vinywaji baridi"), successor));
+        var deleted = categories.Rows.Single(r => r.Name == "Vinywaji baridi");
+        var others = categories.Rows.Where(c => c.Uuid != deleted.Uuid).Select(c => (c.Name, c.Uuid)).ToList();
+        Assert.True(Guid.TryParse(ApiItemAssignment.IdOf("Soda", others), out var successor));
+        Assert.True(await categories.DeleteAsync(deleted, successor));
         Assert.Equal(("Soda", 1), (Assert.Single(categories.Rows).Name, categories.Rows[0].ProductCount));
         var catalogue = Catalogue(till, shop);
         await catalogue.LoadAsync();
         Assert.Equal("Soda", catalogue.Products.Single(p => p.Uuid == juice).CategoryName);
         Assert.Contains($"\"categoryUuid\":\"{soda}\"", (string)till.Scalar("SELECT payload_json FROM outbox WHERE entity_uuid = $p;", ("$p", juice))!);
 
-        // A blank answer yields no id: the category goes and its products read as uncategorised.
-        Assert.False(Guid.TryParse(ApiItemAssignment.IdOf(""), out _));
+        // A blank answer names none: the category goes and its products read as uncategorised.
+        Assert.False(Guid.TryParse(ApiItemAssignment.IdOf("", []), out _));
         Assert.True(await categories.DeleteAsync(categories.Rows[0]));
         Assert.Empty(categories.Rows);
         await catalogue.LoadAsync();
@@ -173,11 +175,12 @@ public sealed class CatalogueJobTests
         await units.SaveCommand.ExecuteAsync(null);
         Assert.False(units.Rows.Single(row => row.Uuid == bunch.Uuid).Unit.IsActive);
 
-        // OnUnitDeleteClick: the answer carries the id of the unit that replaces it.
-        var kilo = (await till.Get<IProductUnits>().CreateAsync(shop, "Kilogram", "kg", UnitTypes.Weight, true)).Uuid;
+        // OnUnitDeleteClick: the user names, among the other units it lists, the one that replaces it.
+        await till.Get<IProductUnits>().CreateAsync(shop, "Kilogram", "kg", UnitTypes.Weight, true);
         var greens = await ProductAsync(till, shop, "Mchicha", 10, unit: bunch.Uuid);
         await units.LoadAsync();
-        Assert.True(Guid.TryParse(ApiItemAssignment.IdOf(kilo), out var successor));
+        var others = units.Rows.Where(c => c.Uuid != bunch.Uuid).Select(c => (c.NameText, c.Uuid));
+        Assert.True(Guid.TryParse(ApiItemAssignment.IdOf("Kilogram", others), out var successor));
         Assert.True(await units.DeleteAsync(units.Rows.Single(row => row.Uuid == bunch.Uuid), successor));
         Assert.Equal(before + 1, units.Rows.Count);
         Assert.DoesNotContain(await till.Get<IProductUnits>().ListAsync(shop), unit => unit.Uuid == bunch.Uuid);

@@ -55,7 +55,7 @@ public sealed class WakalaJobTests
         Assert.Null(await wakala.UpdateAsync(fare, 2_000, fare.Movement.Category, fare.Movement.PaymentSource, "Boda to the bank"));
         Assert.Equal(13_000m, Assert.Single(wakala.Balances).ExpectedAmount);
 
-        // Nothing in the window calls DeleteAsync (no control removes a movement); the view model's call.
+        // Delete on the income row calls DeleteAsync with the row.
         await wakala.DeleteAsync(wakala.Movements.Single(row => row.IsIn));
         var left = Assert.Single(wakala.Movements);
         Assert.Equal(("Transport · Boda to the bank", "−2,000"), (left.Title, left.Amount));
