@@ -104,9 +104,11 @@ public sealed class ApiAccount : IAccount
             using var connection = _connections.Open();
             using var transaction = connection.BeginTransaction();
             LocalWrite.Execute(connection, transaction,
-                "UPDATE companies SET name = $name, phone_number = $phone, email = $email, address = $address " +
+                "UPDATE companies SET name = $name, phone_number = $phone, email = $email, address = $address, " +
+                "tax_number = $tax, receipt_footer = $footer " +
                 "WHERE uuid = (SELECT uuid FROM companies WHERE is_deleted = 0 ORDER BY created_at LIMIT 1);",
-                ("$name", saved.Name), ("$phone", saved.PhoneNumber), ("$email", saved.Email), ("$address", saved.Address));
+                ("$name", saved.Name), ("$phone", saved.PhoneNumber), ("$email", saved.Email), ("$address", saved.Address),
+                ("$tax", saved.TaxNumber), ("$footer", saved.ReceiptFooter));
             transaction.Commit();
         }
 
@@ -121,7 +123,8 @@ public sealed class ApiAccount : IAccount
         CompanyDetails? company = null;
         using (var command = connection.CreateCommand())
         {
-            command.CommandText = "SELECT uuid, name, email, phone_number, address FROM companies WHERE is_deleted = 0 ORDER BY created_at LIMIT 1;";
+            command.CommandText = "SELECT uuid, name, email, phone_number, address, tax_number, receipt_footer FROM companies " +
+                                  "WHERE is_deleted = 0 ORDER BY created_at LIMIT 1;";
             using var reader = command.ExecuteReader();
             if (reader.Read())
             {
@@ -132,6 +135,8 @@ public sealed class ApiAccount : IAccount
                     Email = Text(reader, 2),
                     PhoneNumber = Text(reader, 3),
                     Address = Text(reader, 4),
+                    TaxNumber = Text(reader, 5),
+                    ReceiptFooter = Text(reader, 6),
                 };
             }
         }

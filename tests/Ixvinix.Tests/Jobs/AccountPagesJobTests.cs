@@ -28,10 +28,17 @@ public sealed class AccountPagesJobTests
         await account.SaveNameCommand.ExecuteAsync(null);
         account.CompanyName = "Duka la Asha Ltd";
         account.CompanyPhone = "0713000000";
+        (account.CompanyTaxNumber, account.CompanyReceiptFooter) = ("TIN 123-456-789", "Karibu tena");
         await account.SaveCompanyCommand.ExecuteAsync(null);
 
         var again = await AccountAsync(window);
         Assert.Equal(("Asha Juma Mushi", "Duka la Asha Ltd", "0713000000"), (again.ProfileName, again.CompanyName, again.CompanyPhone));
+        Assert.Equal(("TIN 123-456-789", "Karibu tena"), (again.CompanyTaxNumber, again.CompanyReceiptFooter));
+        // Saving another field sends them back as they are.
+        again.CompanyPhone = "0713999999";
+        await again.SaveCompanyCommand.ExecuteAsync(null);
+        var company = till.Api.State.Companies.Values.Single();
+        Assert.Equal(("0713999999", "TIN 123-456-789", "Karibu tena"), (company.PhoneNumber, company.TaxNumber, company.ReceiptFooter));
     }
 
     [Fact]

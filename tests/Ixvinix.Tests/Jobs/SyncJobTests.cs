@@ -51,15 +51,17 @@ public sealed class SyncJobTests
         var backup = till.Get<BackupViewModel>();
         backup.ShopUuid = shell.ShopUuid;
         await backup.LoadCommand.ExecuteAsync(null);
-        Assert.Equal("Every 15 minutes", backup.SelectedInterval);
+        Assert.Equal(("Every 15 minutes", "Not recorded"), (backup.SelectedInterval, backup.LastPushedText));
 
         var scheduled = 0;
         backup.IntervalChanged += (_, minutes) => scheduled = minutes;
         backup.SelectedInterval = "Every 30 minutes";
-        // The timer it schedules runs the shell's automatic sync.
+        // The timer it schedules runs the shell's automatic sync, which sends the new product.
         await shell.SyncAutomaticallyAsync();
         Assert.Equal(30, scheduled);
         Assert.Equal(30, await till.Get<BackupViewModel>().SavedMinutesAsync());
+        await backup.LoadCommand.ExecuteAsync(null);
+        Assert.Matches(@"^\d{1,2} \w+ \d{2}:\d{2}$", backup.LastPushedText);
 
         // This till's copy loses a row; Restore from server (MainWindow.cs) fetches it all again.
         till.Scalar("DELETE FROM products WHERE uuid = $uuid;", ("$uuid", soap));

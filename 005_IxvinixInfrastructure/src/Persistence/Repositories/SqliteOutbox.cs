@@ -238,6 +238,12 @@ public sealed class SqliteOutbox(ISqliteConnectionFactory connectionFactory) : I
                 ("$uuid", item.EntityUuid));
         }
 
+        // The server took this push: its time is the shop's "last sent" for the entity.
+        Execute(connection, transaction, """
+            INSERT INTO sync_metadata (sync_entity_name, shop_uuid, last_pushed_at) VALUES ($entity, $shop, $at)
+            ON CONFLICT (sync_entity_name, shop_uuid) DO UPDATE SET last_pushed_at = excluded.last_pushed_at;
+            """, ("$entity", entity), ("$shop", sent.First().ShopUuid), ("$at", Now()));
+
         transaction.Commit();
         return Task.CompletedTask;
     }

@@ -59,6 +59,8 @@ CREATE TABLE companies (
     address       TEXT,
     phone_number  TEXT,
     email         TEXT,
+    tax_number    TEXT,
+    receipt_footer TEXT,
     created_at    TEXT,
     updated_at    TEXT,
     is_deleted    INTEGER NOT NULL DEFAULT 0,
