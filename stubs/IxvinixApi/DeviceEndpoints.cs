@@ -11,7 +11,19 @@ internal static class DeviceEndpoints
             call.State.Pings.Add(call.Body);
             return Envelope.Ok(new { device_uuid = call.Body.Str("device_uuid") });
         });
-        api.Open("app/check-update", _ => Envelope.Ok(new { release_notes = (string?)null, force_update = false }));
+        // The notes of every release for the platform newer than the till's version, oldest first.
+        api.Open("app/check-update", call =>
+        {
+            var current = Version.TryParse(call.Body.Str("current_version"), out var version) ? version : new Version(0, 0);
+            var newer = call.State.Releases
+                .Where(release => release.Platform == call.Body.Str("platform") && release.Version > current)
+                .OrderBy(release => release.Version).ToList();
+            return Envelope.Ok(new
+            {
+                release_notes = newer.Count == 0 ? null : string.Join("\n\n", newer.Select(release => release.Notes)),
+                force_update = newer.Any(release => release.Forced),
+            });
+        });
 
         // Multipart: the form fields and the database copy under the field "file".
         api.MapPost("support/diagnostic", async (HttpContext http, StandInState state) =>

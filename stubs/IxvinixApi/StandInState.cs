@@ -1,5 +1,6 @@
 // The stand-in for the Ixvinix API server (not the real server): the in-memory state it keeps, and
-// the few calls that only a test can make (giving a company a plan, reading a code it sent).
+// the few calls that only a test can make (giving a company a plan, publishing a release, reading a
+// code it sent).
 using System.Security.Cryptography;
 using System.Text.Json.Nodes;
 using Ixvinix.Contracts.Generated;
@@ -23,6 +24,7 @@ public sealed class StandInState(ILogger<StandInState> log)
     internal List<Payment> Payments { get; } = [];
     internal List<JsonObject> Pings { get; } = [];
     internal List<SupportUpload> SupportUploads { get; } = [];
+    internal List<Release> Releases { get; } = [];
 
     /// <summary>The last write's sequence number; every write to a record takes the next one.</summary>
     internal int Seq { get; set; }
@@ -46,6 +48,15 @@ public sealed class StandInState(ILogger<StandInState> log)
             }
 
             Companies[UserByEmail(email)!.CompanyUuid].Plan = new PlanGrant(planName, plan);
+        }
+    }
+
+    /// <summary>Publishes a release that the update check answers about.</summary>
+    public void AddRelease(string platform, string version, string notes, bool forced)
+    {
+        lock (Gate)
+        {
+            Releases.Add(new Release(platform, Version.Parse(version), notes, forced));
         }
     }
 
@@ -359,5 +370,7 @@ internal sealed record Payment(string CompanyUuid, string PlanUuid, string Refer
     /// <summary>A submitted payment waits for someone at the far end to check it, which never happens here.</summary>
     public string Status => "pending";
 }
+
+internal sealed record Release(string Platform, Version Version, string Notes, bool Forced);
 
 internal sealed record SupportUpload(string Reference, IReadOnlyDictionary<string, string> Fields, string FileName, long Length);

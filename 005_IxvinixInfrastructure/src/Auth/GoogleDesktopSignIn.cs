@@ -99,7 +99,7 @@ public sealed class GoogleDesktopSignIn : IGoogleSignIn
             : string.IsNullOrEmpty(code) ? "Google did not send a sign-in code."
             : null;
         await Reply(context.Response, problem is null
-            ? "You are signed in. You can close this tab and go back to Ixvinix."
+            ? "Google's answer reached Ixvinix. You can close this tab and go back to Ixvinix."
             : problem).ConfigureAwait(false);
         if (problem is not null)
         {

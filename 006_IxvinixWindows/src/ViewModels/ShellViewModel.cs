@@ -376,8 +376,8 @@ public sealed partial class ShellViewModel : ObservableObject
             // was pushed.
             PendingCount = await _outbox.PendingCountAsync(shopUuid!, CancellationToken.None).ConfigureAwait(true);
             SyncState = failedEntities.Count > 0 ? SyncState.Failed : PendingCount > 0 ? SyncState.Pending : SyncState.Synced;
-            // A failed entity or a refused push still ends as Completed, not Failed. Failed is
-            // kept for exceptions, which are handled below.
+            // A failed entity or a refused push ends as Partly, not Failed, and a clean run as
+            // Done. Failed is kept for exceptions, which are handled below.
             outcome = failedEntities.Count > 0 || push.Failed > 0 ? SyncOutcome.Partly : SyncOutcome.Done;
             problems.AddRange(failedEntities.Select(s => s.Entity + ": " + s.Error));
             if (push.Failed > 0) problems.Add(Strings.T("{0} changes were refused by the server and wait to be sent again.", push.Failed));
@@ -395,7 +395,7 @@ public sealed partial class ShellViewModel : ObservableObject
         catch (Exception exception) when (exception is HttpRequestException or TaskCanceledException)
         {
             // Network errors and cancellations are treated as a lost connection. They are logged
-            // as NotConnected, not as a failure.
+            // as Offline, not as a failure.
             SyncState = SyncState.Offline;
             LastSyncMessage = "Offline — the till keeps working; sync will resume when the connection returns.";
             outcome = SyncOutcome.Offline;

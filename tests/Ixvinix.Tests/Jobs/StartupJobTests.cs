@@ -100,7 +100,7 @@ public sealed class StartupJobTests
     }
 
     [Fact]
-    public async Task An_update_check_cannot_finish_here_without_an_installed_program_so_nothing_downloads_and_no_banner_shows()
+    public async Task An_update_check_cannot_finish_here_without_an_installed_program_so_nothing_downloads_and_no_banner_shows_while_whats_new_shows_a_newer_releases_notes()
     {
         // Program.Main, before anything else.
         Velopack.VelopackApp.Build().Run();
@@ -125,7 +125,12 @@ public sealed class StartupJobTests
         updates.LaterCommand.Execute(null);
 
         Assert.Equal((false, false, string.Empty), (updates.IsReady, updates.IsDownloading, updates.Message));
+        // What's new: a till already on the newest release has no notes; one behind it shows the newer notes.
+        till.Api.State.AddRelease("windows", UpdatesViewModel.CurrentVersion, "Receipts in Swahili", forced: false);
         Assert.False(await updates.LoadNotesAsync());
+        till.Api.State.AddRelease("windows", "99.0.0", "Faster search", forced: true);
+        Assert.True(await updates.LoadNotesAsync());
+        Assert.Equal("Faster search", updates.NotesMarkdown);
         feed.Delete(recursive: true);
     }
 

@@ -34,12 +34,15 @@ public sealed class SqliteReceiptHeader : IReceiptHeader
 
         var address = Blank(reader, 1);
         // The name is read without a null check, so a NULL name here throws.
-        var shop = new ReceiptShop { Name = reader.GetString(0),
-        // The location is a single column, so it becomes either one address line or none.
-        AddressLines = address is null ? [] : [address],
-        Phone = Blank(reader, 2),
-        Email = Blank(reader, 3),
-        TaxNumber = Blank(reader, 4) };
+        var shop = new ReceiptShop
+        {
+            Name = reader.GetString(0),
+            // The location is a single column, so it becomes either one address line or none.
+            AddressLines = address is null ? [] : [address],
+            Phone = Blank(reader, 2),
+            Email = Blank(reader, 3),
+            TaxNumber = Blank(reader, 4),
+        };
 
         return Task.FromResult<ReceiptBranding?>(new ReceiptBranding(shop, Blank(reader, 5)));
 
