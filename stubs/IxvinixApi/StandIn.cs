@@ -80,6 +80,7 @@ public sealed class StandIn : IAsyncDisposable
         RecordEndpoints.Map(api);
         NotificationEndpoints.Map(api);
         DeviceEndpoints.Map(api);
+        GoogleEndpoints.Map(app);
         return app;
     }
 

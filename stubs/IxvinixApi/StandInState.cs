@@ -1,6 +1,6 @@
 // The stand-in for the Ixvinix API server (not the real server): the in-memory state it keeps, and
 // the few calls that only a test can make (giving a company a plan, publishing a release, reading a
-// code it sent).
+// code it sent; choosing the Google account is in GoogleEndpoints.cs).
 using System.Security.Cryptography;
 using System.Text.Json.Nodes;
 using Ixvinix.Contracts.Generated;
@@ -12,7 +12,7 @@ namespace IxvinixApi;
 /// Companies, users, sessions, the synced records with their global write counter, notices and
 /// billing. Every endpoint works on it under <see cref="Gate"/>.
 /// </summary>
-public sealed class StandInState(ILogger<StandInState> log)
+public sealed partial class StandInState(ILogger<StandInState> log)
 {
     internal object Gate { get; } = new();
 

@@ -17,11 +17,12 @@ namespace Ixvinix.Infrastructure.Auth;
 /// <remarks>
 /// The OAuth client is configured under <c>Google:ClientId</c> (and <c>Google:ClientSecret</c> where
 /// the desktop client was issued one); without a client id the option is hidden.
+/// <c>Google:AuthorizationEndpoint</c> and <c>Google:TokenEndpoint</c> point it elsewhere than Google's own.
 /// </remarks>
 public sealed class GoogleDesktopSignIn : IGoogleSignIn
 {
-    private const string AuthorizationEndpoint = "https://accounts.google.com/o/oauth2/v2/auth";
-    private const string TokenEndpoint = "https://oauth2.googleapis.com/token";
+    private const string GoogleAuthorizationEndpoint = "https://accounts.google.com/o/oauth2/v2/auth";
+    private const string GoogleTokenEndpoint = "https://oauth2.googleapis.com/token";
     private static readonly TimeSpan Patience = TimeSpan.FromMinutes(5);
 
     private readonly IConfiguration _configuration;
@@ -32,6 +33,10 @@ public sealed class GoogleDesktopSignIn : IGoogleSignIn
         _configuration = configuration;
         _httpClients = httpClients;
     }
+
+    private string AuthorizationEndpoint => _configuration["Google:AuthorizationEndpoint"] ?? GoogleAuthorizationEndpoint;
+
+    private string TokenEndpoint => _configuration["Google:TokenEndpoint"] ?? GoogleTokenEndpoint;
 
     private string? ClientId => _configuration["Google:ClientId"] is { } id && !string.IsNullOrWhiteSpace(id) ? id.Trim() : null;
 

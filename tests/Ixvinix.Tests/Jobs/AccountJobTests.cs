@@ -1,3 +1,4 @@
+using CommunityToolkit.Mvvm.Input;
 using Ixvinix.Application.Abstractions;
 using Ixvinix.Application.Account;
 using Ixvinix.Application.Auth;
@@ -5,6 +6,7 @@ using Ixvinix.Application.Catalog;
 using Ixvinix.Tests.Api;
 using Ixvinix.Tests.Infrastructure;
 using Ixvinix.Windows.ViewModels;
+using IxvinixApi;
 
 namespace Ixvinix.Tests.Jobs;
 
@@ -35,7 +37,7 @@ public sealed class AccountJobTests
     }
 
     [Fact]
-    public async Task Google_sign_in_is_hidden_without_a_client_id_and_with_one_stops_at_the_browser_this_machine_lacks()
+    public async Task Google_sign_in_enters_the_shop_of_the_account_that_uses_the_address_refuses_another_and_is_hidden_without_a_client_id()
     {
         await using (var plain = await Till.StartAsync())
         {
@@ -45,37 +47,55 @@ public sealed class AccountJobTests
             Assert.Equal("Google sign-in is not set up on this computer.", login.ErrorMessage);
         }
 
-        Environment.SetEnvironmentVariable("IXVINIX_Google__ClientId", "ixvinix-desktop.apps.googleusercontent.com");
+        // The till's Google settings point at the stand-in for Google's sign-in service.
+        await using var api = await StandIn.StartAsync();
+        var settings = new Dictionary<string, string?>
+        {
+            ["IXVINIX_Google__ClientId"] = "ixvinix-desktop.apps.googleusercontent.com",
+            ["IXVINIX_Google__AuthorizationEndpoint"] = new Uri(api.BaseAddress, "/google/authorize").ToString(),
+            ["IXVINIX_Google__TokenEndpoint"] = new Uri(api.BaseAddress, "/google/token").ToString(),
+        };
         Till till;
         try
         {
-            till = await Till.StartAsync();
+            foreach (var (name, value) in settings) Environment.SetEnvironmentVariable(name, value);
+            till = await Till.StartAsync(api);
         }
         finally
         {
-            Environment.SetEnvironmentVariable("IXVINIX_Google__ClientId", null);
+            foreach (var name in settings.Keys) Environment.SetEnvironmentVariable(name, null);
         }
 
         await using (till)
+        using (var office = new InfrastructureHost(api.BaseAddress))
         {
-            var login = till.Get<LoginViewModel>();
-            Assert.True(login.CanUseGoogle);
+            await Online.RegisterAsync(office, api, Email);
 
-            // The flow opens its loopback listener and hands Google's page to the system browser;
-            // there is none here (no xdg-open on the path), so it ends there and nobody is signed in.
+            // The system browser: this machine has none, so one that only follows the link it is given.
+            var browser = Path.Combine(till.Folder, "xdg-open");
+            File.WriteAllText(browser, "#!/bin/sh\nexec curl -sL -o /dev/null \"$1\"\n");
+            File.SetUnixFileMode(browser, UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
             var path = Environment.GetEnvironmentVariable("PATH");
-            Environment.SetEnvironmentVariable("PATH", till.Folder);
+            Environment.SetEnvironmentVariable("PATH", $"{till.Folder}:{path}");
             try
             {
-                await login.SignInWithGoogleCommand.ExecuteAsync(null);
+                var window = new Window(till);
+                Assert.True(window.Login.CanUseGoogle);
+
+                api.State.ChooseGoogleAccount("juma@duka.example", "Juma");
+                Assert.False(await window.SignInWithGoogleAsync());
+                Assert.Contains("no Ixvinix account uses this Google address", window.Login.ErrorMessage);
+                Assert.False(window.Session.Current.IsSignedIn);
+
+                api.State.ChooseGoogleAccount(Email, "Asha Mushi");
+                Assert.True(await window.SignInWithGoogleAsync(), window.Login.ErrorMessage);
+                Assert.Equal(Email, window.Session.Current.Email);
+                Assert.Equal("Kariakoo", window.Shell.ShopName);
             }
             finally
             {
                 Environment.SetEnvironmentVariable("PATH", path);
             }
-
-            Assert.Equal("The browser could not be opened for Google sign-in.", login.ErrorMessage);
-            Assert.False(till.Get<ISessionService>().Current.IsSignedIn);
         }
     }
 
@@ -283,10 +303,18 @@ public sealed class AccountJobTests
         /// <summary>The sign-in form's command, then OnSignedIn when it signed in.</summary>
         public async Task<bool> SignInAsync(string email, string password)
         {
-            _signedIn = false;
             Login.Email = email;
             Login.Password = password;
-            await Login.SignInCommand.ExecuteAsync(null);
+            return await EnterWhenSignedInAsync(Login.SignInCommand);
+        }
+
+        /// <summary>The Google button's command, then OnSignedIn when it signed in.</summary>
+        public Task<bool> SignInWithGoogleAsync() => EnterWhenSignedInAsync(Login.SignInWithGoogleCommand);
+
+        private async Task<bool> EnterWhenSignedInAsync(IAsyncRelayCommand command)
+        {
+            _signedIn = false;
+            await command.ExecuteAsync(null);
             if (!_signedIn)
             {
                 return false;
