@@ -86,10 +86,9 @@ public sealed record CartLine
 
     public decimal UnitPrice => PriceType switch
     {
-        // Only the Fixed case carries its own price, and a missing fixed price falls
-        // back to the retail price.
+        // A missing wholesale or fixed price falls back to the retail price.
         PriceType.Retail => RetailPrice,
-        PriceType.Wholesale => WholesalePrice ?? 0m,
+        PriceType.Wholesale => WholesalePrice ?? RetailPrice,
         PriceType.Buying => BuyingPrice,
         PriceType.Fixed => FixedPrice ?? RetailPrice,
         _ => RetailPrice

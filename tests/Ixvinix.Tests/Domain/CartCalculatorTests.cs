@@ -43,7 +43,7 @@ public class CartCalculatorTests
         var buying = new CartLine { RetailPrice = 10m, BuyingPrice = 6m, Quantity = 2m, PriceType = PriceType.Buying };
 
         Assert.Equal(24m, wholesale.Total);
-        Assert.Equal(0m, noWholesale.Total);
+        Assert.Equal(30m, noWholesale.Total);
         Assert.Equal(12m, buying.Total);
     }
 
