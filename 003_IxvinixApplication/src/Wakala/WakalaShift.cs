@@ -24,13 +24,13 @@ public sealed record WakalaShift(
     public decimal TotalClosing => Balances.Sum(Expected);
 
     /// <summary>Recorded movement against a named wallet — income added, expenses taken out.</summary>
-    public decimal RecordedFor(string walletName)
+    public decimal RecordedFor(string? walletName)
     {
         // Matching trims both names and ignores case, so a movement tagged " m-pesa" counts toward
         // "M-PESA". Movements whose source names no balance's wallet count toward no wallet's
         // expected amount.
         return Movements
-            .Where(movement => string.Equals(movement.PaymentSource.Trim(), walletName.Trim(),
+            .Where(movement => string.Equals(movement.PaymentSource.Trim(), walletName?.Trim(),
                 StringComparison.OrdinalIgnoreCase))
             .Sum(movement => WakalaDirection.Sign(movement.Direction) * movement.Amount);
     }

@@ -562,7 +562,7 @@ public sealed class SqliteWakala : IWakala
             using var reader = command.ExecuteReader();
             while (reader.Read())
             {
-                balances.Add(new WakalaBalance(reader.GetString(0), reader.GetString(1), reader.GetString(2),
+                balances.Add(new WakalaBalance(reader.GetString(0), reader.GetString(1), reader.IsDBNull(2) ? null : reader.GetString(2),
                     Money(reader.GetDouble(3)), reader.IsDBNull(4) ? null : Money(reader.GetDouble(4))));
             }
         }
