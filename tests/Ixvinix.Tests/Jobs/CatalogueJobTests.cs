@@ -31,6 +31,11 @@ public sealed class CatalogueJobTests
         editor.NewUnitNameChoice = "Kilogram";
         await editor.SaveNewUnitCommand.ExecuteAsync(null);
         Assert.Equal("kg", editor.Chosen.Unit?.Symbol);
+        // Kilogram named again under another symbol picks the unit already there.
+        editor.BeginNamingUnitCommand.Execute(null);
+        (editor.NewUnitNameChoice, editor.NewUnitName, editor.NewUnitSymbol) = (ProductEditorViewModel.CustomUnitName, "kilogram", "kgs");
+        await editor.SaveNewUnitCommand.ExecuteAsync(null);
+        Assert.Equal(("kg", 1L), (editor.Chosen.Unit?.Symbol, till.Scalar("SELECT COUNT(*) FROM product_units WHERE shop_uuid = $s;", ("$s", shop))));
         editor.SelectedCategory = editor.Categories.Single(category => category.Label == "Nafaka");
         editor.SelectedPortionChoice = editor.PortionChoices.First(choice => choice.Preset?.Quantity == 0.5m);
         editor.PortionPrice = "1300";

@@ -102,7 +102,9 @@ public sealed class SqliteProductUnits : IProductUnits
         // One row per symbol per shop. If the symbol is already saved,
         // hand back that row rather than raising a constraint error —
         // seeding the defaults twice must not be a fault.
-        var existing = FindBySymbol(connection, transaction, shopUuid, symbol);
+        // The same holds for a name already saved under another symbol.
+        var existing = FindBySymbol(connection, transaction, shopUuid, symbol)
+            ?? FindByName(connection, transaction, shopUuid, name);
         if (existing is not null)
         {
             // The transaction is disposed without a commit on this path. Nothing has been written,
@@ -484,6 +486,24 @@ public sealed class SqliteProductUnits : IProductUnits
             """;
         command.Parameters.AddWithValue("$shop", shopUuid);
         command.Parameters.AddWithValue("$symbol", symbol);
+        using var reader = command.ExecuteReader();
+        return reader.Read() ? Read(reader) : null;
+    }
+
+    private static ProductUnit? FindByName(
+        SqliteConnection connection, SqliteTransaction transaction,
+        string shopUuid, string name)
+    {
+        using var command = connection.CreateCommand();
+        command.Transaction = transaction;
+        command.CommandText = $"""
+            SELECT {Projection} FROM product_units
+            WHERE shop_uuid = $shop AND is_deleted = 0
+              AND lower(trim(name)) = lower(trim($name))
+            LIMIT 1;
+            """;
+        command.Parameters.AddWithValue("$shop", shopUuid);
+        command.Parameters.AddWithValue("$name", name);
         using var reader = command.ExecuteReader();
         return reader.Read() ? Read(reader) : null;
     }
