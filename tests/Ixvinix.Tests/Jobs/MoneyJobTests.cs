@@ -1,4 +1,8 @@
+using System.Text.Json;
+using Ixvinix.Application.Abstractions;
 using Ixvinix.Application.Sales;
+using Ixvinix.Contracts.Generated;
+using Ixvinix.Contracts.Sync;
 using Ixvinix.Windows;
 using Ixvinix.Windows.ViewModels;
 
@@ -123,7 +127,7 @@ public sealed class MoneyJobTests
     }
 
     [Fact]
-    public async Task The_purchases_by_supplier_report_totals_what_was_bought_paid_and_owed_per_supplier()
+    public async Task The_purchases_by_supplier_report_totals_what_was_bought_paid_and_owed_per_supplier_and_dead_stock_lists_a_product_without_a_buying_price()
     {
         await using var till = await Till.StartAsync();
         var (shop, _) = await BackOffice.TradingAsync(till, "Rice 5kg");
@@ -142,5 +146,16 @@ public sealed class MoneyJobTests
         Assert.Equal(
             [["Bakhresa", "2", Format.Money(80), Format.Money(50), Format.Money(30)], ["Azam", "1", Format.Money(10), Format.Money(10), Format.Money(0)]],
             reports.ReportRows.Select(row => row.Cells.ToArray()));
+
+        // Dead stock with a product the server sent in stock and with no buying price.
+        await till.Get<ISyncStore>().ApplyPullPageAsync(SyncRegistry.Get("Products"), shop, new PullPage
+        {
+            Entity = "Products", Cursor = 1, HasMore = false,
+            Records = [JsonDocument.Parse($$"""{"uuid":"p-web","name":"Chumvi","shopUuid":"{{shop}}","stock":4,"retailPrice":500,"isDeleted":false,"createdAt":"2025-01-01T08:00:00Z","updatedAt":"2025-01-01T08:00:00Z"}""").RootElement.Clone()],
+        });
+        reports.Back();
+        await reports.OpenCommand.ExecuteAsync(reports.Tiles.Single(tile => tile.Key == ReportTile.DeadStock));
+
+        Assert.Equal(0m, reports.DeadStock.Single(row => row.Item.Name == "Chumvi").Item.CostValue);
     }
 }

@@ -193,7 +193,7 @@ public sealed partial class SqliteReports : IReports
         // inside the window disqualifies it. Rows run from most money tied up to least, with the
         // name breaking ties, capped at DeadStockLimit.
         using var command = Command(connection, """
-            SELECT p.uuid, p.name, u.symbol, p.stock, p.stock * p.buying_price AS tied
+            SELECT p.uuid, p.name, u.symbol, p.stock, p.stock * COALESCE(p.buying_price, 0) AS tied
             FROM products p
             LEFT JOIN product_units u ON u.uuid = p.unit_uuid AND u.is_deleted = 0
             WHERE p.shop_uuid = $shop AND p.is_deleted = 0 AND p.stock > 0 AND COALESCE(p.tracks_stock, 1) = 1
