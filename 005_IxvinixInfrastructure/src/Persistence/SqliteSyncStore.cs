@@ -260,7 +260,7 @@ public sealed class SqliteSyncStore : ISyncStore
         return value.ValueKind switch
         {
             JsonValueKind.String => value.GetString() ?? (object)DBNull.Value,
-            JsonValueKind.Number => value.TryGetInt64(out var integer) ? integer : value.GetDouble(),
+            JsonValueKind.Number => value.TryGetInt64(out var integer) ? (object)integer : value.GetDouble(),
             JsonValueKind.True => 1L,
             JsonValueKind.False => 0L,
             JsonValueKind.Null or JsonValueKind.Undefined => DBNull.Value,
