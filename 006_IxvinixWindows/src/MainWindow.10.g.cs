@@ -453,10 +453,7 @@ namespace Ixvinix.Windows
             }
             private void Update_Catalogue_SelectedCategoryUuid(global::System.String obj, int phase)
             {
-                if (obj != null)
-                {
-                    Update_Ixvinix_Windows_Format_M_WhenNarrowed_2209256345(phase);
-                }
+                Update_Ixvinix_Windows_Format_M_WhenNarrowed_2209256345(phase);
             }
             private void Update_Ixvinix_Windows_Format_M_WhenNarrowed_2209256345(int phase)
             {
