@@ -93,7 +93,7 @@ public sealed partial class MainWindow : Window
         // exactly. A misspelled name fails silently and leaves its box empty. The boxes appear in
         // the order of this array.
         foreach (var field in new[] { "CompanyName", "CompanyPhone", "CompanyEmail", "CompanyAddress", "CompanyTaxNumber", "CompanyReceiptFooter" })
-            panel.Children.Add(Bind(new TextBox(), TextBox.TextProperty, "Account." + field, BindingMode.OneWay));
+            panel.Children.Add(Bind(new TextBox(), TextBox.TextProperty, "Account." + field, BindingMode.TwoWay));
 
         var save = new Button();
         Bind(save, UIElement.VisibilityProperty, "Account.CanEditCompany", BindingMode.OneWay, VisibleWhenTrue);
@@ -108,14 +108,14 @@ public sealed partial class MainWindow : Window
         var busy = Bind(new ProgressRing(), UIElement.VisibilityProperty, "Backup.IsBusy", BindingMode.OneWay, VisibleWhenTrue);
         var status = Bind(new InfoBar(), InfoBar.MessageProperty, "Backup.StatusMessage", BindingMode.OneWay);
         var history = Bind(new ListView(), ItemsControl.ItemsSourceProperty, "Backup.History", BindingMode.OneTime);
-        var problemsOnly = Bind(new ToggleSwitch(), ToggleSwitch.IsOnProperty, "Backup.ProblemsOnly", BindingMode.OneWay);
+        var problemsOnly = Bind(new ToggleSwitch(), ToggleSwitch.IsOnProperty, "Backup.ProblemsOnly", BindingMode.TwoWay);
         var clearHistory = Bind(new Button(), ButtonBase.CommandProperty, "Backup.ClearHistoryCommand", BindingMode.OneTime);
         var pending = Bind(new ListView(), ItemsControl.ItemsSourceProperty, "Backup.Pending", BindingMode.OneTime);
 
         // The interval list comes from a static member, so it is assigned directly instead of
         // bound. Only the selected interval follows Backup.
         var intervals = new ComboBox { ItemsSource = BackupViewModel.Intervals };
-        Bind(intervals, Selector.SelectedItemProperty, "Backup.SelectedInterval", BindingMode.OneWay);
+        Bind(intervals, Selector.SelectedItemProperty, "Backup.SelectedInterval", BindingMode.TwoWay);
 
         var lastPulled = new TextBlock();
         // Run is not a UIElement, but Bind only needs a DependencyObject, so it can bind the text
@@ -146,7 +146,7 @@ public sealed partial class MainWindow : Window
 
         var types = new ComboBox();
         Bind(types, ItemsControl.ItemsSourceProperty, "Trash.Types", BindingMode.OneTime);
-        Bind(types, Selector.SelectedItemProperty, "Trash.SelectedType", BindingMode.OneWay);
+        Bind(types, Selector.SelectedItemProperty, "Trash.SelectedType", BindingMode.TwoWay);
 
         var load = Bind(new Button(), ButtonBase.CommandProperty, "Trash.LoadCommand", BindingMode.OneTime);
         return Stack(hint, rows, busy, status, types, load);
@@ -160,7 +160,7 @@ public sealed partial class MainWindow : Window
 
         var historyPeriod = new ComboBox();
         Bind(historyPeriod, ItemsControl.ItemsSourceProperty, "Wakala.Periods", BindingMode.OneTime);
-        Bind(historyPeriod, Selector.SelectedItemProperty, "Wakala.SelectedPeriod", BindingMode.OneWay);
+        Bind(historyPeriod, Selector.SelectedItemProperty, "Wakala.SelectedPeriod", BindingMode.TwoWay);
 
         var walletMoves = Bind(new ListView(), ItemsControl.ItemsSourceProperty, "Wakala.WalletMoves", BindingMode.OneTime);
         var income = Bind(new ListView(), ItemsControl.ItemsSourceProperty, "Wakala.IncomeByCategory", BindingMode.OneTime);
@@ -176,7 +176,7 @@ public sealed partial class MainWindow : Window
         // show the same period.
         var reportPeriod = new ComboBox();
         Bind(reportPeriod, ItemsControl.ItemsSourceProperty, "Wakala.Periods", BindingMode.OneTime);
-        Bind(reportPeriod, Selector.SelectedItemProperty, "Wakala.SelectedPeriod", BindingMode.OneWay);
+        Bind(reportPeriod, Selector.SelectedItemProperty, "Wakala.SelectedPeriod", BindingMode.TwoWay);
 
         var wallets = Bind(new ListView(), ItemsControl.ItemsSourceProperty, "Wakala.Wallets", BindingMode.OneTime);
         // Unlike the other lists, this one is OneWay, so replacing the SuggestedWallets instance
