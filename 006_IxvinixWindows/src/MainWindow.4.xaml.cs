@@ -157,7 +157,7 @@ public sealed partial class MainWindow : Window
 
 		var body = new TextBlock
 		{
-			Text = row.CanCountFloat ? Strings.T("They are offline, so {0} needs their till's closing float. It is added to the shift and counted into the shift's takings, and the drawer drops by the same amount.") : Strings.T("They are offline, so the takings are booked on the amount their till showed. Anything they scanned since their last sale is recorded against the shift it was scanned on, which is not the one that takes the takings. Here, every shift goes to the takings report. Their count sheet stays open. Do not count this drawer into the paper report."),
+			Text = row.CanCountFloat ? Strings.T("They are offline, so {0} needs their till's closing float. It is added to the shift and counted into the shift's takings, and the drawer drops by the same amount.", row.Staff) : Strings.T("They are offline, so the takings are booked on the amount their till showed. Anything they scanned since their last sale is recorded against the shift it was scanned on, which is not the one that takes the takings. Here, every shift goes to the takings report. Their count sheet stays open. Do not count this drawer into the paper report."),
 			TextWrapping = TextWrapping.Wrap,
 			MaxWidth = 360
 		};
@@ -460,7 +460,7 @@ public sealed partial class MainWindow : Window
 	{
 		if ((sender as FrameworkElement)?.DataContext is not ShopRow row) return;
 		// For the default shop the dialog body says it cannot be deleted.
-		if (!await ConfirmAsync(Strings.T("Delete {0}?", row.Name), row.Shop.IsDefault ? ShopsViewModel.DefaultCannotBeDeleted : Strings.T("{0} and everything recorded against it is removed from this device's records. Sales already completed are not touched."), "Delete")) return;
+		if (!await ConfirmAsync(Strings.T("Delete {0}?", row.Name), row.Shop.IsDefault ? ShopsViewModel.DefaultCannotBeDeleted : Strings.T("{0} and everything recorded against it is removed from this device's records. Sales already completed are not touched.", row.Name), "Delete")) return;
 
 		// The id stays Guid.Empty when there is no session or its shop id does not parse. In that
 		// case reopens is false and the shell is left alone.
