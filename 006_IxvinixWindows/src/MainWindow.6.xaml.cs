@@ -227,8 +227,9 @@ public sealed partial class MainWindow : Window
     }
 
     private NavigationViewItem? NavItem(string tag)
-        => MainNav.MenuItems.Cast<object>()
+        => MainNav.MenuItems.Concat(MainNav.FooterMenuItems)
                   .OfType<NavigationViewItem>()
+                  .SelectMany(i => i.MenuItems.OfType<NavigationViewItem>().Prepend(i))
                   .FirstOrDefault(i => i.Tag is string t && t == tag);
 
     /// <summary>Applies the shop's permission mask to every nav entry: a parent row
@@ -273,8 +274,8 @@ public sealed partial class MainWindow : Window
         try
         {
             var item = NavItem(tag);
-            // A tag with no matching top-level item leaves the selection as it was; NavItem
-            // searches MainNav.MenuItems only, not child rows or footer items.
+            // A tag with no matching item leaves the selection as it was; NavItem searches
+            // MainNav.MenuItems and footer items, including their child rows.
             if (item is not null) MainNav.SelectedItem = item;
         }
         finally { _suppressHistoryPush = false; }
