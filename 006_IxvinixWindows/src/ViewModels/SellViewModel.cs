@@ -348,16 +348,17 @@ public sealed partial class SellViewModel : ObservableObject, IDisposable
         var shop = ShopUuid;
         if (string.IsNullOrEmpty(shop)) return;
 
-        // Each call replaces the pending token before awaiting the cancel, so a search that
-        // overlaps this one sees a token that is already newer.
+        // Each call replaces the pending token and takes its own before awaiting the cancel, so a
+        // search that overlaps this one cannot pick up a newer token.
         var previous = _pendingSearch;
-        _pendingSearch = new CancellationTokenSource();
+        var current = new CancellationTokenSource();
+        _pendingSearch = current;
+        var token = current.Token;
         if (previous is not null)
         {
             await previous.CancelAsync().ConfigureAwait(true);
             previous.Dispose();
         }
-        var token = _pendingSearch.Token;
 
         try
         {
