@@ -237,7 +237,7 @@ public sealed partial class WelcomeViewModel : ObservableObject
         {
             // Email is passed untrimmed here as it was to RegisterAsync, but the text shown to the
             // user and the AccountReady payload are trimmed.
-            var result = await _registration.VerifyEmailAsync(Email, Code);
+            var result = await _registration.VerifyEmailAsync(Email, Code.Trim());
             if (!result.Succeeded) { ErrorMessage = result.Error; return; }
 
             // The password is passed exactly as typed, with no trim, because spaces may belong to
