@@ -5,7 +5,7 @@ using IxvinixApi;
 
 namespace Ixvinix.Tests.Api;
 
-/// <summary>Sign-in refused, through 005 against the API stand-in (the sign-in jobs are in Jobs/AccountJobTests).</summary>
+/// <summary>Sign-in refused, through Ixvinix.Infrastructure against the API stand-in (the sign-in jobs are in Jobs/AccountJobTests).</summary>
 public sealed class SignInTests
 {
     private const string Email = "asha@duka.example";

@@ -11,7 +11,7 @@ using Ixvinix.Sync;
 namespace Ixvinix.Tests.Infrastructure;
 
 /// <summary>
-/// Parts 005 and 002 and the till's devices (006) joined as the program joins them, over a
+/// Ixvinix.Infrastructure and Ixvinix.Sync and the till's devices (Ixvinix.Windows) joined as the program joins them, over a
 /// migrated database file in a temporary folder that is removed afterwards. Each host is one till,
 /// with its own device id and session file in that folder; <c>api</c> points it at a running API
 /// stand-in.
