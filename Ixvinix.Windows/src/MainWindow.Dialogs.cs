@@ -17,7 +17,7 @@ using WinStorage = global::Windows.Storage;
 namespace Ixvinix.Windows;
 
 // The window's dialogs that the shell calls by these names, brought in from the older copies of
-// the window (MainWindow.45, 46, 47, 51 and 52), which stay out of the build.
+// the window (MainWindow.Older.*.cs), which stay out of the build.
 public sealed partial class MainWindow
 {
     /// <summary>Asks the operator for a portion, by the kind of measure the method is sold by — or nothing, if they changed their mind.</summary>

@@ -1,62 +1,52 @@
 namespace Ixvinix.Application.Notifications;
 
-/// <summary>
-/// One record a message may be attached to — its label, and the person it is about (BUG-8).
-/// </summary>
-public sealed record AttachmentChoice(string Uuid, string Label, string Sub);
-
-/// <summary>
-/// The records a message may be attached to (BUG-7): a sale, purchase, return, expense,
-/// product, transfer, supplier, customer, debt or shift.
-/// </summary>
-public sealed record Attachment(string Type, string Uuid, string Label)
+/// <summary>Notifications the user can see, and the attachments they point at.</summary>
+public interface INotifications
 {
-    /// <summary>The record kinds, keyed by what an action url names them.</summary>
-    public static IReadOnlyList<(string Type, string Name)> Kinds { get; } =
-    [
-        ("sales", "Sale"),
-        ("purchases", "Purchase"),
-        ("returns", "Return"),
-        ("expenses", "Expense"),
-        ("products", "Product"),
-        ("transfers", "Transfer"),
-        ("suppliers", "Supplier"),
-        ("customers", "Customer"),
-        ("debts", "Debt"),
-        ("shifts", "Shift")
-    ];
+    /// <summary>One page, newest first, with an unread count that ignores the page.</summary>
+    Task<NotificationResult<NotificationPage>> ListAsync(int page, CancellationToken cancellationToken = default);
 
-    /// <summary>The name of a record kind, for a button.</summary>
-    public static string KindName(string type)
-        => Kinds.FirstOrDefault(kind => kind.Type == type).Name ?? "Record";
+    /// <summary>How many are still unread, which is what the bell shows.</summary>
+    Task<NotificationResult<int>> UnreadAsync(CancellationToken cancellationToken = default);
 
-    /// <summary>Where a recipient is taken — tagged, by kind, to the record (BUG-7).</summary>
-    public string ActionUrl => $"/tagged/{Type}/{Uuid}";
+    /// <summary>
+    /// Marks one notification as read, so the bell's unread count drops by one.
+    /// </summary>
+    Task<NotificationResult<bool>> MarkReadAsync(string uuid, CancellationToken cancellationToken = default);
 
-    /// <summary>The button's words.</summary>
-    public string ActionLabel => "View " + KindName(Type).ToLowerInvariant();
+    /// <summary>Every unread one, and nothing that was already read.</summary>
+    Task<NotificationResult<bool>> MarkAllReadAsync(CancellationToken cancellationToken = default);
 
-    /// <summary>The attachment an action url names, or <c>null</c>.</summary>
-    public static Attachment? FromActionUrl(string? url)
-    {
-        // The prefix test is ordinal and case-sensitive, so "/Tagged/..." is not an attachment.
-        if (url is null || !url.StartsWith("/tagged/", StringComparison.Ordinal))
-        {
-            return null;
-        }
+    /// <summary>
+    /// Clears the user's notifications. The bool reports whether the server accepted the request,
+    /// and a failure comes back in the result.
+    /// </summary>
+    Task<NotificationResult<bool>> ClearAsync(CancellationToken cancellationToken = default);
 
-        // A trailing slash makes an empty third segment, so "/tagged/sales/abc/" is rejected.
-        var parts = url["/tagged/".Length..].Split('/');
-        // The list pattern needs exactly two non-empty segments: "/tagged/sales/abc" gives an
-        // attachment, while "/tagged/sales/abc/x" or "/tagged//abc" give null.
-        return parts is [{ Length: > 0 } type, { Length: > 0 } uuid]
-            ? new Attachment(type, uuid, KindName(type))
-            : null;
-    }
+    /// <summary>
+    /// Sends one titled message to every member of the team. Posted once, to the shop's
+    /// own channel, so it is one row rather than one per staff account. Requires a reachable
+    /// server and an authorised account — neither gate can be read from the local database.
+    /// </summary>
+    Task<NotificationResult<int>> BroadcastAsync(TeamMessage message, CancellationToken cancellationToken = default);
+
+    /// <summary>
+    /// The shop's own staff, for the message form's recipient dropdown. A server read —
+    /// staff only sync into the local database by a migration, never through sync_push,
+    /// so the directory is unreadable offline.
+    /// </summary>
+    Task<NotificationResult<IReadOnlyList<TeamMember>>> TeamAsync(CancellationToken cancellationToken = default);
+
+    /// <summary>
+    /// Records found by type and search term, for the picker. Always the owner's own scope,
+    /// not the signed-in staff's access level.
+    /// </summary>
+    Task<NotificationResult<IReadOnlyList<AttachmentChoice>>> FindAttachableAsync(string type, string term, CancellationToken cancellationToken = default);
+
+    /// <summary>
+    /// The record an attachment points at, in owner's scope. A sale is resolved through
+    /// its holding shop rather than its visible one, so an uninvoiced sale is still
+    /// reachable from a notification that named it.
+    /// </summary>
+    Task<NotificationResult<AttachedRecord>> OpenAttachmentAsync(Attachment attachment, CancellationToken cancellationToken = default);
 }
-
-/// <summary>
-/// A staff member one may address a message to — everyone on the account, so a cashier is
-/// not limited to the supervisor (BUG-7).
-/// </summary>
-public sealed record TeamMember(int Id, string Name, string Email);

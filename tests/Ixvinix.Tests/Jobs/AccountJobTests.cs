@@ -214,8 +214,8 @@ public sealed class AccountJobTests
 
     /// <summary>
     /// The view models the window holds for one till, and the window's own handlers for these jobs
-    /// (MainWindow.5: OnSignedIn, OnAccountReady, FinishSignOutAsync; MainWindow.7: EnterShellAsync;
-    /// MainWindow.53: SignOutAsync, ForgetLocalBusinessAsync). The window cannot be created here,
+    /// (MainWindow.SignIn: OnSignedIn, OnAccountReady, FinishSignOutAsync; MainWindow.EnterShell: EnterShellAsync;
+    /// MainWindow.SignOut: SignOutAsync, ForgetLocalBusinessAsync). The window cannot be created here,
     /// so each handler is replayed: the same calls in the same order, its dialogs answered yes.
     /// </summary>
     internal sealed class Window
