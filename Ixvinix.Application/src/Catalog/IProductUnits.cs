@@ -5,8 +5,7 @@ namespace Ixvinix.Application.Catalog;
 /// the catalogue's units tab both read.
 /// </summary>
 /// <remarks>
-/// The platform ships these and the shop may change them
-/// (<c>56-platform-shipped-data-is-splittable.md</c>): a unit is read through
+/// The platform ships these and the shop may change them: a unit is read through
 /// to the original and copied down on the first edit, tagged with the shop
 /// that made it, so an update and a sync can both say what a row is.
 /// </remarks>

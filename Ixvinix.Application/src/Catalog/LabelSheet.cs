@@ -52,11 +52,11 @@ public static class LabelSheet
             <meta charset="utf-8">
             <title>Barcode labels</title>
             <style>
-              @page { size: A4; margin: {{mm(8m)}}; }
+              @page { size: A4; margin: {{mm(LabelSize.Margin)}}; }
               * { box-sizing: border-box; }
               html, body { margin: 0; background: #fff; color: #000; font-family: "Segoe UI", Arial, sans-serif; }
               .hint { font-size: 13px; margin: 12px 16px; color: #444; }
-              .sheet { display: grid; grid-template-columns: repeat({{size.Columns}}, {{mm(size.Width)}}); grid-auto-rows: {{mm(size.Height)}}; gap: {{mm(2m)}}; }
+              .sheet { display: grid; grid-template-columns: repeat({{size.Columns}}, {{mm(size.Width)}}); grid-auto-rows: {{mm(size.Height)}}; gap: {{mm(LabelSize.Gap)}}; }
               .label { border: 0.2mm dashed #bbb; padding: 1.2mm; display: flex; flex-direction: column; justify-content: space-between; align-items: center; overflow: hidden; break-inside: avoid; }
               .name { font-size: 2.6mm; font-weight: 600; text-align: center; line-height: 1.15; max-height: 6.2mm; overflow: hidden; width: 100%; }
               .code { width: 100%; flex: 1; min-height: 0; display: flex; flex-direction: column; align-items: center; justify-content: center; }

@@ -1,7 +1,7 @@
 namespace Ixvinix.Application.Catalog;
 
 /// <summary>
-/// The fixed A4 label KIT the printer sheets out (Q23) — an operator pre-cuts a
+/// The fixed A4 label KIT the printer sheets out — an operator pre-cuts a
 /// label sheet to one of these stickers, then prints many product labels onto it.
 /// </summary>
 public sealed record LabelSize(string Name, decimal Width, decimal Height)
@@ -19,7 +19,7 @@ public sealed record LabelSize(string Name, decimal Width, decimal Height)
     /// All geometry is in millimetres and shares these page constants, so every size uses the same
     /// fixed A4 page.
     /// </summary>
-    private const decimal PageWidth = 210; // A4 per Q23.
+    private const decimal PageWidth = 210;
     private const decimal PageHeight = 297;
 
     /// <summary>38 × 25 mm — the small sheet kit.</summary>
@@ -40,7 +40,7 @@ public sealed record LabelSize(string Name, decimal Width, decimal Height)
     /// <summary>How many cells fit down the page at this mould.</summary>
     public int Rows => (int)((PageHeight - (2 * Margin) + Gap) / (Height + Gap));
 
-    /// <summary>Cells per printed sheet — the next-sheet boundary is N+1 (case 037 D).</summary>
+    /// <summary>Cells per printed sheet — the next-sheet boundary is N+1.</summary>
     public int PerPage => Columns * Rows;
 
     /// <summary>

@@ -1,9 +1,9 @@
 namespace Ixvinix.Application.Catalog;
 
-/// <summary>The metadata the storefront (F1) needs about its single shop.</summary>
+/// <summary>The metadata the storefront needs about its single shop.</summary>
 public sealed record ShopSummary
 {
-    /// <summary>The shop's stable Uuid — the F1 checkout header's FK, packed onto every sale.</summary>
+    /// <summary>The shop's stable Uuid — the checkout header's FK, packed onto every sale.</summary>
     public required string Uuid { get; init; }
 
     /// <summary>

@@ -2,15 +2,15 @@ namespace Ixvinix.Application.Catalog;
 
 /// <summary>
 /// One stock-affecting event, unpacked into reader-friendly terms — a single movement
-/// line in the heading-per-transaction newest-first ledger view (Q3).
+/// line in the heading-per-transaction newest-first ledger view.
 /// </summary>
 public sealed record StockAdjustmentEntry
 {
-    /// <summary>Stable Uuid (Q14: screen→handler currency).</summary>
+    /// <summary>Stable Uuid (screen→handler currency).</summary>
     public required string Uuid { get; init; }
 
     /// <summary>
-    /// Product Uuid for navigation (Q14: never a Name). Null when the movement's
+    /// Product Uuid for navigation (never a Name). Null when the movement's
     /// product has since been deleted — the row still reads as history.
     /// </summary>
     public string? ProductUuid { get; init; }
@@ -31,7 +31,7 @@ public sealed record StockAdjustmentEntry
     public required string AdjustmentType { get; init; }
 
     /// <summary>
-    /// The owning transaction's human name (the value stamp, Q5) — what heads this
+    /// The owning transaction's human name (the value stamp) — what heads this
     /// event's group. Null for an event with no transaction (a manual correction).
     /// </summary>
     public string? TransactionName { get; init; }
@@ -42,7 +42,7 @@ public sealed record StockAdjustmentEntry
     public required DateTimeOffset At { get; init; }
 
     /// <summary>
-    /// The owning transaction is a pending draft (Q20) — the row renders a PENDING chip.
+    /// The owning transaction is a pending draft — the row renders a PENDING chip.
     /// </summary>
     public bool IsPending { get; init; }
 
@@ -55,7 +55,7 @@ public sealed record StockAdjustmentEntry
 /// <param name="TotalCount">Paired rows in the whole ledger (net-zero already dropped).</param>
 public sealed record StockAdjustmentPage(IReadOnlyList<StockAdjustmentEntry> Entries, int TotalCount);
 
-/// <summary>The outcome of a stocktake recount (case 025).</summary>
+/// <summary>The outcome of a stocktake recount.</summary>
 /// <param name="Previous">Stock quantity before the recount (base unit).</param>
 /// <param name="Next">Stock quantity after the recount (base unit).</param>
 public sealed record StockRecountResult(bool Succeeded, string? Error = null, decimal Previous = 0m, decimal Next = 0m)

@@ -125,7 +125,7 @@ public static class CustomerStatements
 		Func<string, string>? words = null)
 	{
 		ArgumentNullException.ThrowIfNull(statement);
-		var measured = words ?? (text => text);
+		var translate = words ?? (text => text);
 
 		// Each sentence localized by itself, with the figures passed in as placeholders, so a
 		// translation can put them where its own word order wants them.
@@ -134,19 +134,19 @@ public static class CustomerStatements
 		// and exactly 1 takes the singular form.
 		var age = statement.OldestDays is >= 1
 			? " " + string.Format(CultureInfo.InvariantCulture,
-					measured(statement.OldestDays == 1 ? "The oldest of it has been outstanding for 1 day." : "The oldest of it has been outstanding for {0} days."),
+					translate(statement.OldestDays == 1 ? "The oldest of it has been outstanding for 1 day." : "The oldest of it has been outstanding for {0} days."),
 					statement.OldestDays)
 			: string.Empty;
 
 		// A translation must keep the {0}, {1} and {2} placeholders intact, or string.Format
 		// throws a FormatException.
 		return string.Format(CultureInfo.InvariantCulture,
-				measured("Hi {0}, your balance at {1} is {2}."),
+				translate("Hi {0}, your balance at {1} is {2}."),
 				statement.CustomerName,
 				shopName,
 				owed)
 			+ age + " "
-			+ measured("Please settle it when you can. Thank you.");
+			+ translate("Please settle it when you can. Thank you.");
 	}
 
 	// =====================================================================
@@ -160,14 +160,14 @@ public static class CustomerStatements
 	public static string Html(CustomerStatement statement, string shopName, string currency, Func<string, string>? words = null)
 	{
 		ArgumentNullException.ThrowIfNull(statement);
-		var measured = words ?? (text => text);
+		var translate = words ?? (text => text);
 		// Every piece of customer, shop or translated text goes through this before it reaches the
 		// markup.
 		string E(string text) => WebUtility.HtmlEncode(text);
 
 		var html = new StringBuilder();
 		html.Append("<!doctype html><html><head><meta charset=\"utf-8\"><title>")
-			.Append(E(measured("Statement"))).Append(" — ").Append(E(statement.CustomerName)).Append("</title>");
+			.Append(E(translate("Statement"))).Append(" — ").Append(E(statement.CustomerName)).Append("</title>");
 		html.Append(@"<style>
   body { font-family: ""Segoe UI"", Arial, sans-serif; color: #111; margin: 32px; }
   h1 { font-size: 22px; margin: 0 0 4px; }
@@ -182,26 +182,26 @@ public static class CustomerStatements
 </style></head><body>");
 
 		html.Append("<h1>").Append(E(shopName)).Append("</h1>");
-		html.Append("<div class=\"muted\">").Append(E(measured("Statement for")))
+		html.Append("<div class=\"muted\">").Append(E(translate("Statement for")))
 			.Append(" <b>").Append(E(statement.CustomerName)).Append("</b> · ")
 			.Append(E(Day(statement.From))).Append(" – ").Append(E(Day(statement.To))).Append("</div>");
 
 		html.Append("<div class=\"figures\">");
 		// Labels are encoded here, so Figure appends them as they arrive and encodes only the
 		// amount.
-		Figure(html, E(measured("Opening balance")), statement.Opening, currency);
-		Figure(html, E(measured("Charged")), statement.Charged, currency);
-		Figure(html, E(measured("Paid")), statement.Paid, currency);
-		Figure(html, E(measured("Balance owed")), statement.Closing, currency);
+		Figure(html, E(translate("Opening balance")), statement.Opening, currency);
+		Figure(html, E(translate("Charged")), statement.Charged, currency);
+		Figure(html, E(translate("Paid")), statement.Paid, currency);
+		Figure(html, E(translate("Balance owed")), statement.Closing, currency);
 		html.Append("</div>");
 
-		html.Append("<table><thead><tr><th>" + E(measured("Date")) + "</th><th>" + E(measured("Reference")) +
-			"</th><th class=\"n\">" + E(measured("Charged")) + "</th><th class=\"n\">" + E(measured("Paid")) +
-			"</th><th class=\"n\">" + E(measured("Balance")) + "</th></tr></thead><tbody>");
+		html.Append("<table><thead><tr><th>" + E(translate("Date")) + "</th><th>" + E(translate("Reference")) +
+			"</th><th class=\"n\">" + E(translate("Charged")) + "</th><th class=\"n\">" + E(translate("Paid")) +
+			"</th><th class=\"n\">" + E(translate("Balance")) + "</th></tr></thead><tbody>");
 		foreach (var row in statement.Rows)
 		{
 			html.Append("<tr><td>").Append(E(Day(row.At))).Append("</td><td>")
-				.Append(E(row.IsPayment ? measured("Payment") + " · " + row.Reference : row.Reference))
+				.Append(E(row.IsPayment ? translate("Payment") + " · " + row.Reference : row.Reference))
 				.Append("</td><td class=\"n\">").Append(row.Charged > 0 ? Money(row.Charged) : string.Empty)
 				.Append("</td><td class=\"n\">").Append(row.Paid > 0 ? Money(row.Paid) : string.Empty)
 				.Append("</td><td class=\"n\">").Append(Money(row.Balance)).Append("</td></tr>");
@@ -210,12 +210,12 @@ public static class CustomerStatements
 		// empty.
 		if (statement.Rows.Count == 0)
 		{
-			html.Append("<tr><td colspan=\"5\" class=\"muted\">" + E(measured("Nothing moved on this account in the period.")) + "</td></tr>");
+			html.Append("<tr><td colspan=\"5\" class=\"muted\">" + E(translate("Nothing moved on this account in the period.")) + "</td></tr>");
 		}
 		html.Append("</tbody></table>");
 
 		// This reads the current clock, so two renders of the same statement can differ.
-		html.Append("<p class=\"muted\">").Append(E(measured("Printed"))).Append(' ').Append(E(Day(DateTimeOffset.Now))).Append(".</p>");
+		html.Append("<p class=\"muted\">").Append(E(translate("Printed"))).Append(' ').Append(E(Day(DateTimeOffset.Now))).Append(".</p>");
 		html.Append("<script>window.addEventListener('load', () => window.print());</script></body></html>");
 		return html.ToString();
 	}

@@ -1,12 +1,12 @@
 namespace Ixvinix.Application.Notifications;
 
 /// <summary>
-/// One record a message may be attached to — its label, and the person it is about (BUG-8).
+/// One record a message may be attached to — its label, and the person it is about.
 /// </summary>
 public sealed record AttachmentChoice(string Uuid, string Label, string Sub);
 
 /// <summary>
-/// The records a message may be attached to (BUG-7): a sale, purchase, return, expense,
+/// The records a message may be attached to: a sale, purchase, return, expense,
 /// product, transfer, supplier, customer, debt or shift.
 /// </summary>
 public sealed record Attachment(string Type, string Uuid, string Label)
@@ -30,7 +30,7 @@ public sealed record Attachment(string Type, string Uuid, string Label)
     public static string KindName(string type)
         => Kinds.FirstOrDefault(kind => kind.Type == type).Name ?? "Record";
 
-    /// <summary>Where a recipient is taken — tagged, by kind, to the record (BUG-7).</summary>
+    /// <summary>Where a recipient is taken — tagged, by kind, to the record.</summary>
     public string ActionUrl => $"/tagged/{Type}/{Uuid}";
 
     /// <summary>The button's words.</summary>
@@ -57,6 +57,6 @@ public sealed record Attachment(string Type, string Uuid, string Label)
 
 /// <summary>
 /// A staff member one may address a message to — everyone on the account, so a cashier is
-/// not limited to the supervisor (BUG-7).
+/// not limited to the supervisor.
 /// </summary>
 public sealed record TeamMember(int Id, string Name, string Email);

@@ -11,11 +11,11 @@ public sealed record NotificationItem(
     string ActionLabel,
     string? ActionUrl = null)
 {
-    /// <summary>The record this entry is about, when its action links to one (BUG-7).</summary>
+    /// <summary>The record this entry is about, when its action links to one.</summary>
     public Attachment? Attachment => Notifications.Attachment.FromActionUrl(ActionUrl);
 }
 
-/// <summary>A page of the staff member's notifications and the unread count (BR-003).</summary>
+/// <summary>A page of the staff member's notifications and the unread count.</summary>
 public sealed record NotificationPage(IReadOnlyList<NotificationItem> Items, int Unread, bool HasMore);
 
 /// <summary>The outcome of acting on the feed — no error on success, otherwise why it failed.</summary>

@@ -1,8 +1,8 @@
 namespace Ixvinix.Application.Quotations;
 
 /// <summary>
-/// One line of a quote (`doc/07`): what was asked and at what price. The name, unit, and
-/// base price are a snapshot at the moment the line was adopted or carried forward (goal 28):
+/// One line of a quote: what was asked and at what price. The name, unit, and
+/// base price are a snapshot at the moment the line was adopted or carried forward:
 /// a later price edit, retention sweep, or hard delete must not reprice an offer already
 /// promised to a customer — so `QuotationStore.LoadAsync` joins the product only for display
 /// fields, never as a field source.
@@ -37,7 +37,7 @@ public sealed record QuoteLine
 
     /// <summary>
     /// The sales price as it stood when the line was adopted or carried forward — the
-    /// comparison baseline of the current-prices review (`doc/20`, goal 28). Compared against
+    /// comparison baseline of the current-prices review. Compared against
     /// the live product, never shown as a field (display stays the snapshot rule).
     /// </summary>
     public decimal RetailPrice { get; init; }

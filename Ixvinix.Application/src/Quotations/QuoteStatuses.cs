@@ -3,7 +3,7 @@ namespace Ixvinix.Application.Quotations;
 /// <summary>
 /// The persisted values of a quote's status — the canonical definitions; the store's
 /// migration, the facade, and the page all read them from here. (Unlike terminals, quotes
-/// have no engineering seed in `doc/15`, so the strings are normative.)
+/// have no engineering seed, so the strings are normative.)
 /// </summary>
 public static class QuoteStatuses
 {

@@ -1,6 +1,6 @@
 namespace Ixvinix.Application.RecordImports;
 
-/// <summary>What one row of the workbook says (A.15.5), each cell optional where a spreadsheet may leave it blank.</summary>
+/// <summary>What one row of the workbook says, each cell optional where a spreadsheet may leave it blank.</summary>
 public sealed record RecordImportRow
 {
     /// <summary>The worksheet's own line number.</summary>

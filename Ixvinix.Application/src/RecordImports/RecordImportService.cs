@@ -7,8 +7,8 @@ using Ixvinix.Application.Shifts;
 namespace Ixvinix.Application.RecordImports;
 
 /// <summary>
-/// Imports the spreadsheets a shopkeeper already keeps: customers, suppliers, expenses
-/// (`doc/12-spreadsheet-imports.md`). A second face of the same browser-parse-and-send
+/// Imports the spreadsheets a shopkeeper already keeps: customers, suppliers, expenses.
+/// A second face of the same browser-parse-and-send
 /// capability the catalogue and purchase importers use — this host capability speaks the JSON/row-table
 /// transport, because the real parsing already ran in the browser. Fail everything named, never pretend:
 /// the shopkeeper reads the report, fixes the file, and reimports.
@@ -45,7 +45,7 @@ public sealed class RecordImportService
         if (parsed.Error is not null)
             return parsed;
 
-        // Money is tied to a shift (`doc/12`): no expense plan while no shift is open, named here once
+        // Money is tied to a shift: no expense plan while no shift is open, named here once
         // rather than repeated as a failure on every row when the commit refuses. (Customers and
         // suppliers are not money — importing the shop's books needs no shift.)
         var shift = parsed.Kind is RecordImportKind.Expenses
@@ -130,7 +130,7 @@ public sealed class RecordImportService
     {
         ArgumentNullException.ThrowIfNull(plan);
         // One by-name reuse map per import, seeded with what already exists: look the file's type up
-        // once — a batch touching one thousand rows reads it once (`doc/14` performance budget) — and
+        // once — a batch touching one thousand rows reads it once — and
         // create each new category's row once, naming it as created.
         var categoryUuids = new Dictionary<string, string>(StringComparer.Ordinal);
         if (plan.Kind is RecordImportKind.Expenses)

@@ -2,8 +2,8 @@ using Ixvinix.Application.Auth;
 
 namespace Ixvinix.Application.Records;
 
-/// <summary>What it decides (S10.5): when a shop's own recorded work stops being changed —
-/// and how far over that line it can still be changed where a permission allows it (A.12.2, R.7).</summary>
+/// <summary>What it decides: when a shop's own recorded work stops being changed —
+/// and how far over that line it can still be changed where a permission allows it.</summary>
 public static class EditWindow
 {
     /// <summary>The permission that lets a recorded sale be changed on the day after the one it was made.</summary>
@@ -19,24 +19,24 @@ public static class EditWindow
     public const string Expense = "EDIT_EXPENSE_AFTER_DAY_PASSED";
 
     /// <summary>Whether a recorded piece of work may be changed: on its own day, or on the day after where the session
-    /// holds the grace permission (S10.5). Both days are local calendar dates, not a fixed 24 hours.</summary>
+    /// holds the grace permission. Both days are local calendar dates, not a fixed 24 hours.</summary>
     public static bool CanEdit(DateTimeOffset at, DateTimeOffset now, SessionState session, string gracePermission)
     {
         ArgumentNullException.ThrowIfNull(session);
         var day = Day(at);
-        var currentEnd = Day(now);
+        var today = Day(now);
         // The record's day is compared with today by local calendar date. A day later than today
         // also passes. For example, with a sale at 23:00 on 9 March and now 08:00 on 10 March, the
         // sale is yesterday's and needs the grace permission. By 11 March it is closed to
         // everyone.
-        return day >= currentEnd || (day == currentEnd.AddDays(-1) && session.Can(gracePermission));
+        return day >= today || (day == today.AddDays(-1) && session.Can(gracePermission));
     }
 
-    /// <summary>A recorded sale may be taken off entirely only while its day is still the day it was made (A.12.2).
+    /// <summary>A recorded sale may be taken off entirely only while its day is still the day it was made.
     /// Same calendar-day rule as <see cref="CanEdit"/>.</summary>
     public static bool CanDelete(DateTimeOffset at, DateTimeOffset now) => Day(at) >= Day(now);
 
-    /// <summary>Whether a recorded piece of work may be put on a different day at all (A.12.2): only on the day it
+    /// <summary>Whether a recorded piece of work may be put on a different day at all: only on the day it
     /// happened, and only with the given permission.</summary>
     public static bool CanMoveDate(DateTimeOffset at, DateTimeOffset now, SessionState session, string permission)
     {
@@ -46,7 +46,7 @@ public static class EditWindow
         return Day(at) >= Day(now) && session.Can(permission);
     }
 
-    /// <summary>Why a day cannot be <paramref name="wanted"/>, when it cannot (A.12.2): nothing has happened in the future,
+    /// <summary>Why a day cannot be <paramref name="wanted"/>, when it cannot: nothing has happened in the future,
     /// and nothing earlier than the day the shop was opened has anywhere to be filed. Either <c>null</c> means it may.</summary>
     public static string? DateProblem(DateOnly wanted, DateTimeOffset now, DateTimeOffset? shopCreated)
     {
@@ -66,7 +66,7 @@ public static class EditWindow
         return null;
     }
 
-    /// <summary>What is shown under a record the window has closed on (A.12.2): either that the day has closed, or that
+    /// <summary>What is shown under a record the window has closed on: either that the day has closed, or that
     /// it was yesterday's — which is the one the permission reaches. Empty while the record may still be changed.</summary>
     public static string ClosedMessage(DateTimeOffset at, DateTimeOffset now, SessionState session, string gracePermission)
     {

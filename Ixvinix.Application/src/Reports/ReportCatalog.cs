@@ -2,7 +2,7 @@ using Ixvinix.Application.Auth;
 
 namespace Ixvinix.Application.Reports;
 
-/// <summary>Every report the till can run, grouped the way a shopkeeper asks questions (A.6).</summary>
+/// <summary>Every report the till can run, grouped the way a shopkeeper asks questions.</summary>
 public static class ReportCatalog
 {
     /// <summary>The label for one report category, shown at the top of a group.</summary>
@@ -63,11 +63,11 @@ public static class ReportCatalog
     public static ReportDefinition? Find(string key) =>
         All.FirstOrDefault(report => string.Equals(report.Key, key, StringComparison.Ordinal));
 
-    /// <summary>Whether the business is a wakala, which keeps no goods to report on (A.7.3).</summary>
+    /// <summary>Whether the business is a wakala, which keeps no goods to report on.</summary>
     public static bool IsWakala(string? businessType) =>
         string.Equals(businessType?.Trim(), "wakala", StringComparison.OrdinalIgnoreCase);
 
-    /// <summary>The reports a till shows, grouped by category: but never one its plan cannot read (A.6).
+    /// <summary>The reports a till shows, grouped by category: but never one its plan cannot read.
     /// Without a plan every tier is shown.</summary>
     public static IReadOnlyList<ReportDefinition> For(string? businessType, SessionPlan? plan = null)
     {

@@ -1,6 +1,6 @@
 namespace Ixvinix.Application.Reports;
 
-/// <summary>How much of the reporting a plan reads (plan overview 1.1.7).</summary>
+/// <summary>How much of the reporting a plan reads.</summary>
 public enum ReportTier
 {
     /// <summary>Every plan: the summaries.</summary>
@@ -11,7 +11,7 @@ public enum ReportTier
     Premium,
 }
 
-/// <summary>One report the till can run (A.6): what it is called, who groups it, which plan reads it.</summary>
+/// <summary>One report the till can run: what it is called, who groups it, which plan reads it.</summary>
 /// <param name="Key">The stable name a report is asked for by.</param>
 /// <param name="Category">The grouping the till shows it under.</param>
 /// <param name="Title">Shown above the report's table or bars.</param>
@@ -21,7 +21,7 @@ public enum ReportTier
 public sealed record ReportDefinition(string Key, ReportCategory Category, string Title, ReportTier Tier,
     bool OnTill = true, bool Goods = true);
 
-/// <summary>The groups of reports, in the order a till lists them (A.6.1).</summary>
+/// <summary>The groups of reports, in the order a till lists them.</summary>
 public enum ReportCategory
 {
     /// <summary>

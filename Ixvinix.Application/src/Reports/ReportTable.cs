@@ -6,7 +6,7 @@ public sealed record ReportFigure(string Key, string Label, object? Value, Repor
 /// <summary>One column of a report's detail table.</summary>
 public sealed record ReportColumn(string Key, string Label, ReportValueKind Kind = ReportValueKind.Text);
 
-/// <summary>What a till's reports answer, before anything is drawn (A.6): one report's figures and its detail, in
+/// <summary>What a till's reports answer, before anything is drawn: one report's figures and its detail, in
 /// dynamic terms, so the view names no column.</summary>
 public sealed record ReportTable
 {
@@ -19,7 +19,7 @@ public sealed record ReportTable
     /// <summary>The table's columns, in order.</summary>
     public IReadOnlyList<ReportColumn> Columns { get; init; } = Array.Empty<ReportColumn>();
 
-    /// <summary>The table's rows: each column's key reads that column's cell (F.4), and nothing else names a column.</summary>
+    /// <summary>The table's rows: each column's key reads that column's cell, and nothing else names a column.</summary>
     public IReadOnlyList<IReadOnlyDictionary<string, object?>> Rows { get; init; } =
         Array.Empty<IReadOnlyDictionary<string, object?>>();
 

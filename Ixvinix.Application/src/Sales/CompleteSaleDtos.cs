@@ -3,7 +3,7 @@ using Ixvinix.Domain.Receipts;
 
 namespace Ixvinix.Application.Sales;
 
-/// <summary>NEW-006b — a single tender leg (method + amount), mirrors OL's sale_payment.</summary>
+/// <summary>A single tender leg (method + amount), mirrors OL's sale_payment.</summary>
 public sealed record TenderRequest
 {
     public required string MethodUuid { get; init; }
@@ -17,7 +17,7 @@ public sealed record TenderRequest
 /// <summary>One applied tax row (OL sale_tax) — a % amount captured at the rate used.</summary>
 public sealed record SaleTaxRequest(string Uuid, string Name, decimal RatePercent);
 
-/// <summary>NEW-006b — everything the cashier screen sends to complete a sale.</summary>
+/// <summary>Everything the cashier screen sends to complete a sale.</summary>
 public sealed record CompleteSaleRequest
 {
     public required string ShopUuid { get; init; }
@@ -55,7 +55,7 @@ public sealed record CompleteSaleRequest
     public IReadOnlyList<SaleTaxRequest> Taxes { get; init; } = [];
     /// <summary>The signed-in cashier, for the receipt's "Cashier:" block.</summary>
     public string? CashierName { get; init; }
-    /// <summary>The shop block for the receipt (CP-002 final step — from the shop profile).</summary>
+    /// <summary>The shop block for the receipt, from the shop profile.</summary>
     public ReceiptShop? ReceiptShop { get; init; }
     public string? ReceiptFooter { get; init; }
     /// <summary>The tenant allows receipt branding — sets
@@ -67,7 +67,7 @@ public sealed record CompleteSaleRequest
     public bool WhiteLabel { get; init; }
 }
 
-/// <summary>NEW-006b — outcome. <see cref="SaleUuid"/> is what the receipt foundations
+/// <summary>Outcome. <see cref="SaleUuid"/> is what the receipt foundations
 /// (print/reprint/email) key off.</summary>
 public sealed record CompleteSaleResult
 {
@@ -79,7 +79,7 @@ public sealed record CompleteSaleResult
     public string? SaleUuid { get; init; }
     public string? SaleNumber { get; init; }
     public string? Error { get; init; }
-    /// <summary>CP-002 — the sale's persisted <see cref="Receipt"/> (print-rendered on
+    /// <summary>The sale's persisted <see cref="Receipt"/> (print-rendered on
     /// the counter). Null on failure.</summary>
     public Receipt? Receipt { get; init; }
     /// <summary>Reason the optional receipt print did not happen (e.g. no active

@@ -164,7 +164,7 @@ public sealed class CompleteSaleHandler
 
             // The first tender's method stays on the row; every tender is written alongside.
             PrimaryMethodName = request.Tenders[0].MethodName,
-            DiscountType = totals.DiscountAmount > 0m ? request.DiscountType : (DiscountType?)null,
+            DiscountType = totals.DiscountAmount > 0m ? request.DiscountType : null,
             Lines = request.Lines,
             Tenders = request.Tenders,
             Taxes = TaxRows(request.Taxes, totals),
@@ -343,9 +343,9 @@ public sealed class CompleteSaleHandler
 
             return printed.Error;
         }
-        catch (Exception dash) when (dash is not OperationCanceledException)
+        catch (Exception exception) when (exception is not OperationCanceledException)
         {
-            return dash.Message;
+            return exception.Message;
         }
     }
 

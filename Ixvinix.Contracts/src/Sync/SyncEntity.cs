@@ -45,7 +45,7 @@ public sealed record SyncEntity
 
     /// <summary>
     /// local column name → device field name. Inverse of DeviceToColumn.
-    /// Pre-computed at SyncCatalog construction for O(1) push lookup.
+    /// Pre-computed at SyncRegistry construction for O(1) push lookup.
     /// </summary>
     public required IReadOnlyDictionary<string, string> ColumnToDevice { get; init; }
 }

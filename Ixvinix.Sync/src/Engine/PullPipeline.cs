@@ -11,7 +11,7 @@ namespace Ixvinix.Sync.Engine;
 ///
 /// The direction the desktop app consumes, and always safe to run: it never
 /// overwrites an unsynced local change and never resurrects a deletion. Sound
-/// regardless of API state, which is exactly why it can ship before the DEC-2
+/// regardless of API state, which is exactly why it can ship before the API
 /// rewrite — the old pack-a-blob API is iterated in pages of up to 200 until it
 /// runs dry.
 /// </summary>
@@ -19,7 +19,7 @@ public sealed class PullPipeline {
   private const string PullPath = "sync/pull";
 
   /// <summary>
-  /// DEC-3 preflight. Lets reconnect become proportional to what changed
+  /// Preflight. Lets reconnect become proportional to what changed
   /// instead of re-reading the whole shop.
   /// </summary>
   private const string PreflightPath = "sync/preflight";
