@@ -211,11 +211,11 @@ public static class Strings
     {
         // A null shown value, such as a header that is not a string, is passed through and turned
         // away by Swap's empty check.
-        var sw = Swap(owner, property, shown!);
+        var translated = Swap(owner, property, shown!);
 
-        if (sw is not null)
+        if (translated is not null)
         {
-            set(sw);
+            set(translated);
         }
     }
 

@@ -325,9 +325,8 @@ public sealed partial class AccountViewModel : ObservableObject
             return;
         }
 
-        var from = row;
         var result = await _account.ChangeRoleAsync(row.Member.Id, role).ConfigureAwait(true);
-        Apply(from, result, row.Name + " is now " + MemberRoles.Label(role).ToLowerInvariant() + ".");
+        Apply(row, result, row.Name + " is now " + MemberRoles.Label(role).ToLowerInvariant() + ".");
     }
 
     public async Task ToggleActiveAsync(MemberRow row)

@@ -5,7 +5,7 @@ using Ixvinix.Application.Catalog;
 
 namespace Ixvinix.Windows.ViewModels;
 
-/// <summary>One row in the stock-movement ledger (13.C.4).</summary>
+/// <summary>One row in the stock-movement ledger.</summary>
 public sealed record AdjustmentRow(StockAdjustmentEntry Entry)
 {
     public string ProductName => Entry.ProductName;

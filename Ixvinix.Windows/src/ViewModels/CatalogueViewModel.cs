@@ -269,12 +269,12 @@ public sealed partial class CatalogueViewModel
     {
         var shop = ShopUuid;
         // Nothing to undo when no delete has been recorded or no shop is set.
-        if (string.IsNullOrEmpty(shop) || DeletedProduct is not { } front)
+        if (string.IsNullOrEmpty(shop) || DeletedProduct is not { } deleted)
         {
             return false;
         }
 
-        var restored = await _writer.RestoreAsync(front.Uuid, shop, cancellationToken)
+        var restored = await _writer.RestoreAsync(deleted.Uuid, shop, cancellationToken)
             .ConfigureAwait(true);
         // Cleared whether or not the restore succeeded, so a failed undo is not offered again.
         DeletedProduct = null;

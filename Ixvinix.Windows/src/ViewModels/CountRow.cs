@@ -49,7 +49,7 @@ public sealed record CountRow(CountEntry Count)
     public string StartedText => Format.DayAndTime(Count.At);
 
     /// <summary>When the count was applied, em dash while a draft.</summary>
-    public string AppliedText => Count.CountedAt is { } listed ? Format.DayAndTime(listed) : "—";
+    public string AppliedText => Count.CountedAt is { } applied ? Format.DayAndTime(applied) : "—";
 
     /// <summary>Products counted.</summary>
     public string ProductsText => Count.LineCount.ToString("N0", CultureInfo.CurrentCulture);

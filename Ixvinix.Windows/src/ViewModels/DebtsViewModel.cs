@@ -171,10 +171,10 @@ public sealed partial class DebtsViewModel : ObservableObject
             // snapshot.
             var total = debts.Sum(debt => debt.Outstanding);
             // Invariant culture keeps the count free of locale digit grouping inside the sentence.
-            var customers = debts.Count.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            var countText = debts.Count.ToString(System.Globalization.CultureInfo.InvariantCulture);
             TotalText = IsSupplierView
-                ? debts.Count == 0 ? "Nothing is owed to suppliers." : Format.Currency(total) + " owed to " + (debts.Count == 1 ? "1 supplier" : customers + " suppliers")
-                : debts.Count == 0 ? "Nobody owes anything." : Format.Currency(total) + " owed by " + (debts.Count == 1 ? "1 customer" : customers + " customers");
+                ? debts.Count == 0 ? "Nothing is owed to suppliers." : Format.Currency(total) + " owed to " + (debts.Count == 1 ? "1 supplier" : countText + " suppliers")
+                : debts.Count == 0 ? "Nobody owes anything." : Format.Currency(total) + " owed by " + (debts.Count == 1 ? "1 customer" : countText + " customers");
             var methods = await _lookups.PaymentMethodsAsync(shop, cancellationToken).ConfigureAwait(true);
             PaymentMethods.Clear();
             foreach (var method in methods) PaymentMethods.Add(method);

@@ -11,7 +11,7 @@ namespace Ixvinix.Windows.ViewModels;
 /// <summary>
 /// An observable list that loads sale-history pages on demand as the ListView scrolls.
 /// The already-loaded entries stay in the collection; <see cref="LoadMoreItemsAsync"/> asks
-/// for the next page (13.D.8).
+/// for the next page.
 /// </summary>
 public sealed class IncrementalSaleHistory : ObservableCollection<SaleHistoryEntry>, ISupportIncrementalLoading
 {

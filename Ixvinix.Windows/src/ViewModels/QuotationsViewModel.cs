@@ -15,7 +15,7 @@ namespace Ixvinix.Windows.ViewModels;
 ///
 /// Nothing here changes stock — a quotation is plain data until it is sold,
 /// which is
-/// why <b>Ring up</b> loads it into <see cref="SaleViewModel"/> rather than selling it.
+/// why <b>Ring up</b> loads it into <see cref="SellViewModel"/> rather than selling it.
 /// </summary>
 public sealed partial class QuotationsViewModel : ObservableObject, IDisposable
 {
@@ -60,7 +60,7 @@ public sealed partial class QuotationsViewModel : ObservableObject, IDisposable
 
     /// <summary>
     /// Raised when a quotation is rung up — the view hands the lines to
-    /// <see cref="SaleViewModel"/> and switches to New Sale.
+    /// <see cref="SellViewModel"/> and switches to New Sale.
     /// </summary>
     public event EventHandler<(IReadOnlyList<QuoteLine> Lines, string? CustomerUuid)>? RingUpRequested;
 
@@ -251,13 +251,13 @@ public sealed partial class QuotationsViewModel : ObservableObject, IDisposable
             }
 
             // Captured before the form is closed and the list reloaded.
-            var writing = EditingUuid is null;
+            var isNew = EditingUuid is null;
             IsFormOpen = false;
             ClearLines();
             await LoadAsync(CancellationToken.None).ConfigureAwait(true);
             // This is set after LoadAsync, which may set its own status message, so this one is
             // what the user sees.
-            StatusMessage = writing ? "Quotation saved." : "Quotation written.";
+            StatusMessage = isNew ? "Quotation saved." : "Quotation written.";
         }
         finally
         {
@@ -274,7 +274,7 @@ public sealed partial class QuotationsViewModel : ObservableObject, IDisposable
         Act(row, shop => _quotations.DeleteAsync(shop, row.Quote.Uuid), "Quotation deleted.");
 
     /// <summary>
-    /// Load a quotation into <see cref="SaleViewModel"/> to sell it, and accept
+    /// Load a quotation into <see cref="SellViewModel"/> to sell it, and accept
     /// it — a customer walking in to buy is that quote being taken.
     /// </summary>
     public async Task RingUpAsync(QuoteRow row)

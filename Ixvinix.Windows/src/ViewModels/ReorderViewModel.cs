@@ -86,13 +86,13 @@ public sealed partial class ReorderViewModel(IReorderList reorder) : ObservableO
 
         // Counted on the fetched items, using the same stock-at-or-below-zero rule as
         // ReorderRow.IsOut.
-        var out_ = items.Count(item => item.Product.Stock <= 0);
+        var outOfStock = items.Count(item => item.Product.Stock <= 0);
         // For example, 7 items with 2 out reads "7 to reorder · 2 out of stock"; an empty list
         // shows no count.
         CountText = items.Count == 0
             ? string.Empty
             : $"{items.Count.ToString(CultureInfo.InvariantCulture)} to reorder"
-              + (out_ > 0 ? $" · {out_.ToString(CultureInfo.InvariantCulture)} out of stock" : string.Empty);
+              + (outOfStock > 0 ? $" · {outOfStock.ToString(CultureInfo.InvariantCulture)} out of stock" : string.Empty);
         StatusMessage = items.Count == 0 ? "Nothing is at or under its reorder level." : null;
     });
 
@@ -120,9 +120,9 @@ public sealed partial class ReorderViewModel(IReorderList reorder) : ObservableO
         if (problem is null)
         {
             // Only the first chosen row with a zero or negative amount is named.
-            var unpriced = chosen.FirstOrDefault(row => row.Order <= 0);
-            if (unpriced is not null)
-                problem = Strings.T("Say how many {0} to order, or untick it.", unpriced.Name);
+            var withoutAmount = chosen.FirstOrDefault(row => row.Order <= 0);
+            if (withoutAmount is not null)
+                problem = Strings.T("Say how many {0} to order, or untick it.", withoutAmount.Name);
         }
 
         StatusMessage = problem;

@@ -288,8 +288,8 @@ public sealed partial class ReportsViewModel : ObservableObject
 
         // The shares are taken against the sum of the listed payments, so they add up to about
         // 100% of what is listed, not of net revenue.
-        var otherPaid = report.Payments.Sum(payment => payment.Amount);
-        Replace(Payments, report.Payments.Select(payment => new ShareRow(payment.Method, Format.Money(payment.Amount), Share(payment.Amount, otherPaid))));
+        var paymentsTotal = report.Payments.Sum(payment => payment.Amount);
+        Replace(Payments, report.Payments.Select(payment => new ShareRow(payment.Method, Format.Money(payment.Amount), Share(payment.Amount, paymentsTotal))));
 
         var taken = report.Categories.Sum(category => category.Revenue);
         Replace(Categories, report.Categories.Select(category => new ShareRow(category.Name, Format.Money(category.Revenue), Share(category.Revenue, taken), Format.Quantity(category.Quantity) + " units")));

@@ -694,10 +694,10 @@ public sealed partial class SellViewModel : ObservableObject, IDisposable
             return;
         }
 
-        var due = result.Receipt?.ChangeDue ?? 0m;
+        var changeDue = result.Receipt?.ChangeDue ?? 0m;
         var change = debtShown > 0
             ? Strings.T("{0} recorded as debt for {1}.", Format.Money(debtShown), customerName)
-            : Strings.T("Change due: {0}.", Format.Money(due));
+            : Strings.T("Change due: {0}.", Format.Money(changeDue));
         StatusMessage = result.PrintError is null
             ? Strings.T("Sale {0} complete. {1}", result.SaleNumber, change)
             : Strings.T("Sale {0} complete — receipt did not print ({1}). {2}", result.SaleNumber, result.PrintError, change);

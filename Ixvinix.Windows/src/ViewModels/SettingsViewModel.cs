@@ -35,8 +35,8 @@ public sealed partial class SettingsViewModel : ObservableObject
             ?.InformationalVersion;
         // The part after '+' is cut off, so "1.4.2+abc123" shows as "1.4.2". When the attribute is
         // absent, the assembly version is shown, and "unknown" if that is missing too.
-        int insert = raw is null ? -1 : raw.IndexOf('+');
-        Version = insert >= 0 ? raw![..insert] : raw
+        int suffixStart = raw is null ? -1 : raw.IndexOf('+');
+        Version = suffixStart >= 0 ? raw![..suffixStart] : raw
             ?? typeof(SettingsViewModel).Assembly.GetName().Version?.ToString()
             ?? "unknown";
     }
@@ -237,7 +237,7 @@ public sealed partial class SettingsViewModel : ObservableObject
 
         // 9100 is the port almost every thermal printer on the network listens on, so it is not
         // written out: the common case reads as just the address.
-        string queue = port == 9100
+        string queue = port == NetworkPrinter.DefaultPort
             ? host
             : $"{host}:{port.ToString(System.Globalization.CultureInfo.InvariantCulture)}";
 

@@ -181,15 +181,15 @@ public sealed partial class ShiftViewModel : ObservableObject
         ErrorMessage = null;
         // Unparseable input reads as zero, so a typo opens the shift with a zero float rather than
         // an error.
-        var float_ = ParseAmount(OpeningFloatText);
+        var openingFloat = ParseAmount(OpeningFloatText);
         // Only a negative typed number is refused here; the check runs before IsBusy is set so a
         // rejected float never flashes the busy state.
-        if (float_ < 0) { ErrorMessage = "The opening float cannot be negative."; return; }
+        if (openingFloat < 0) { ErrorMessage = "The opening float cannot be negative."; return; }
         IsBusy = true;
         try
         {
             // A blank or whitespace-only note is sent as null rather than as an empty string.
-            await _shifts.OpenShiftAsync(shop, UserId, StaffName, float_,
+            await _shifts.OpenShiftAsync(shop, UserId, StaffName, openingFloat,
                    string.IsNullOrWhiteSpace(NoteText) ? null : NoteText, cancellationToken)
                .ConfigureAwait(true);
             // Inputs are cleared only after the repository call succeeds, so a failed open keeps

@@ -15,8 +15,8 @@ using Velopack.Sources;
 namespace Ixvinix.Windows.ViewModels;
 
 /// <summary>
-/// Shows that a new version is already downloaded and asks whether to restart now, or later — the
-/// <c>VOICE.md</c> "a new version… can be downloaded behind the scenes, with an opt-in to restart".
+/// Shows that a new version is already downloaded and asks whether to restart now, or later: a new
+/// version can be downloaded behind the scenes, with an opt-in to restart.
 /// Silent unless there is something genuine to say: no source configured, already on the latest or a
 /// failed check all leave the banner hidden.
 /// </summary>
@@ -203,7 +203,7 @@ public sealed partial class UpdatesViewModel : ObservableObject
 
   /// <summary>
   /// Closes everything and comes back on the new version — at a moment the owner chose, not mid-way
-  /// through something that cannot wait (<c>VOICE.md</c>: the version must not change while in use).
+  /// through something that cannot wait (the version must not change while in use).
   /// </summary>
   [RelayCommand]
   public void RestartToUpdate()

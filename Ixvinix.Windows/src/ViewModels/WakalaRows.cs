@@ -4,8 +4,8 @@ using Ixvinix.Application.Wakala;
 namespace Ixvinix.Windows.ViewModels;
 
 /// <summary>
-/// One wallet on the opening list — which wallets the shop works with is set in the back office
-/// (<c>VOICE.md</c>); the till only carries the conversation about how much each one holds right now.
+/// One wallet on the opening list — which wallets the shop works with is set in the back office;
+/// the till only carries the conversation about how much each one holds right now.
 /// </summary>
 public sealed partial class WakalaWalletRow : ObservableObject
 {

@@ -22,7 +22,7 @@ public sealed partial class WakalaViewModel : ObservableObject
     /// <summary>Signed-in staff, pre-filled into the shift-opening form.</summary>
     public string? StaffName { get; set; }
 
-    /// <summary>Fixed category lists. Closed on purpose — totals stay comparable (TZ.22).</summary>
+    /// <summary>Fixed category lists. Closed on purpose — totals stay comparable.</summary>
     public static IReadOnlyList<string> ExpenseCategories => WakalaDefaults.ExpenseCategories;
 
     public static IReadOnlyList<string> IncomeCategories => WakalaDefaults.IncomeCategories;
@@ -117,7 +117,7 @@ public sealed partial class WakalaViewModel : ObservableObject
 
     public IReadOnlyList<string> Periods { get; } = ["Today", "This week", "This month", "All time"];
 
-    /// <summary>Reloading on change makes the picker take effect the moment it is chosen (TZ.80).</summary>
+    /// <summary>Reloading on change makes the picker take effect the moment it is chosen.</summary>
     [ObservableProperty]
     public partial string SelectedPeriod { get; set; } = "This week";
 
@@ -140,15 +140,15 @@ public sealed partial class WakalaViewModel : ObservableObject
 
     // ---- Derived display -----------------------------------------------------------------------
 
-    /// <summary>True when the user may use Wakala here (TZ.17) — gates the nav item and enables launch.</summary>
+    /// <summary>True when the user may use Wakala here — gates the nav item and enables launch.</summary>
     public Task<bool> IsWakalaBusinessAsync() =>
         ShopUuid is { Length: > 0 } shop ? _wakala.IsWakalaAsync(shop) : Task.FromResult(false);
 
-    /// <summary>The setting that draws Wakala, read by the menu editor (TZ.80). Null with no shop open.</summary>
+    /// <summary>The setting that draws Wakala, read by the menu editor. Null with no shop open.</summary>
     public Task<string?> ShopTypeAsync() =>
         ShopUuid is { Length: > 0 } shop ? _wakala.ShopTypeAsync(shop) : Task.FromResult<string?>(null);
 
-    /// <summary>Writes the shop-type setting. The menu editor owns the sign-in gate (TZ.83), not this.</summary>
+    /// <summary>Writes the shop-type setting. The menu editor owns the sign-in gate, not this.</summary>
     public Task SetShopTypeAsync(string type) =>
         ShopUuid is { Length: > 0 } shop ? _wakala.SetShopTypeAsync(shop, type) : Task.CompletedTask;
 
@@ -159,7 +159,7 @@ public sealed partial class WakalaViewModel : ObservableObject
         // before.
         if (ShopUuid is not { Length: > 0 } shop) return;
 
-        // First run opens with a CASH float so the very first shift has something to count (TZ.24).
+        // First run opens with a CASH float so the very first shift has something to count.
         await _wakala.SeedCashAsync(shop);
 
         await LoadWalletsAsync();
@@ -169,7 +169,7 @@ public sealed partial class WakalaViewModel : ObservableObject
         Show(Current);
 
         // No shift is open: the opening below is preloaded from the last one reconciled, so the
-        // operator confirms the float rather than recounting it (TZ.10/.22).
+        // operator confirms the float rather than recounting it.
         if (Current is null)
         {
             // A wallet missing from the last closing gets a null opening, so its field starts
@@ -214,7 +214,7 @@ public sealed partial class WakalaViewModel : ObservableObject
         // end up empty.
         if (shift is null) return;
 
-        // Every wallet gets a row; a counting box holds the tally between entry and the close (TZ.79).
+        // Every wallet gets a row; a counting box holds the tally between entry and the close.
         foreach (var balance in shift.Balances)
         {
             Balances.Add(new WakalaBalanceRow(shift, balance));
@@ -281,7 +281,7 @@ public sealed partial class WakalaViewModel : ObservableObject
         return null;
     }
 
-    /// <summary>Redirects a movement to another wallet or category, in place, with no new row (TZ.82).</summary>
+    /// <summary>Redirects a movement to another wallet or category, in place, with no new row.</summary>
     public async Task<string?> UpdateAsync(WakalaMovementRow row, double amount, string category, string wallet, string? description)
     {
         ArgumentNullException.ThrowIfNull(row);
@@ -314,7 +314,7 @@ public sealed partial class WakalaViewModel : ObservableObject
 
     /// <summary>
     /// Closes the shift with what the operator counted in each wallet, the per-box tally tucked
-    /// away inside each wallet (TZ.79).
+    /// away inside each wallet.
     /// </summary>
     public async Task<string?> CloseAsync()
     {
@@ -323,7 +323,7 @@ public sealed partial class WakalaViewModel : ObservableObject
             return "There is no open shift.";
         }
 
-        // A shift reconciles wallet by wallet, so every wallet needs a count (TZ.22).
+        // A shift reconciles wallet by wallet, so every wallet needs a count.
         if (Balances.Any(row => double.IsNaN(row.CountAmount) || row.CountAmount < 0))
         {
             return "Enter what was counted in each wallet.";
@@ -342,7 +342,7 @@ public sealed partial class WakalaViewModel : ObservableObject
         return null;
     }
 
-    /// <summary>Complete reconciliation — the only action that opens the day's next shift (TZ.23).</summary>
+    /// <summary>Complete reconciliation — the only action that opens the day's next shift.</summary>
     [RelayCommand]
     public async Task ReconcileAsync()
     {
@@ -384,7 +384,7 @@ public sealed partial class WakalaViewModel : ObservableObject
         await LoadAsync();
     }
 
-    /// <summary>Builds the report for the chosen period: the net, and movements per wallet and per category (TZ.22).</summary>
+    /// <summary>Builds the report for the chosen period: the net, and movements per wallet and per category.</summary>
     [RelayCommand]
     public async Task LoadHistoryAsync()
     {

@@ -10,7 +10,7 @@ using IxvinixApi;
 
 namespace Ixvinix.Tests.Jobs;
 
-/// <summary>Account and sign-in (jobs 33 to 38): signing in and out, and the business kept on this computer.</summary>
+/// <summary>Account and sign-in: signing in and out, and the business kept on this computer.</summary>
 [Collection(JobTests.Name)]
 public sealed class AccountJobTests
 {

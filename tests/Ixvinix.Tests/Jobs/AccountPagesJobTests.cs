@@ -9,7 +9,7 @@ using Window = Ixvinix.Tests.Jobs.AccountJobTests.Window;
 
 namespace Ixvinix.Tests.Jobs;
 
-/// <summary>The account pages (jobs 39 to 43): profile and security, devices, plans, and the shops.</summary>
+/// <summary>The account pages: profile and security, devices, plans, and the shops.</summary>
 [Collection(JobTests.Name)]
 public sealed class AccountPagesJobTests
 {

@@ -5,7 +5,7 @@ using Ixvinix.Windows.ViewModels;
 
 namespace Ixvinix.Tests.Jobs;
 
-/// <summary>Jobs 11 to 16: the catalogue of a shop kept on this till.</summary>
+/// <summary>The catalogue of a shop kept on this till.</summary>
 [Collection(JobTests.Name)]
 public sealed class CatalogueJobTests
 {

@@ -2,7 +2,7 @@ using Ixvinix.Windows.ViewModels;
 
 namespace Ixvinix.Tests.Jobs;
 
-/// <summary>Job 57: the Loyalty screen's members, their history and the points tool.</summary>
+/// <summary>The Loyalty screen's members, their history and the points tool.</summary>
 [Collection(JobTests.Name)]
 public sealed class LoyaltyJobTests
 {

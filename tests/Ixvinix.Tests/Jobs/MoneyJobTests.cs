@@ -8,7 +8,7 @@ using Ixvinix.Windows.ViewModels;
 
 namespace Ixvinix.Tests.Jobs;
 
-/// <summary>Jobs 24–28: debts, expenses and their categories, taxes and payment methods, reports.</summary>
+/// <summary>Debts, expenses and their categories, taxes and payment methods, reports.</summary>
 [Collection(JobTests.Name)]
 public sealed class MoneyJobTests
 {

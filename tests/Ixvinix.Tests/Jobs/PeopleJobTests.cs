@@ -10,7 +10,7 @@ using Ixvinix.Windows.ViewModels;
 
 namespace Ixvinix.Tests.Jobs;
 
-/// <summary>Jobs 29–32: customers and the history card, spreadsheet imports, the team and messages to it.</summary>
+/// <summary>Customers and the history card, spreadsheet imports, the team and messages to it.</summary>
 [Collection(JobTests.Name)]
 public sealed class PeopleJobTests
 {

@@ -102,7 +102,7 @@ internal static class BackOffice
     public static string Text(decimal value) => value.ToString(CultureInfo.InvariantCulture);
 }
 
-/// <summary>Jobs 21–23: buying from suppliers, sending goods back, and the supplier list.</summary>
+/// <summary>Buying from suppliers, sending goods back, and the supplier list.</summary>
 [Collection(JobTests.Name)]
 public sealed class PurchasingJobTests
 {

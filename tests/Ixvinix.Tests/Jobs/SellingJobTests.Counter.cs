@@ -5,7 +5,7 @@ using Ixvinix.Windows.ViewModels;
 
 namespace Ixvinix.Tests.Jobs;
 
-/// <summary>Jobs 6-10: returns, quotations, shifts and the home dashboard.</summary>
+/// <summary>Returns, quotations, shifts and the home dashboard.</summary>
 public sealed partial class SellingJobTests
 {
     [Fact]

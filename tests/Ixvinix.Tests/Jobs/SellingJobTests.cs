@@ -9,8 +9,8 @@ using Ixvinix.Windows.ViewModels;
 
 namespace Ixvinix.Tests.Jobs;
 
-/// <summary>Jobs 1-10, selling: from the Sell, Sales, Returns, Quotations, Shift and Home screens' view models
-/// (jobs 6-10 in SellingJobTests.Counter.cs).</summary>
+/// <summary>Selling: from the Sell, Sales, Returns, Quotations, Shift and Home screens' view models
+/// (returns, quotations, shifts and the home dashboard are in SellingJobTests.Counter.cs).</summary>
 [Collection(JobTests.Name)]
 public sealed partial class SellingJobTests
 {

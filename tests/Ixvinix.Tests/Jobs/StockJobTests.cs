@@ -10,7 +10,7 @@ using static Ixvinix.Tests.Jobs.CatalogueJobTests;
 
 namespace Ixvinix.Tests.Jobs;
 
-/// <summary>Jobs 17 to 20: stock on the shelf, counted, sent away and bought again.</summary>
+/// <summary>Stock on the shelf, counted, sent away and bought again.</summary>
 [Collection(JobTests.Name)]
 public sealed class StockJobTests
 {

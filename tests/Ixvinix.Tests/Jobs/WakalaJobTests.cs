@@ -5,7 +5,7 @@ using Ixvinix.Windows.ViewModels;
 namespace Ixvinix.Tests.Jobs;
 
 /// <summary>
-/// Jobs 51-56: the mobile-money agent's shifts, wallets and reports, on the Wakala view model the
+/// The mobile-money agent's shifts, wallets and reports, on the Wakala view model the
 /// window is handed, called as the window's handlers call it.
 /// </summary>
 [Collection(JobTests.Name)]
@@ -152,7 +152,7 @@ public sealed class WakalaJobTests
     }
 
     /// <summary>
-    /// A business started on this computer (job 36) and entered as BusinessCreated does: the shell
+    /// A business started on this computer and entered as BusinessCreated does: the shell
     /// adopts the local owner and its shop, which the window hands to each screen.
     /// </summary>
     internal static async Task<string> LocalShopAsync(Till till, string businessType = "Retail Store", string? shopType = null)
