@@ -38,7 +38,7 @@ public static class DependencyInjection
         services
             .AddOptions<ApiOptions>()
             .Bind(configuration.GetSection("Api"))
-            // net-004: a forgotten Development:ApiBaseUrl used to surface as a confusing
+            // A forgotten Development:ApiBaseUrl used to surface as a confusing
             // AgentStatus.Offline banner; now it fails before ever reaching the banner.
             .Validate(
                 static options => options.BaseUrl is not null,
@@ -46,7 +46,7 @@ public static class DependencyInjection
             .Validate(
                 static options => options.BaseUrl is null || options.BaseUrl.IsAbsoluteUri,
                 "Api:BaseUrl must be an absolute URL.")
-            // net-006: the only sanctioned http link is a local development engine.
+            // The only sanctioned http link is a local development engine.
             .Validate(
                 static options => options.BaseUrl is null || options.AllowInsecureTransport || options.BaseUrl.Scheme == Uri.UriSchemeHttps,
                 "Api:BaseUrl must use https. Set Api:AllowInsecureTransport only for a local development engine (blueprint §11).")
@@ -61,7 +61,7 @@ public static class DependencyInjection
             .AddOptions<DatabaseOptions>()
             .Bind(configuration.GetSection("Database"));
 
-        // Device identity and the refresh token (blueprint §10, ddd-003).
+        // Device identity and the refresh token.
         services.AddSingleton<ISqliteConnectionFactory>(provider =>
             new SqliteConnectionFactory(
                 provider.GetRequiredService<IOptions<DatabaseOptions>>().Value.Path
@@ -86,7 +86,7 @@ public static class DependencyInjection
         // Persistence.
         services.AddSingleton<ISyncStore, SqliteSyncStore>();
 
-        // Product catalog (§5).
+        // Product catalog.
         services.AddSingleton<IProductSearch, SqliteProductSearch>();
         services.AddSingleton<IProductUnits, SqliteProductUnits>();
         services.AddSingleton<IProductCategories, SqliteProductCategories>();
@@ -107,8 +107,8 @@ public static class DependencyInjection
         services.AddSingleton<Ixvinix.Application.Returns.ReturnHandler>();
         services.AddSingleton<Ixvinix.Application.Debts.IDebts, SqliteDebts>();
         services.AddSingleton<Ixvinix.Application.Sync.IBackups, SqliteBackups>();
-        // History must survive a restart (blueprint §13); offline buffering is the
-        // server's alert-005 outbox, so no Infrastructure replica lives here.
+        // History must survive a restart; offline buffering is the
+        // server's outbox, so no Infrastructure replica lives here.
         services.AddSingleton<ISyncHistory, SettingsSyncHistory>();
         services.AddSingleton<ISupportCopy, ApiSupportCopy>();
         services.AddSingleton<Ixvinix.Application.Loyalty.ILoyalty, SqliteLoyalty>();
@@ -116,7 +116,7 @@ public static class DependencyInjection
         services.AddSingleton<Ixvinix.Application.Wakala.IWakala, SqliteWakala>();
 
         // Local organization record + the pre-upgrade seed reconciliation the host's
-        // MigrationHostedService runs before the status writer (u3mrf, net-2be).
+        // MigrationHostedService runs before the status writer.
         services.AddSingleton<SqliteLocalBusiness>();
         // Forwards to the single SqliteLocalBusiness instance, so ILocalBusiness and
         // ISeedReconciler share one object and its state. Registering either one with its own
@@ -135,7 +135,7 @@ public static class DependencyInjection
         services.AddSingleton<Ixvinix.Application.Debts.SettleHandler>();
         services.AddSingleton<Ixvinix.Application.Transfers.IStockTransferHistory, Transfers.SqliteStockTransferHistory>();
         // Transient so each request gets a fresh BaseAddress — under AddHttpClient the
-        // inbound metadata captured earlier would go stale (blueprint §5).
+        // inbound metadata captured earlier would go stale.
         services.AddTransient<Ixvinix.Application.Transfers.IStockTransferService, Transfers.ApiStockTransferService>();
         // Transient, so a new TransferHandler is created on each resolve and picks up a fresh
         // IStockTransferService each time.
@@ -164,7 +164,7 @@ public static class DependencyInjection
         services.AddSingleton<Ixvinix.Application.Dashboard.IDashboardQueries, SqliteDashboardQueries>();
         services.AddSingleton<IDeviceSettings, SqliteDeviceSettings>();
         // Notifies the floating bubble of a 402 lock so a blocked feature can point to
-        // renewal instead of reading as broken (blueprint §9).
+        // renewal instead of reading as broken.
         services.AddSingleton<SessionPlanNotifier>();
         // SessionService depends on SessionPlanNotifier and the other singletons above.
         // Registration order does not matter to the container, which resolves them when first
@@ -189,7 +189,7 @@ public static class DependencyInjection
 
         // The refresh exchange itself stays outside the resilience pipeline: it
         // carries the single-use refresh secret, so a transport-level retry
-        // could replay it (blueprint §10). It still carries the correlation id.
+        // could replay it. It still carries the correlation id.
         services.AddHttpClient<ITokenRefresher, TokenRefresher>(
                 "ixvinix-refresh", ConfigureBaseAddress)
             .AddHttpMessageHandler<CorrelationIdHandler>();
@@ -201,7 +201,7 @@ public static class DependencyInjection
         // pipeline in BOTH API clients, so one correlation id spans the initial
         // attempt and every retry of the same logical request. The handler
         // preserves a caller-supplied id rather than regenerating one per message;
-        // loop-002 depends on this to correlate the desktop log with an API trace.
+        // Correlating the desktop log with an API trace depends on this.
         services.AddHttpClient<IIxvinixApiClient, IxvinixApiClient>(
                 "ixvinix", ConfigureBaseAddress)
             .AddHttpMessageHandler<CorrelationIdHandler>()
@@ -222,9 +222,9 @@ public static class DependencyInjection
                 options.Retry.DisableForUnsafeHttpMethods();
             });
 
-        // The push loop (blueprint §7): pull and alert-stream requests share the
+        // The push loop: pull and alert-stream requests share the
         // sign-in state of the API client but deliberately not its resilience
-        // policy — the pull is already bounded by the server's alert-005 loop, and
+        // policy — the pull is already bounded by the server's own loop, and
         // a stream connection is long-lived rather than an idempotent call to retry.
         services.AddHttpClient("ixvinix-push", ConfigureBaseAddress)
             .AddHttpMessageHandler<CorrelationIdHandler>()

@@ -95,7 +95,7 @@ public sealed class SessionService : ISessionService
             return new SignInOutcome(SignInResult.Failed, rejected.ServerMessage ?? rejected.Message, rejected.Code);
         }
         // The server was unreachable or slow — "no network": say so; keep the device signed out
-        // unless it already holds a previously verified session (AC-06.3.4).
+        // unless it already holds a previously verified session.
         catch (Exception) when (!cancellationToken.IsCancellationRequested)
         {
             return new SignInOutcome(
@@ -109,7 +109,6 @@ public sealed class SessionService : ISessionService
         return await AdoptAsync(envelope, cancellationToken).ConfigureAwait(false);
     }
 
-    /// <summary>AC-6.3.3 / D-AU5.</summary>
     public async Task<SignInOutcome> SignInWithGoogleAsync(
         string idToken,
         LocalCompanyShop? business = null,
@@ -124,14 +123,14 @@ public sealed class SessionService : ISessionService
         }
         catch (IxvinixApiException rejected)
         {
-            // 403 AUTH_GOOGLE_NOT_LINKED (AC 6.3.3) — relayed verbatim; the caller shows the
+            // 403 AUTH_GOOGLE_NOT_LINKED — relayed verbatim; the caller shows the
             // sign-in page's own message.
             return new SignInOutcome(SignInResult.Failed, rejected.ServerMessage ?? rejected.Message, rejected.Code);
         }
         catch (Exception) when (!cancellationToken.IsCancellationRequested)
         {
-            // The exchange needs the server; with no cached Google session it is unreachable
-            // (A15). A previously verified session is untouched (AC 6.3.4).
+            // The exchange needs the server; with no cached Google session it is unreachable.
+            // A previously verified session is untouched.
             return new SignInOutcome(
                 SignInResult.NoConnection,
                 "Could not reach the Ixvinix server. Check the connection and try again.",
@@ -142,7 +141,7 @@ public sealed class SessionService : ISessionService
     }
 
     /// <summary>
-    /// The Google exchange body (AC 5.2.5) — company and shop only on a create-business
+    /// The Google exchange body — company and shop only on a create-business
     /// submission. Visibility for tests.
     /// </summary>
     public static Dictionary<string, object?> GoogleBody(
@@ -154,8 +153,8 @@ public sealed class SessionService : ISessionService
         // stands, not as a typed request.
         var body = new Dictionary<string, object?> { ["id_token"] = idToken };
 
-        // Additive (D-A5): this build's device carries its identity explicitly. Absent above, so
-        // no build that never sends it changes its behaviour (D-A2).
+        // Additive: this build's device carries its identity explicitly. Absent above, so
+        // no build that never sends it changes its behaviour.
         if (deviceUuid is not null)
         {
             body["device_uuid"] = deviceUuid;
@@ -174,7 +173,7 @@ public sealed class SessionService : ISessionService
     /// <summary>
     /// Adopts a successful login envelope (token + user + shops + signed subscription): the
     /// allowed-list join, the session plan, the cache, and the health clock. Shared by the
-    /// password and Google paths — the identity layer behind them is one (A10).
+    /// password and Google paths — the identity layer behind them is one.
     /// </summary>
     private async Task<SignInOutcome> AdoptAsync(
         ApiEnvelope<LoginResponse> envelope,
@@ -210,8 +209,8 @@ public sealed class SessionService : ISessionService
                     .Select(shop => new SessionShop(shop.Uuid, shop.Name ?? shop.Uuid, writable.Count == 0 || writable.Contains(shop.Uuid))),
             ],
             // The signed envelope the server produced, read with this device's own portal
-            // appearance (AC 5.2.5) — not a remembered state, so "Always" shares it while
-            // "Device" does not (AC 5.3.2).
+            // appearance — not a remembered state, so "Always" shares it while
+            // "Device" does not.
             Plan = SessionPlans.From(envelope.Data.Subscription),
             LastVerifiedAt = DateTimeOffset.UtcNow,
         };
@@ -236,7 +235,7 @@ public sealed class SessionService : ISessionService
 
         // Shown immediately, even when the server turns out unreachable — the device restarts
         // into the same session it had. The health clock is not marked: restoration with an
-        // unverified cache asserts nothing about the server (A1).
+        // unverified cache asserts nothing about the server.
         var cached = await ReadCacheAsync(cancellationToken).ConfigureAwait(false);
         if (cached is not null)
         {
@@ -264,9 +263,9 @@ public sealed class SessionService : ISessionService
                     Permissions = envelope.Data.User.Permissions,
                     MustChangePassword = envelope.Data.User.MustChangePassword,
                     // Re-read with this device's own appearance, whose signature the server
-                    // recomputed against THIS device and served as current (AC 5.2.5) — a stored
+                    // recomputed against THIS device and served as current — a stored
                     // plan would stay stale, and could wear a foreign device's appearance. The
-                    // re-check is what ends grace (AC 5.2.4).
+                    // re-check is what ends grace.
                     Plan = SessionPlans.From(envelope.Data.Subscription),
                     LastVerifiedAt = DateTimeOffset.UtcNow,
                     RestoredOffline = false,
@@ -277,7 +276,7 @@ public sealed class SessionService : ISessionService
             {
                 // 401 reached the application (where the middleware did not handle it): the
                 // bearer is revoked or gone. That revocation is the one signal that genuinely
-                // lapses the grace clock (A2) — unlike a signature mismatch, which sits on a
+                // lapses the grace clock — unlike a signature mismatch, which sits on a
                 // 200 the transport never sees.
                 _health?.MarkLost();
             }
@@ -285,7 +284,7 @@ public sealed class SessionService : ISessionService
         catch (Exception) when (!cancellationToken.IsCancellationRequested)
         {
             // Unreachable, timeout, 5xx — the device stays as already shown: signed in, and the
-            // unverified cache changes nothing (A1). Task cancellation is excluded: a fired
+            // unverified cache changes nothing. Task cancellation is excluded: a fired
             // shutdown token is not an unreachable server, and it must surface.
         }
 
@@ -303,8 +302,7 @@ public sealed class SessionService : ISessionService
         }
         catch (Exception ex) when (ex is HttpRequestException or TaskCanceledException or IxvinixApiException)
         {
-            // Offline at sign-out still signs this device out: the bearer is discarded locally
-            // (AC 6.3.10, A15).
+            // Offline at sign-out still signs this device out: the bearer is discarded locally.
         }
 
         // The token is cleared before the cache, so an interruption between them leaves a cache
@@ -315,7 +313,7 @@ public sealed class SessionService : ISessionService
         Current = SessionState.SignedOut;
     }
 
-    /// <summary>Translates a rejected login envelope into the three-way outcome (F-6.3.2).</summary>
+    /// <summary>Translates a rejected login envelope into the three-way outcome.</summary>
     private static SignInOutcome Rejection<T>(ApiEnvelope<T> envelope) => envelope.Code switch
     {
         ApiCode.AuthInvalid => new SignInOutcome(SignInResult.InvalidCredentials, "That email and password do not match.", envelope.Code),

@@ -4,7 +4,6 @@ using System.Text.Json;
 using Ixvinix.Application.Abstractions;
 using Ixvinix.Application.Notifications;
 using Ixvinix.Contracts.Api;
-using ProblemDetailsException = Ixvinix.Contracts.Api.IxvinixApiException;
 
 namespace Ixvinix.Infrastructure.Notifications;
 
@@ -116,7 +115,7 @@ public sealed class ApiNotifications : INotifications
                 // exception into an error result.
                 if (!data.TryGetProperty("record", out var record) || record.ValueKind != JsonValueKind.Object)
                 {
-                    throw new ProblemDetailsException("That record is no longer there, or not in a shop you can see.");
+                    throw new IxvinixApiException("That record is no longer there, or not in a shop you can see.");
                 }
 
                 return Record(record);
@@ -213,7 +212,7 @@ public sealed class ApiNotifications : INotifications
         {
             return new NotificationResult<T>(default, Offline);
         }
-        catch (ProblemDetailsException exception)
+        catch (IxvinixApiException exception)
         {
             return new NotificationResult<T>(default, exception.Message);
         }

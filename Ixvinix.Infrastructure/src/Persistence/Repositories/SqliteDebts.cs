@@ -10,7 +10,7 @@ namespace Ixvinix.Infrastructure.Persistence.Repositories;
 /// Debts and taking the money for them: what customers owe the shop and what the
 /// shop owes its suppliers. A settlement is checked against the outstanding total
 /// read inside the settling transaction, never against a figure a client computed
-/// for itself (contract 08&#160;§7). Each payment is recorded <i>here</i>, in the
+/// for itself. Each payment is recorded <i>here</i>, in the
 /// same transaction, and queued for sync as <c>pending</c>. <b>Reads</b> are
 /// straight SQL; <b>settling</b> is a transaction.
 /// </summary>
@@ -65,7 +65,7 @@ public sealed class SqliteDebts : IDebts
             var name = reader.GetString(1);
 
             // The walk-in account is where unnamed cash sales are recorded. They
-            // are not money anyone owes (contract 08 §10), so they do not turn up
+            // are not money anyone owes, so they do not turn up
             // on the debt screen.
             if (CustomerRules.IsWalkIn(name)) continue;
             debts.Add(new CustomerDebt(
@@ -162,7 +162,7 @@ public sealed class SqliteDebts : IDebts
 
             // A debt can have been settled from another terminal since the list
             // was drawn, so the amount is taken against the outstanding balance
-            // now (contract 08 §7) rather than against the customer row.
+            // now rather than against the customer row.
             if (owed <= 0m)
             {
                 transaction.Rollback();
@@ -307,7 +307,7 @@ public sealed class SqliteDebts : IDebts
 
                 // The paying-out side of the book: the purchase records what has
                 // been paid, and names the method the money came out of where the
-                // terminal knew one (contract 08 §9). A null method keeps whatever
+                // terminal knew one. A null method keeps whatever
                 // the purchase already said rather than blanking it.
                 LocalWrite.Execute(connection, transaction,
                     """
@@ -407,12 +407,12 @@ public sealed class SqliteDebts : IDebts
         LocalWrite.Enqueue(connection, transaction, "SalePayments", request.ShopUuid, record);
 
         // The parent's figures are re-sent in full with it, so a server that has
-        // not yet applied this line arrives at the same balance (contract 06 §15).
+        // not yet applied this line arrives at the same balance.
         var total = Money(sale.Total);
         var paid = Money(sale.Paid) + amount;
         // A remainder of 0.001 or less counts as paid in full and is written as exactly zero,
         // matching the residue the reads filter on.
-        var due = total - paid <= new decimal(0.001)
+        var due = total - paid <= new decimal(Residue)
             ? 0m : total - paid;
         // Only two states are written here; a sale reached through settling always has something
         // paid.
@@ -473,7 +473,7 @@ public sealed class SqliteDebts : IDebts
         return sales;
     }
 
-    /// <summary>Currency, two decimal places — the rule used throughout the till (contract 08&#160;§11).</summary>
+    /// <summary>Currency, two decimal places — the rule used throughout the till.</summary>
     private static decimal Money(double value) =>
         Math.Round((decimal)value, 2, MidpointRounding.AwayFromZero);
 

@@ -5,7 +5,7 @@ using Ixvinix.Application.Sales;
 
 namespace Ixvinix.Infrastructure.Persistence.Repositories;
 
-/// <summary>SQLite-backed payment methods (spec §9), scoped to the shop or shared by all shops. A method that
+/// <summary>SQLite-backed payment methods, scoped to the shop or shared by all shops. A method that
 /// has taken a payment can't be deleted, only switched off.</summary>
 public sealed class SqlitePaymentMethods : IPaymentMethods
 {

@@ -59,7 +59,7 @@ public sealed class SqliteProductSearch : IProductSearch
             return Task.FromResult<ProductSummary?>(null);
         }
 
-        // Account-scoped (Phase 2 multi-account rule).
+        // Account-scoped.
 
         using SqliteConnection connection = _connectionFactory.Open();
         using SqliteCommand command = connection.CreateCommand();
@@ -187,7 +187,7 @@ public sealed class SqliteProductSearch : IProductSearch
 
     /// <summary>
     /// The stock-status predicate, expressed over the <b>canonical rules</b>
-    /// (DEC-053) rather than raw comparisons - so the list, the stat card and this
+    /// rather than raw comparisons - so the list, the stat card and this
     /// badge can never disagree about what "low stock" means.
     /// </summary>
     private static string StockStatusClause(StockStatus stockStatus) => stockStatus switch
@@ -265,7 +265,7 @@ public sealed class SqliteProductSearch : IProductSearch
 
     public Task<ProductKeys> KeysAsync(string shopUuid, CancellationToken cancellationToken = default)
     {
-        // Normalisation - case and surrounding whitespace - happens here, once. WR-029.
+        // Normalisation - case and surrounding whitespace - happens here, once.
         // Account-scoped so "duplicate" reflects this account's catalogue only.
         using SqliteConnection connection = _connectionFactory.Open();
         using SqliteCommand command = connection.CreateCommand();
@@ -308,7 +308,7 @@ public sealed class SqliteProductSearch : IProductSearch
         // same scan. COUNT(*) over the LEFT JOIN would count rows lost to a missing
         // unit or category, so the join is dropped entirely - stats need none.
         //
-        // The stock predicates come from StockRules (DEC-053) - the SAME ones that
+        // The stock predicates come from StockRules - the SAME ones that
         // filter the product list and decide the row badge - so these three numbers
         // and the status the operator then filters on can never disagree.
         //

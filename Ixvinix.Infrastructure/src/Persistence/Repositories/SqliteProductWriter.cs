@@ -63,10 +63,10 @@ public sealed class SqliteProductWriter(ISqliteConnectionFactory connectionFacto
             // Rolling back drops the product row, its outbox entry and any ledger rows together,
             // so nothing is left half written.
             transaction.Rollback();
-            string name = string.IsNullOrWhiteSpace(draft.Barcode)
+            string message = string.IsNullOrWhiteSpace(draft.Barcode)
                 ? "That product could not be saved; it conflicts with an existing one."
                 : $"Barcode '{draft.Barcode}' is already used by another product in this shop.";
-            return Task.FromResult(ProductSaveResult.Failed(name));
+            return Task.FromResult(ProductSaveResult.Failed(message));
         }
     }
 

@@ -145,17 +145,17 @@ public sealed class SqliteQuotations : IQuotations
                         """;
                     read.Parameters.AddWithValue("$uuid", existing);
                     read.Parameters.AddWithValue("$shop", draft.ShopUuid);
-                    using var outcome = read.ExecuteReader();
-                    if (!outcome.Read())
+                    using var reader = read.ExecuteReader();
+                    if (!reader.Read())
                     {
                         transaction.Rollback();
                         return Task.FromResult(QuoteResult.Failed("That quotation is no longer here."));
                     }
-                    createdAt = outcome.GetString(0);
+                    createdAt = reader.GetString(0);
                     // A header saved without a reference gets a fresh one here, and it is written
                     // to the push payload only, not back to the row.
-                    reference = outcome.IsDBNull(1) ? NewReference() : outcome.GetString(1);
-                    status = outcome.IsDBNull(2) ? "draft" : outcome.GetString(2);
+                    reference = reader.IsDBNull(1) ? NewReference() : reader.GetString(1);
+                    status = reader.IsDBNull(2) ? "draft" : reader.GetString(2);
                 }
 
                 if (!QuoteStatuses.IsOpen(status))

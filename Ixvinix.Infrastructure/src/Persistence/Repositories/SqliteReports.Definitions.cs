@@ -694,13 +694,13 @@ public sealed partial class SqliteReports
             "ORDER BY expiry_date;");
 
         // The value at risk counts only stock already expired or expiring soon.
-        var shown = rows.Where(row => row["status"] as string is "Expired" or "Expiring soon").ToList();
+        var atRisk = rows.Where(row => row["status"] as string is "Expired" or "Expiring soon").ToList();
 
         return Table(columns, rows,
             new ReportFigure("tracked", "Tracked", rows.Count, ReportValueKind.Count),
             new ReportFigure("expired", "Expired", rows.Count(row => (string)row["status"]! == "Expired"), ReportValueKind.Count),
             new ReportFigure("expiring_soon", "Expiring soon", rows.Count(row => (string)row["status"]! == "Expiring soon"), ReportValueKind.Count),
-            new ReportFigure("value_at_risk", "Value at risk", Sum(shown, "stock_value"), ReportValueKind.Money));
+            new ReportFigure("value_at_risk", "Value at risk", Sum(atRisk, "stock_value"), ReportValueKind.Money));
     }
 
     private static ReportTable StockTransfers(SqliteConnection connection, Range range)

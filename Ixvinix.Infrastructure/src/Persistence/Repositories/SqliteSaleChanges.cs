@@ -83,7 +83,7 @@ public sealed class SqliteSaleChanges : ISaleChanges
 
         // Rounded to two places with halves away from zero, e.g. 2.345 becomes 2.35; the same
         // rounded value goes to the row and to the queued record so both agree.
-        decimal part = Math.Round(fee, 2, MidpointRounding.AwayFromZero);
+        decimal roundedFee = Math.Round(fee, 2, MidpointRounding.AwayFromZero);
 
         LocalWrite.Execute(connection, transaction, """
             UPDATE sales SET sale_status = $status, cancel_reason = $reason, cancel_fee = $fee,
@@ -92,7 +92,7 @@ public sealed class SqliteSaleChanges : ISaleChanges
             """,
             ("$status", next),
             ("$reason", note),
-            ("$fee", (double)part),
+            ("$fee", (double)roundedFee),
             ("$at", at),
             ("$uuid", saleUuid),
             ("$shop", shopUuid));
@@ -100,7 +100,7 @@ public sealed class SqliteSaleChanges : ISaleChanges
         JsonObject record = LocalWrite.Record(Sales, saleUuid, shopUuid, sale.CreatedAt, at);
         record["saleStatus"] = next;
         record["cancelReason"] = note;
-        record["cancelFee"] = part;
+        record["cancelFee"] = roundedFee;
         LocalWrite.Enqueue(connection, transaction, Sales, shopUuid, record);
 
         transaction.Commit();

@@ -5,7 +5,7 @@ using Ixvinix.Application.Sales;
 
 namespace Ixvinix.Infrastructure.Persistence.Repositories;
 
-/// <summary>SQLite-backed taxes (spec §7), shop-scoped. Deleting a tax only marks the row as deleted.</summary>
+/// <summary>SQLite-backed taxes, shop-scoped. Deleting a tax only marks the row as deleted.</summary>
 public sealed class SqliteTaxes : ITaxes
 {
     private const string Entity = "Taxes";
