@@ -48,7 +48,7 @@ public sealed partial class MainWindow : Window
         Bind(ReportRowsList, ItemsControl.ItemsSourceProperty, "Reports.ReportRows");
         // All six period buttons share one command. Whatever tells the periods apart must come
         // from each button itself, since the binding here is the same for every one.
-        foreach (ButtonBase button in new ButtonBase[] { ReportPeriodTodayButton, ReportPeriodYesterdayButton, ReportPeriodWeekButton, ReportPeriodMonthButton, ReportPeriodYearButton, ReportPeriodCustomButton })
+        foreach (ButtonBase button in new ButtonBase[] { ReportPeriodTodayButton, ReportPeriodYesterdayButton, ReportPeriodWeekButton, ReportPeriodMonthButton, ReportPeriodAllButton, ReportPeriodCustomButton })
         {
             Bind(button, ButtonBase.CommandProperty, "Reports.SetPeriodCommand");
         }
@@ -96,7 +96,7 @@ public sealed partial class MainWindow : Window
         Bind(ExpenseSortBox, Selector.SelectedItemProperty, "Expenses.SortChoice", BindingMode.TwoWay);
         // The five expense period buttons share one command the same way as the report period
         // buttons do.
-        foreach (ButtonBase button in new ButtonBase[] { ExpensePeriodTodayButton, ExpensePeriodWeekButton, ExpensePeriodMonthButton, ExpensePeriodYearButton, ExpensePeriodAllButton })
+        foreach (ButtonBase button in new ButtonBase[] { ExpensePeriodTodayButton, ExpensePeriodWeekButton, ExpensePeriodMonthButton, ExpensePeriodLastMonthButton, ExpensePeriodAllButton })
         {
             Bind(button, ButtonBase.CommandProperty, "Expenses.SetPeriodCommand");
         }

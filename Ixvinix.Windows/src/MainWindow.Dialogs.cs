@@ -37,7 +37,7 @@ public sealed partial class MainWindow
         };
         Microsoft.UI.Xaml.Media.Brush muted = (Microsoft.UI.Xaml.Media.Brush)Microsoft.UI.Xaml.Application.Current.Resources["TextFillColorSecondaryBrush"];
         Microsoft.UI.Xaml.Media.Brush warn = (Microsoft.UI.Xaml.Media.Brush)Microsoft.UI.Xaml.Application.Current.Resources["SystemFillColorCriticalBrush"];
-        StackPanel panel = new() { Spacing = 12, MinWidth = 420 };
+        StackPanel panel = new() { Spacing = 12, MinWidth = DialogWidth };
         panel.Children.Add(new TextBlock { Text = amount.Caption, Foreground = muted, TextWrapping = TextWrapping.Wrap });
         TextBlock tileWarning = new() { Foreground = warn, TextWrapping = TextWrapping.Wrap, Visibility = Visibility.Collapsed };
         if (amount.HasTiles)
@@ -52,7 +52,7 @@ public sealed partial class MainWindow
             }));
             panel.Children.Add(tileWarning);
         }
-        TextBox box2 = new()
+        TextBox amountBox = new()
         {
             Header = amount.AmountHeader,
             Text = amount.AmountText,
@@ -60,8 +60,8 @@ public sealed partial class MainWindow
         };
         // Every keystroke is pushed to the view model, which raises PropertyChanged and refreshes
         // the button, total and warnings.
-        box2.TextChanged += (_, _) => amount.AmountText = box2.Text;
-        box2.KeyDown += (_, e) =>
+        amountBox.TextChanged += (_, _) => amount.AmountText = amountBox.Text;
+        amountBox.KeyDown += (_, e) =>
         {
             // Enter only accepts when the typed amount is confirmable; otherwise the key is
             // ignored and the dialog stays open.
@@ -74,9 +74,9 @@ public sealed partial class MainWindow
         // Focus goes to the amount only when there are no tiles to choose from.
         if (!amount.HasTiles)
         {
-            box2.Loaded += (_, _) => box2.Focus(FocusState.Programmatic);
+            amountBox.Loaded += (_, _) => amountBox.Focus(FocusState.Programmatic);
         }
-        panel.Children.Add(box2);
+        panel.Children.Add(amountBox);
         TextBlock total = new()
         {
             FontSize = 18,
@@ -92,7 +92,7 @@ public sealed partial class MainWindow
         panel.Children.Add(stockWarning);
         // The handler is a local function so the same delegate can be detached in the finally
         // below; a lambda here could not be unsubscribed.
-        amount.PropertyChanged += PropertyChangedEventHandler;
+        amount.PropertyChanged += OnAmountChanged;
         dialog.Content = panel;
         dialog.PrimaryButtonClick += (_, args) =>
         {
@@ -119,16 +119,16 @@ public sealed partial class MainWindow
         {
             // The view model outlives the dialog, so leaving the handler attached would keep this
             // dialog's controls alive and keep updating them after it closes.
-            amount.PropertyChanged -= PropertyChangedEventHandler;
+            amount.PropertyChanged -= OnAmountChanged;
         }
         return chosen;
 
-        void PropertyChangedEventHandler(object? _, PropertyChangedEventArgs __)
+        void OnAmountChanged(object? _, PropertyChangedEventArgs __)
         {
             dialog.IsPrimaryButtonEnabled = amount.CanConfirm;
             // The tile warning can show only when tiles exist, because it is added to the panel
             // only in that branch.
-            tileWarning.Visibility = amount.HasTiles && amount.TileWarning is { } err ? Visibility.Visible : Visibility.Collapsed;
+            tileWarning.Visibility = amount.HasTiles && amount.TileWarning is not null ? Visibility.Visible : Visibility.Collapsed;
             tileWarning.Text = amount.TileWarning ?? string.Empty;
             // The total is hidden while the amount cannot be confirmed, so a total for an invalid
             // amount is never shown.

@@ -235,8 +235,7 @@ public sealed partial class MainWindow : Window
         Editor.StartEdit(product, additionalInfoOnly);
         // Buying price and description are fetched separately after StartEdit, so they overwrite
         // what StartEdit set; a null buying price leaves the editor's value untouched.
-        var buyingPrice = await Catalogue.FindBuyingPriceAsync(product.Uuid);
-        if (buyingPrice is { } price)
+        if (await Catalogue.FindBuyingPriceAsync(product.Uuid) is { } price)
         {
             Editor.SetBuyingPrice(price);
         }

@@ -310,7 +310,7 @@ public sealed partial class MainWindow : Window
         Notifications.RefreshUnreadAsync();      // bell badge from whatever's cached
         _updatePollTimer = DispatcherQueue.CreateTimer();
         _updatePollTimer.Interval = TimeSpan.FromHours(1);
-        _updatePollTimer.Tick += (_, _) => _ = UpdateCardP.LoadAsync();
+        _updatePollTimer.Tick += (_, _) => _ = UpdatesCard.LoadAsync();
         _updatePollTimer.Start();
         // If the first pull is empty we never reach the change signal, but the local database still
         // has shops from earlier syncs. Pick one rather than opening onto "SELECT SHOP".
@@ -379,8 +379,8 @@ public sealed partial class MainWindow : Window
         // Manual is cleared before the first update check so that check can alert the user when an
         // update is waiting; later checks from the hourly timer are left with whatever Manual
         // holds by then.
-        UpdateCardP.Manual = false;     // the first look earns a chime if there's news
-        await UpdateCardP.LoadAsync();
+        UpdatesCard.Manual = false;     // the first look earns a chime if there's news
+        await UpdatesCard.LoadAsync();
         TranslateSoon();                // the login bounce left Swahili running
     }
 

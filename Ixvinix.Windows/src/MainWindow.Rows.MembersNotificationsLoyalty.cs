@@ -1,6 +1,5 @@
 #nullable enable
 
-using System.ComponentModel;
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Microsoft.UI.Xaml.Controls.Primitives;
@@ -20,7 +19,7 @@ namespace Ixvinix.Windows
 
             var checkBox = new CheckBox { Content = details, IsChecked = member.IsChosen };
 
-            ((INotifyPropertyChanged)member).PropertyChanged += (sender, e) =>
+            member.PropertyChanged += (sender, e) =>
             {
                 if (string.IsNullOrEmpty(e.PropertyName) || e.PropertyName == nameof(MemberChoice.IsChosen))
                 {
@@ -56,7 +55,7 @@ namespace Ixvinix.Windows
             content.Children.Add(when);
             content.Children.Add(attachment);
 
-            ((INotifyPropertyChanged)notification).PropertyChanged += (sender, e) =>
+            notification.PropertyChanged += (sender, e) =>
             {
                 if (string.IsNullOrEmpty(e.PropertyName) || e.PropertyName == nameof(NotificationRow.IsUnread))
                 {

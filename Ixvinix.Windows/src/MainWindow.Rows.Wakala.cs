@@ -1,7 +1,6 @@
 using Microsoft.UI.Xaml;
 using Microsoft.UI.Xaml.Controls;
 using Ixvinix.Windows.ViewModels;
-using System.ComponentModel;
 
 namespace Ixvinix.Windows;
 
@@ -52,7 +51,7 @@ public sealed partial class MainWindow : Window
         box.Description = row.Hint;
         box.Value = row.Amount;
 
-        ((INotifyPropertyChanged)row).PropertyChanged += (_, e) =>
+        row.PropertyChanged += (_, e) =>
         {
             // A null or empty property name means every property may have changed, so the box is
             // refreshed then too.

@@ -102,10 +102,9 @@ public sealed partial class MainWindow : Window
 			return;
 		}
 
-		var answer = await AskCloseOthersShiftAsync(row);
-		if (answer is { } replaced)
+		if (await AskCloseOthersShiftAsync(row) is { } answer)
 		{
-			await ShiftHistory.CloseSelectedAsync(replaced.Counted, replaced.Reason);
+			await ShiftHistory.CloseSelectedAsync(answer.Counted, answer.Reason);
 		}
 	}
 
@@ -464,9 +463,8 @@ public sealed partial class MainWindow : Window
 
 		// The id stays Guid.Empty when there is no session or its shop id does not parse. In that
 		// case reopens is false and the shell is left alone.
-		var session = Shell.Session;
 		Guid id = Guid.Empty;
-		if (session is not null) Guid.TryParse(Shell.ShopUuid, out id);
+		if (Shell.Session is not null) Guid.TryParse(Shell.ShopUuid, out id);
 
 		// Deleting the shop a device has loaded removes the terminal loaded onto it too,
 		// which leaves the shell this window was composed around facing a service that is

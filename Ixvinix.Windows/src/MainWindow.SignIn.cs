@@ -308,8 +308,8 @@ public sealed partial class MainWindow
         ColorCaptionButtons();
         // The caption buttons don't follow a theme switch on their own, so
         // recolour them whenever the content's theme changes.
-        if (Content is FrameworkElement StampedRoot)
-            StampedRoot.ActualThemeChanged += (_, _) => ColorCaptionButtons();
+        if (Content is FrameworkElement root)
+            root.ActualThemeChanged += (_, _) => ColorCaptionButtons();
         // Caption button space is reserved once at startup and again whenever the window size
         // changes.
         ReserveCaptionButtonSpace();

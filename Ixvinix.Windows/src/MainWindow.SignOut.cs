@@ -18,7 +18,7 @@ public sealed partial class MainWindow : Window
             return;
         }
 
-        var echo = new ContentDialog
+        var signOutDialog = new ContentDialog
         {
             XamlRoot = Content.XamlRoot,
             Title = "Sign out of Ixvinix?",
@@ -32,7 +32,7 @@ public sealed partial class MainWindow : Window
             DefaultButton = ContentDialogButton.Close,
         };
 
-        if (await echo.ShowAsync() != ContentDialogResult.Primary)
+        if (await signOutDialog.ShowAsync() != ContentDialogResult.Primary)
         {
             return;
         }

@@ -605,7 +605,7 @@ public sealed partial class MainWindow
             ReportHeadersList, ReportRowsList);
         Into(ReportsPanel,
             Across(ReportPeriodTodayButton, ReportPeriodYesterdayButton, ReportPeriodWeekButton, ReportPeriodMonthButton,
-                ReportPeriodYearButton, ReportPeriodCustomButton),
+                ReportPeriodAllButton, ReportPeriodCustomButton),
             Across(ReportCustomFromPicker, ReportCustomToPicker),
             ReportRangeText,
             When(ReportGroupsList, "Reports.IsGallery"),
@@ -636,7 +636,7 @@ public sealed partial class MainWindow
             Act("Delete", OnExpenseDeleteClick).Also(b => b.Visibility = ToVisibility(row.CanDelete)),
             Act("Ask about it", OnAskAboutClick)), OnExpenseRowClick);
         Into(ExpensesPanel,
-            Across(ExpensePeriodTodayButton, ExpensePeriodWeekButton, ExpensePeriodMonthButton, ExpensePeriodYearButton,
+            Across(ExpensePeriodTodayButton, ExpensePeriodWeekButton, ExpensePeriodMonthButton, ExpensePeriodLastMonthButton,
                 ExpensePeriodAllButton),
             Across(ExpenseSearchBox, ExpenseFilterCategoryBox, ExpenseMinAmountBox, ExpenseMaxAmountBox, ExpenseSortBox),
             Across(Say("Total"), Shown("Expenses.TotalText"), Shown("Expenses.CountText"), Shown("Expenses.ChangeText"),
@@ -943,7 +943,7 @@ public sealed partial class MainWindow
                 Do("Open the drawer", "Settings.TestDrawerCommand")),
             Shown("Settings.PrinterStatus"),
             Say("Sync"), SettingsSyncMessageText,
-            Say("Updates"), UpdateCardP, Act("What's new", OnWhatsNewClick),
+            Say("Updates"), UpdatesCard, Act("What's new", OnWhatsNewClick),
             Across(Say("Database"), Shown("Settings.DatabasePath")),
             Across(Say("Version"), Shown("Settings.Version")));
     }

@@ -26,7 +26,7 @@ public sealed partial class MainWindow
     private Button NavForwardButton = null!;
     private ListView ProductList = null!;
     private ListView SalesList = null!;
-    private UpdateCard UpdateCardP = null!;
+    private UpdateCard UpdatesCard = null!;
 
     private StackPanel HomePanel = null!;
     private StackPanel WakalaHomePanel = null!;
@@ -171,16 +171,14 @@ public sealed partial class MainWindow
         ReportPeriodYesterdayButton = new() { Content = "Yesterday", CommandParameter = "Yesterday" },
         ReportPeriodWeekButton = new() { Content = "This week", CommandParameter = "ThisWeek" },
         ReportPeriodMonthButton = new() { Content = "This month", CommandParameter = "ThisMonth" },
-        // No period of the year exists (SalePeriod); this button covers everything recorded.
-        ReportPeriodYearButton = new() { Content = "All time", CommandParameter = "All" },
+        ReportPeriodAllButton = new() { Content = "All time", CommandParameter = "All" },
         ReportPeriodCustomButton = new() { Content = "Between dates", CommandParameter = "CustomRange" },
         ReportBackButton = new() { Content = "Back to reports" },
         ExpenseFormCancelButton = new() { Content = "Cancel" },
         ExpensePeriodTodayButton = new() { Content = "Today", CommandParameter = "Today" },
         ExpensePeriodWeekButton = new() { Content = "This week", CommandParameter = "ThisWeek" },
         ExpensePeriodMonthButton = new() { Content = "This month", CommandParameter = "ThisMonth" },
-        // As for reports, there is no year: the period before this month stands in.
-        ExpensePeriodYearButton = new() { Content = "Last month", CommandParameter = "LastMonth" },
+        ExpensePeriodLastMonthButton = new() { Content = "Last month", CommandParameter = "LastMonth" },
         ExpensePeriodAllButton = new() { Content = "All time", CommandParameter = "All" },
         ExpenseAddButton = new() { Content = "Record expense" };
     private CalendarDatePicker ReportCustomFromPicker => _reportsCustomFromPicker;
@@ -254,7 +252,7 @@ public sealed partial class MainWindow
         SalesList = ListOf<object>("History.Sales", _ => CreateSaleHistoryRow());
         SalesList.SelectionMode = ListViewSelectionMode.Single;
         SalesList.SelectionChanged += OnSaleSelected;
-        UpdateCardP = new UpdateCard(Updates, Toasts);
+        UpdatesCard = new UpdateCard(Updates, Toasts);
 
         var panels = new Grid();
         StackPanel Panel()

@@ -411,7 +411,7 @@ public sealed partial class MainWindow
         // The other units are offered by name, leaving out the one being deleted. When it is the
         // only unit, choices is null and that line is left out.
         var successors = Units!.Rows.Where(c => c.Uuid != row.Uuid).Select(c => c.NameText).ToArray();
-        var choices = successors.Length == 0 ? null : $"{Strings.T("Instead: {0}.", string.Join(" · ", successors))}";
+        var choices = successors.Length == 0 ? null : Strings.T("Instead: {0}.", string.Join(" · ", successors));
 
         var answer = await Dialogs.InputAsync(Content.XamlRoot,
             T("Delete the {0} unit?", row.NameText),
