@@ -31,7 +31,9 @@ public sealed partial class MainWindow : Window
     {
         var name = new TextBlock();
         var email = new TextBlock();
-        var role = new ComboBox();
+        // The roles are the items before any is selected, so even an empty row offers them and a
+        // member's role is among them when it is chosen.
+        var role = new ComboBox { ItemsSource = Format.AssignableRoles };
         var status = new TextBlock();
         var shops = new TextBlock();
         var activate = new Button();
@@ -56,9 +58,6 @@ public sealed partial class MainWindow : Window
             activate.Content = member.ActivateLabel;
             activate.IsEnabled = member.CanActivate;
         }
-
-        // Assigned outside the null check, so even an empty row offers the assignable roles.
-        role.ItemsSource = Format.AssignableRoles;
 
         if (member is not null)
         {
