@@ -105,7 +105,9 @@ public sealed partial class MainWindow : Window
             }
         };
 
-        await dialog.ShowAsync();
+        if (await dialog.ShowAsync() == ContentDialogResult.Primary
+            && await History.CancelSaleAsync(resalable.SelectedIndex == 0, reason.Text, LocalizedNumberParser.TryDecimal(fee.Text) ?? 0m) is { } refused)
+            History.StatusMessage = refused;
         // Runs whether the sale was cancelled or kept, so the pending view always reflects the
         // dialog's outcome.
         await Shell.RefreshPendingAsync();
