@@ -77,18 +77,20 @@ public static class CustomerStatements
 		// sales order, then payments order.
 		foreach (var movement in movements.OrderBy(movement => movement.At).ThenBy(movement => movement.IsPayment))
 		{
-			// The running balance is updated before the period checks, so every movement counts
-			// towards the balance, whether or not it becomes a row.
+			// A movement after the period counts neither as a row nor in the balance.
+			if (movement.At > to)
+			{
+				continue;
+			}
+
+			// The running balance is updated before the opening check, so every movement before
+			// the period counts towards the balance, though it does not become a row.
 			balance += movement.Charged - movement.Paid;
 
 			if (movement.At < from)
 			{
 				// Not on the letter, but it is what the account opened with.
 				opening = balance;
-				continue;
-			}
-			if (movement.At > to)
-			{
 				continue;
 			}
 

@@ -166,7 +166,7 @@ public sealed class CompleteSaleHandler
             PrimaryMethodName = request.Tenders[0].MethodName,
             DiscountType = totals.DiscountAmount > 0m ? request.DiscountType : null,
             Lines = request.Lines,
-            Tenders = request.Tenders,
+            Tenders = NetOfChange(request.Tenders, paid - applied),
             Taxes = TaxRows(request.Taxes, totals),
             RedeemedPoints = redeemed,
             EarnedPoints = LoyaltyPolicy.PointsEarned(payable, request.CustomerName),
@@ -289,7 +289,7 @@ public sealed class CompleteSaleHandler
             PrimaryMethodName = request.Tenders[0].MethodName,
             DiscountType = totals.DiscountAmount > 0m ? request.DiscountType : null,
             Lines = request.Lines,
-            Tenders = request.Tenders,
+            Tenders = NetOfChange(request.Tenders, paid - applied),
             Taxes = TaxRows(request.Taxes, totals),
         };
 
@@ -300,6 +300,23 @@ public sealed class CompleteSaleHandler
         return result.Succeeded
             ? new CompleteSaleResult { Succeeded = true, SaleUuid = saleUuid }
             : CompleteSaleResult.Failed(result.Error ?? "The sale could not be saved.");
+    }
+
+    /// <summary>
+    /// The tenders as recorded: the change handed back comes off the last tender, where it was
+    /// given (and off the one before it, should it be more than that tender).
+    /// </summary>
+    private static IReadOnlyList<TenderRequest> NetOfChange(IReadOnlyList<TenderRequest> tenders, decimal change)
+    {
+        TenderRequest[] net = [.. tenders];
+        for (int i = net.Length - 1; i >= 0 && change > 0m; i--)
+        {
+            decimal taken = Math.Min(change, net[i].Amount);
+            net[i] = net[i] with { Amount = net[i].Amount - taken };
+            change -= taken;
+        }
+
+        return net;
     }
 
     /// <summary>The whole rate of a tax list as one percentage, which is how the engine takes it.</summary>

@@ -107,6 +107,38 @@ public sealed class CatalogueJobTests
     }
 
     [Fact]
+    public async Task The_stock_value_counts_only_products_whose_stock_is_tracked()
+    {
+        await using var till = await Till.StartAsync();
+        var shop = await LocalShopAsync(till);
+        await ProductAsync(till, shop, "Mchele", 10);
+        Assert.True((await till.Get<IProductWriter>().SaveAsync(
+            new ProductDraft { Name = "Kusaga", BuyingPrice = 800, RetailPrice = 1000, Stock = 5, TracksStock = false }, shop)).Succeeded);
+        var catalogue = Catalogue(till, shop);
+
+        await catalogue.LoadAsync();
+
+        Assert.Equal(Format.Currency(10_000), catalogue.InventoryValue);
+    }
+
+    [Fact]
+    public async Task The_uncategorised_card_lists_a_product_whose_category_was_deleted()
+    {
+        await using var till = await Till.StartAsync();
+        var shop = await LocalShopAsync(till);
+        var drinks = (await till.Get<IProductCategories>().CreateAsync(shop, "Vinywaji", null)).Uuid!;
+        var juice = await ProductAsync(till, shop, "Azam Juice", 24, category: drinks);
+        Assert.True((await till.Get<IProductCategories>().DeleteAsync(shop, drinks, null)).Succeeded);
+        var catalogue = Catalogue(till, shop);
+        await catalogue.LoadAsync();
+
+        var card = Assert.Single(catalogue.Categories).Tally;
+        Assert.Equal(("Uncategorised", 1), (card.Name, card.ProductCount));
+        await catalogue.ToggleCategoryCommand.ExecuteAsync(card.Uuid);
+        Assert.Equal(juice, Assert.Single(catalogue.Products).Uuid);
+    }
+
+    [Fact]
     public async Task A_category_is_added_renamed_and_deleted_moving_its_products_to_the_one_named_and_one_deleted_unnamed_leaves_them_uncategorised()
     {
         await using var till = await Till.StartAsync();

@@ -43,6 +43,26 @@ public sealed class MoneyJobTests
     }
 
     [Fact]
+    public async Task Last_months_statement_closes_on_what_was_owed_then_and_leaves_a_later_payment_out()
+    {
+        await using var till = await Till.StartAsync();
+        var (shop, _) = await BackOffice.TradingAsync(till, "Sabuni", stock: 10);
+        await till.Get<ICustomers>().CreateAsync(shop, new CustomerDraft("Juma", "0712000003", "", ""));
+        await BackOffice.CreditSaleAsync(till, shop, "Juma", "Sabuni", quantity: 5, tendered: 10);
+        // The sale, and what was paid at the counter, were a month ago.
+        till.Scalar("UPDATE sales SET created_at = $at; UPDATE sale_payments SET paid_at = $at, created_at = $at;",
+            ("$at", DateTimeOffset.UtcNow.AddMonths(-1).ToString("yyyy-MM-ddTHH:mm:ssZ")));
+        var debts = till.Get<DebtsViewModel>();
+        (debts.ShopUuid, debts.ShopName) = (shop, "Kariakoo");
+        await debts.LoadCommand.ExecuteAsync(null);
+        debts.AmountText = "15";
+        await debts.TakePaymentCommand.ExecuteAsync(null);
+
+        var statement = await debts.StatementAsync("Last month");
+        Assert.Equal((0m, 30m, 10m, 20m), (statement.Opening, statement.Charged, statement.Paid, statement.Closing));
+    }
+
+    [Fact]
     public async Task An_expense_is_recorded_under_a_new_category_corrected_and_deleted()
     {
         await using var till = await Till.StartAsync();
@@ -157,5 +177,24 @@ public sealed class MoneyJobTests
         await reports.OpenCommand.ExecuteAsync(reports.Tiles.Single(tile => tile.Key == ReportTile.DeadStock));
 
         Assert.Equal(0m, reports.DeadStock.Single(row => row.Item.Name == "Chumvi").Item.CostValue);
+    }
+
+    [Fact]
+    public async Task The_stock_report_counts_an_oversold_product_as_out_of_stock()
+    {
+        await using var till = await Till.StartAsync();
+        var (shop, _) = await BackOffice.TradingAsync(till, "Sabuni", stock: 1);
+        var sell = till.Get<SellViewModel>();
+        sell.ShopUuid = shop;
+        await sell.LoadLookupsAsync();
+        for (var i = 0; i < 3; i++) sell.AddOrIncrement(sell.SearchResults.Single(match => match.Name == "Sabuni"));
+        await sell.CompleteSaleCommand.ExecuteAsync(null);
+        var reports = till.Get<ReportsViewModel>();
+        reports.ShopUuid = shop;
+        await reports.LoadCommand.ExecuteAsync(null);
+
+        await reports.OpenCommand.ExecuteAsync(reports.Tiles.Single(tile => tile.Definition?.Key == "stock_levels"));
+
+        Assert.Equal("1", reports.ReportFigures.Single(figure => figure.Label == "Out of stock").Value);
     }
 }

@@ -133,6 +133,34 @@ public sealed partial class SellingJobTests
     }
 
     [Fact]
+    public async Task The_shift_expects_the_cash_kept_less_change_a_cancelled_sales_refund_and_a_cash_return()
+    {
+        await using var till = await Till.StartAsync();
+        var shop = await Shop.OpenAsync(till);
+        await shop.OpenShiftAsync("5000");
+        var sell = await shop.SellAsync();
+        sell.AddOrIncrement(sell.SearchResults.Single(p => p.Name == "Rice 5kg"));
+        sell.TenderedText = "20000";
+        await sell.CompleteSaleCommand.ExecuteAsync(null);
+        await shop.RingUpAsync(2);
+        var history = await shop.HistoryAsync();
+        await history.SelectAsync(history.Sales!.Single(s => s.TotalAmount == 24_000m));
+        Assert.Null(await history.CancelSaleAsync(resalable: true, "Customer changed mind", 500));
+        var returns = till.Get<ReturnsViewModel>();
+        (returns.ShopUuid, returns.UserId) = (shop.Uuid, 0);
+        await returns.LoadCommand.ExecuteAsync(null);
+        await returns.BeginReturnCommand.ExecuteAsync(null);
+        returns.AddLine(returns.SearchResults.Single(p => p.Name == "Rice 5kg"));
+        returns.SelectedReason = returns.Reasons[0];
+        await returns.SaveReturnCommand.ExecuteAsync(null);
+        Assert.Null(returns.FormError);
+
+        await shop.Shift.LoadCommand.ExecuteAsync(null);
+        Assert.Equal(("TZS 500", "TZS 5,500"), (shop.Shift.CashSalesDisplay, shop.Shift.ExpectedCashDisplay));
+        Assert.Contains(shop.Shift.Movement!.Entries, e => (e.IsOutflow, e.Amount) == (true, 12_000m));
+    }
+
+    [Fact]
     public async Task The_home_dashboard_shows_the_days_takings_profit_best_seller_and_cash_in_the_drawer()
     {
         await using var till = await Till.StartAsync();

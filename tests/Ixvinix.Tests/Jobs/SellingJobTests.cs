@@ -73,6 +73,42 @@ public sealed partial class SellingJobTests
     }
 
     [Fact]
+    public async Task A_taxed_sale_edited_without_a_change_keeps_its_tax()
+    {
+        await using var till = await Till.StartAsync();
+        var shop = await Shop.OpenAsync(till);
+        await shop.OpenShiftAsync();
+        var sell = await shop.SellAsync();
+        sell.Taxes.Single(t => t.Option.Name == "VAT").IsSelected = true;
+        sell.AddOrIncrement(sell.SearchResults.Single(p => p.Name == "Rice 5kg"));
+        await sell.CompleteSaleCommand.ExecuteAsync(null);
+
+        sell = await shop.SellAsync();
+        sell.BeginEdit(await shop.ShowOnlySaleAsync());
+        await sell.CompleteSaleCommand.ExecuteAsync(null);
+
+        Assert.Null(sell.ErrorMessage);
+        var sale = await shop.ShowOnlySaleAsync();
+        Assert.Equal((14_160m, 2_160m), (sale.Sale.TotalAmount, sale.Sale.TaxAmount));
+    }
+
+    [Fact]
+    public async Task A_sales_lines_come_back_in_the_order_they_were_rung_up()
+    {
+        await using var till = await Till.StartAsync();
+        var shop = await Shop.OpenAsync(till);
+        string[] names = ["Sukari", "Chumvi", "Mafuta", "Unga", "Chai"];
+        foreach (var name in names)
+            Assert.True((await till.Get<IProductWriter>().SaveAsync(new ProductDraft { Name = name, BuyingPrice = 800, RetailPrice = 1_000, Stock = 5 }, shop.Uuid)).Succeeded);
+        await shop.OpenShiftAsync();
+        var sell = await shop.SellAsync();
+        foreach (var name in names) sell.AddOrIncrement(sell.SearchResults.Single(p => p.Name == name));
+        await sell.CompleteSaleCommand.ExecuteAsync(null);
+
+        Assert.Equal(names, (await shop.ShowOnlySaleAsync()).Items.Select(i => i.ProductName));
+    }
+
+    [Fact]
     public async Task Past_sales_are_counted_for_the_period_sorted_by_amount_and_filtered_by_day_and_status()
     {
         await using var till = await Till.StartAsync();

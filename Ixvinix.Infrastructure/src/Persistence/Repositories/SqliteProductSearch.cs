@@ -200,19 +200,21 @@ public sealed class SqliteProductSearch : IProductSearch
 
     /// <summary>
     /// A concrete category, or the uncategorised bucket (a null <i>or empty</i>
-    /// reference in either import shape). The sentinel never reaches here as data -
+    /// reference in either import shape, or a category that has been deleted, as the
+    /// category tallies count it). The sentinel never reaches here as data -
     /// only as the explicit meaning of this branch.
     /// </summary>
     private static string CategoryClause(string? categoryUuid) => categoryUuid switch
     {
         null => "",
-        "(uncategorised)" => "AND (p.category_uuid IS NULL OR p.category_uuid = '')",
+        "(uncategorised)" => "AND (p.category_uuid IS NULL OR p.category_uuid = ''"
+            + " OR NOT EXISTS (SELECT 1 FROM product_categories k WHERE k.uuid = p.category_uuid AND k.is_deleted = 0))",
         _ => "AND p.category_uuid = $category",
     };
 
     /// <summary>
     /// Binds the category parameter for a concrete category only. The uncategorised
-    /// predicate is a literal null-or-empty check, so the sentinel is never bound.
+    /// predicate takes no parameter, so the sentinel is never bound.
     /// </summary>
     private static void BindCategory(SqliteCommand command, string? categoryUuid)
     {
@@ -322,7 +324,7 @@ public sealed class SqliteProductSearch : IProductSearch
                 COALESCE(SUM(CASE WHEN {StockRules.In("p")} THEN 1 ELSE 0 END), 0),
                 COALESCE(SUM(CASE WHEN {StockRules.Low("p")} THEN 1 ELSE 0 END), 0),
                 COALESCE(SUM(CASE WHEN {StockRules.Out("p")} THEN 1 ELSE 0 END), 0),
-                COALESCE(SUM(p.retail_price * p.stock), 0)
+                COALESCE(SUM(CASE WHEN {StockRules.Tracked("p")} THEN p.retail_price * p.stock ELSE 0 END), 0)
             FROM products p
             WHERE p.shop_uuid = $shop AND p.is_deleted = 0;
             """;

@@ -630,7 +630,7 @@ public sealed partial class SqliteReports
             new ReportFigure("total_products", "Products", rows.Count, ReportValueKind.Count),
             new ReportFigure("total_stock_units", "Units in stock", Sum(rows, "stock"), ReportValueKind.Quantity),
             new ReportFigure("total_stock_value", "Stock value", Sum(rows, "stock_value"), ReportValueKind.Money),
-            new ReportFigure("out_of_stock", "Out of stock", rows.Count(row => (decimal)row["stock"]! == 0), ReportValueKind.Count),
+            new ReportFigure("out_of_stock", "Out of stock", rows.Count(row => (string)row["status"]! == "Out of stock"), ReportValueKind.Count),
             new ReportFigure("low_stock", "Low stock", rows.Count(row => (string)row["status"]! == "Low stock"), ReportValueKind.Count));
     }
 

@@ -280,7 +280,7 @@ public sealed class SqliteSaleChanges : ISaleChanges
             LocalWrite.Execute(connection, transaction, """
                 UPDATE sales SET total_amount = $total, discount_amount = $discount, discount_type = $discountType,
                      amount_paid = $paid, amount_due = $due, payment_status = $status,
-                     payment_method = $method, tax_amount = $tax, customer_uuid = $customer,
+                     payment_method = $method, tax_amount = $tax, tax_uuid = $taxUuid, customer_uuid = $customer,
                      updated_at = $at, sync_status = 'pending'
                 WHERE uuid = $uuid AND shop_uuid = $shop;
                 """,
@@ -292,6 +292,7 @@ public sealed class SqliteSaleChanges : ISaleChanges
                 ("$status", sale.PaymentStatus),
                 ("$method", sale.PrimaryMethodName),
                 ("$tax", (double)sale.Totals.TaxAmount),
+                ("$taxUuid", SqliteSaleWriter.FirstTaxUuid(sale)),
                 ("$customer", LocalWrite.Blank(sale.CustomerUuid)),
                 ("$at", at),
                 ("$uuid", sale.Uuid),
@@ -310,8 +311,8 @@ public sealed class SqliteSaleChanges : ISaleChanges
             record["paymentMethod"] = sale.PrimaryMethodName;
             record["saleStatus"] = "completed";
             record["taxAmount"] = sale.Totals.TaxAmount;
-            // Only the first tax's uuid is sent; with no taxes it is null.
-            record["taxUuid"] = sale.Taxes.Count > 0 ? sale.Taxes[0].TaxUuid : null;
+            // Only the first tax's uuid is kept and sent; with no taxes it is null.
+            record["taxUuid"] = SqliteSaleWriter.FirstTaxUuid(sale);
             record["customerUuid"] = LocalWrite.Blank(sale.CustomerUuid);
             LocalWrite.Enqueue(connection, transaction, Sales, sale.ShopUuid, record);
 

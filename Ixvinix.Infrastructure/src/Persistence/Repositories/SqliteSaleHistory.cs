@@ -273,7 +273,8 @@ public sealed class SqliteSaleHistory : ISaleHistory
             FROM sale_items si
             LEFT JOIN products p ON p.uuid = si.product_uuid
             WHERE si.sale_uuid = $sale AND si.is_deleted = 0
-            ORDER BY si.created_at, si.uuid;
+            -- A sale's lines share one timestamp; rowid is the order they were written in.
+            ORDER BY si.created_at, si.rowid;
             """;
         command.Parameters.AddWithValue("$sale", saleUuid);
         using var reader = command.ExecuteReader();
@@ -300,7 +301,8 @@ public sealed class SqliteSaleHistory : ISaleHistory
             FROM sale_payments sp
             LEFT JOIN payment_methods pm ON pm.uuid = sp.payment_method_uuid
             WHERE sp.sale_uuid = $sale AND sp.is_deleted = 0
-            ORDER BY sp.paid_at, sp.uuid;
+            -- As with the lines, rowid keeps the tenders in the order they were written.
+            ORDER BY sp.paid_at, sp.rowid;
             """;
         command.Parameters.AddWithValue("$sale", saleUuid);
         using var reader = command.ExecuteReader();

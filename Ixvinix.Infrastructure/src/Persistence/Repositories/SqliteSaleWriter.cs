@@ -70,10 +70,10 @@ public sealed class SqliteSaleWriter : ISaleWriter
             """
             INSERT INTO sales (uuid, sale_name, total_amount, discount_amount, discount_type,
                                amount_paid, amount_due, payment_status, payment_method,
-                               sale_status, cancel_fee, tax_amount, customer_uuid, shop_uuid,
+                               sale_status, cancel_fee, tax_amount, tax_uuid, customer_uuid, shop_uuid,
                                created_at, updated_at, sync_status, is_deleted)
             VALUES ($uuid, $name, $total, $discount, $discountType, $paid, $due, $status,
-                    $method, 'completed', 0, $tax, $customer, $shop, $at, $at, 'pending', 0);
+                    $method, 'completed', 0, $tax, $taxUuid, $customer, $shop, $at, $at, 'pending', 0);
             """,
             ("$uuid", sale.Uuid), ("$name", sale.SaleNumber),
             ("$total", (double)sale.PayableTotal),
@@ -81,7 +81,8 @@ public sealed class SqliteSaleWriter : ISaleWriter
             ("$discountType", Null(sale.DiscountType?.ToString().ToLowerInvariant())),
             ("$paid", (double)sale.AmountPaid), ("$due", (double)sale.AmountDue),
             ("$status", sale.PaymentStatus), ("$method", sale.PrimaryMethodName),
-            ("$tax", (double)sale.Totals.TaxAmount), ("$customer", Null(sale.CustomerUuid)),
+            ("$tax", (double)sale.Totals.TaxAmount), ("$taxUuid", Null(FirstTaxUuid(sale))),
+            ("$customer", Null(sale.CustomerUuid)),
             ("$shop", sale.ShopUuid), ("$at", at));
 
         var record = Record(sale.Uuid, sale.ShopUuid, at);
@@ -96,9 +97,9 @@ public sealed class SqliteSaleWriter : ISaleWriter
         record["saleStatus"] = "completed";
         record["cancelFee"] = 0;
         record["taxAmount"] = sale.Totals.TaxAmount;
-        // The sale record carries only the first posted tax's uuid, or null when the sale has no
-        // taxes. All of them are still written to sale_taxes.
-        record["taxUuid"] = sale.Taxes.Count > 0 ? sale.Taxes[0].TaxUuid : null;
+        // The sale row and record carry only the first posted tax's uuid, or null when the sale
+        // has no taxes. All of them are still written to sale_taxes.
+        record["taxUuid"] = FirstTaxUuid(sale);
         record["customerUuid"] = sale.CustomerUuid;
         Enqueue(connection, transaction, "Sales", sale.Uuid, record, sale.ShopUuid);
     }
@@ -366,6 +367,9 @@ public sealed class SqliteSaleWriter : ISaleWriter
         }
         command.ExecuteNonQuery();
     }
+
+    /// <summary>The uuid of the sale's first posted tax, or null when it has none.</summary>
+    internal static string? FirstTaxUuid(SaleToWrite sale) => sale.Taxes.Count > 0 ? sale.Taxes[0].TaxUuid : null;
 
     /// <summary>
     /// Converts null into DBNull so the parameter binds SQL NULL instead of being left without a

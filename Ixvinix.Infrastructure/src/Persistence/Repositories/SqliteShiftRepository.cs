@@ -252,9 +252,25 @@ public sealed class SqliteShiftRepository(
         // on the shift row.
         var cashMethods = CashPaymentMethodUuids(connection, shift.ShopUuid);
 
-        var entries = new List<(string Reference, decimal Amount, bool Out, DateTimeOffset At)>();
+        var entries = new List<(string Reference, decimal Amount, bool Out, DateTimeOffset At, bool Refund)>();
 
-        // Cash actually received through sales, stopping at the close.
+        // Each query below gives a label, an amount and a time.
+        void Read(SqliteCommand command, bool isOut, bool refund)
+        {
+            using var reader = command.ExecuteReader();
+            while (reader.Read())
+            {
+                entries.Add((
+                    Reference: reader.GetString(0),
+                    Amount: (decimal)reader.GetDouble(1),
+                    Out: isOut,
+                    At: DateTimeOffset.Parse(reader.GetString(2), CultureInfo.InvariantCulture),
+                    Refund: refund));
+            }
+        }
+
+        // Cash actually received through sales, stopping at the close. A cancelled sale counts
+        // only what was kept of it: its fee, at most what it paid.
         if (cashMethods.Count > 0)
         {
             using var command = connection.CreateCommand();
@@ -262,7 +278,10 @@ public sealed class SqliteShiftRepository(
             var placeholders = string.Join(", ",
                 cashMethods.Select((_, i) => $"$m{i}"));
             command.CommandText = $"""
-                SELECT COALESCE(s.sale_name, 'Cash sale'), sp.amount, sp.created_at
+                SELECT COALESCE(s.sale_name, 'Cash sale'),
+                       CASE WHEN s.sale_status <> 'completed' THEN MIN(sp.amount, COALESCE(s.cancel_fee, 0))
+                            ELSE sp.amount END,
+                       sp.created_at
                 FROM sale_payments sp
                 LEFT JOIN sales s ON s.uuid = sp.sale_uuid
                 WHERE sp.payment_method_uuid IN ({placeholders})
@@ -278,15 +297,26 @@ public sealed class SqliteShiftRepository(
             command.Parameters.AddWithValue("$opened", Iso(shift.OpenedAt));
             command.Parameters.AddWithValue("$end", Iso(end));
 
-            using var reader = command.ExecuteReader();
-            while (reader.Read())
-            {
-                entries.Add((
-                    Reference: reader.GetString(0),
-                    Amount: (decimal)reader.GetDouble(1),
-                    Out: false,
-                    At: DateTimeOffset.Parse(reader.GetString(2), CultureInfo.InvariantCulture)));
-            }
+            Read(command, isOut: false, refund: false);
+        }
+
+        // Cash handed back to customers on returns that stand, matched by method name as the
+        // expenses below are; they come off the cash sales.
+        using (var command = connection.CreateCommand())
+        {
+            command.CommandText = """
+                SELECT COALESCE(return_name, 'Cash refund'), total_refund, created_at
+                FROM sale_returns
+                WHERE shop_uuid = $shop AND is_deleted = 0 AND return_status IS NOT 'cancelled'
+                  AND LOWER(payment_method) LIKE '%cash%'
+                  AND datetime(created_at) >= datetime($opened)
+                  AND datetime(created_at) <= datetime($end);
+                """;
+            command.Parameters.AddWithValue("$shop", shift.ShopUuid);
+            command.Parameters.AddWithValue("$opened", Iso(shift.OpenedAt));
+            command.Parameters.AddWithValue("$end", Iso(end));
+
+            Read(command, isOut: true, refund: true);
         }
 
         // Money taken out of the till.
@@ -317,15 +347,7 @@ public sealed class SqliteShiftRepository(
             command.Parameters.AddWithValue(
                 "$endDate", end.ToLocalTime().ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
 
-            using var reader = command.ExecuteReader();
-            while (reader.Read())
-            {
-                entries.Add((
-                    Reference: reader.GetString(0),
-                    Amount: (decimal)reader.GetDouble(1),
-                    Out: true,
-                    At: DateTimeOffset.Parse(reader.GetString(2), CultureInfo.InvariantCulture)));
-            }
+            Read(command, isOut: true, refund: false);
         }
 
         // Chronological, stamping the running float as the day unfolds.
@@ -340,7 +362,8 @@ public sealed class SqliteShiftRepository(
             // The balance can go below zero when expenses outrun the float and the sales so far;
             // it is not clamped.
             running += entry.Out ? -entry.Amount : entry.Amount;
-            if (entry.Out) cashExpenses += entry.Amount; else cashSales += entry.Amount;
+            if (entry.Refund) cashSales -= entry.Amount;
+            else if (entry.Out) cashExpenses += entry.Amount; else cashSales += entry.Amount;
 
             built.Add(new ShiftMovementEntry(
                 Label: entry.Reference,
