@@ -167,9 +167,9 @@ public static class Format
     }
 
     /// <summary>
-    /// Formats the offset as given, without converting to local time, unlike Date.
+    /// In local time, as Date is.
     /// </summary>
-    public static string DayAndTime(DateTimeOffset at) => at.ToString("d MMM HH:mm", CultureInfo.CurrentCulture);
+    public static string DayAndTime(DateTimeOffset at) => at.ToLocalTime().ToString("d MMM HH:mm", CultureInfo.CurrentCulture);
 
     public static string Date(DateTimeOffset at) => at.ToLocalTime().ToString("d MMM yyyy", CultureInfo.CurrentCulture);
 
@@ -185,7 +185,7 @@ public static class Format
         return string.Join(" · ", parts);
     }
 
-    public static string Time(DateTimeOffset at) => at.ToString("HH:mm", CultureInfo.CurrentCulture);
+    public static string Time(DateTimeOffset at) => at.ToLocalTime().ToString("HH:mm", CultureInfo.CurrentCulture);
 
     /// <summary>
     /// Singular only for exactly one; zero reads "0 items".

@@ -115,6 +115,7 @@ public sealed partial class MainWindow : Window
             Source = this,
             Path = new PropertyPath(path),
             Mode = mode,
+            UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged,
             Converter = converter
         });
     }

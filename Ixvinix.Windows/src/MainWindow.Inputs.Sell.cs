@@ -50,13 +50,14 @@ public sealed partial class MainWindow : Window
     /// </summary>
     private T BindTwoWay<T>(T control, DependencyProperty property, string path) where T : FrameworkElement
     {
-        // TwoWay makes edits in the control flow back into the screen model. For TextBox.Text this
-        // happens when the box loses focus, not on each keystroke.
+        // TwoWay makes edits in the control flow back into the screen model, on each keystroke
+        // rather than when the box loses focus.
         control.SetBinding(property, new Binding
         {
             Source = this,
             Path = new PropertyPath(path),
-            Mode = BindingMode.TwoWay
+            Mode = BindingMode.TwoWay,
+            UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged
         });
         // Returns the same control so each factory can stay a single expression.
         return control;

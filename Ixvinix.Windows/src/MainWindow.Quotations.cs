@@ -110,7 +110,7 @@ public sealed partial class MainWindow
         await Quotations.RingUpAsync(row);
     }
 
-    private void OnQuoteRingUp(object? sender, (IReadOnlyList<Ixvinix.Application.Quotations.QuoteLine> Lines, string? CustomerUuid) quote)
+    private void OnQuoteRingUp(object? sender, (IReadOnlyList<Ixvinix.Application.Quotations.QuoteLine> Lines, string? CustomerUuid, decimal Discount) quote)
     {
         // The cart is cleared before lines are added, so the sale holds only the quotation's
         // lines.
@@ -120,6 +120,13 @@ public sealed partial class MainWindow
         // if the product price has changed.
         foreach (var line in quote.Lines)
             Sell.AddMeasured(QuotationsViewModel.ToProduct(line), line.Quantity, line.UnitPrice * line.Quantity);
+
+        // The quote's discount comes off the sale as a fixed amount, as an edited sale's does.
+        if (quote.Discount > 0)
+        {
+            Sell.DiscountType = Ixvinix.Domain.Pricing.DiscountType.Fixed;
+            Sell.DiscountText = quote.Discount.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture);
+        }
 
         // The sale is linked to the quotation's customer when that record is known here.
         if (quote.CustomerUuid is { } uuid

@@ -322,7 +322,6 @@ public sealed partial class MainWindow
 
         Login.SignedIn += OnSignedIn;
         Shell.SyncCompleted += OnSyncCompleted;
-        Shell.ShopChanged += OnShopChanged;
         Shift.ShiftChanged += OnShiftChanged;
         Sell.AmountRequested += OnAmountRequested;
         // Startup work waits for the first activation rather than running in the constructor.

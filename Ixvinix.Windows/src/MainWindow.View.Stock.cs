@@ -255,6 +255,7 @@ public sealed partial class MainWindow : Window
             Source = source,
             Path = new PropertyPath(path),
             Mode = mode,
+            UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged,
             Converter = converter
         });
     }

@@ -457,8 +457,8 @@ public sealed partial class MainWindow
         if (Purchases.Lines.Count > 0)
         {
             // The paid figure shown is parsed here only for the summary. The command reads the
-            // form itself.
-            decimal paid = Amount(Purchases.PaidText);
+            // form itself, and takes a blank box as paid in full.
+            decimal paid = string.IsNullOrWhiteSpace(Purchases.PaidText) ? Purchases.TotalAmount : Amount(Purchases.PaidText);
             var summary = Lines(
                 Strings.T("Supplier: {0}", Purchases.SelectedSupplier?.Name ?? "Walk-in Supplier"),
                 Items(Purchases.Lines.Count),

@@ -39,11 +39,9 @@ public sealed partial class MainWindow : Window
         // what goes back.
         if (Returns.Lines.Count > 0)
         {
-            decimal typed = Amount(Returns.RefundText);
-            // A typed refund wins only when it is above zero. Blank, zero or negative text falls
-            // back to the lines' total. For example, a typed "0" with lines worth 12,000 shows
-            // 12,000.
-            decimal refund = typed > 0 ? typed : Returns.LinesTotal;
+            // A typed refund is what is recorded, a typed "0" too; only a blank box falls back
+            // to the lines' total, as the view model takes it.
+            decimal refund = string.IsNullOrWhiteSpace(Returns.RefundText) ? Returns.LinesTotal : Amount(Returns.RefundText);
 
             string body = Lines(
                 Loc.Strings.T("Customer: {0}", Returns.SelectedCustomer?.Name ?? "Walk-in Customer"),
@@ -69,10 +67,8 @@ public sealed partial class MainWindow : Window
         // wrong supplier — and say plainly the goods leave stock.
         if (PurchaseReturns.Lines.Count > 0)
         {
-            decimal typed = Amount(PurchaseReturns.RefundText);
-            // The same fallback as for customer returns: a typed refund of zero or less means the
-            // lines' total is what is shown.
-            decimal refund = typed > 0 ? typed : PurchaseReturns.LinesTotal;
+            // The same fallback as for customer returns: only a blank box means the lines' total.
+            decimal refund = string.IsNullOrWhiteSpace(PurchaseReturns.RefundText) ? PurchaseReturns.LinesTotal : Amount(PurchaseReturns.RefundText);
 
             string body = Lines(
                 Loc.Strings.T("Supplier: {0}", PurchaseReturns.SelectedSupplier?.Name ?? Loc.Strings.T("No supplier")),
@@ -118,13 +114,13 @@ public sealed partial class MainWindow : Window
     }
 
     /// <summary>
-    /// The reason line for a return's confirmation. "Other" takes priority when typed.
+    /// The reason line for a return's confirmation: the reason that is saved.
     /// </summary>
     private static string? Reason(string? chosen, string other)
     {
-        // Typed "Other" text, trimmed, wins over the chosen reason. If both are blank, the result
-        // is null and no reason line is shown.
-        string? reason = string.IsNullOrWhiteSpace(other) ? chosen : other.Trim();
+        // The typed text, trimmed, is the reason only when "Something else…" is chosen, as the
+        // view models save it. If the reason is blank, no reason line is shown.
+        string? reason = chosen == ReturnsViewModel.OtherReason ? other.Trim() : chosen;
         return string.IsNullOrWhiteSpace(reason)
             ? null
             : Loc.Strings.T("Reason: {0}", Loc.Strings.T(reason));

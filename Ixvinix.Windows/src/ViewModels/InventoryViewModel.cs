@@ -146,18 +146,18 @@ public sealed partial class InventoryViewModel : ObservableObject, IDisposable
             return;
         }
 
-        // Each keystroke replaces the token before awaiting the old one's cancellation, so a
-        // search that resumes later sees a different _pending and only the newest attempt survives
-        // the debounce.
+        // Each keystroke replaces the token, and takes its own, before awaiting the old one's
+        // cancellation, so a search that resumes later keeps its own cancelled token and only the
+        // newest attempt survives the debounce.
         CancellationTokenSource? previous = _pending;
         _pending = new CancellationTokenSource();
+        CancellationToken token = _pending.Token;
         if (previous is not null)
         {
             await previous.CancelAsync().ConfigureAwait(true);
             previous.Dispose();
         }
 
-        CancellationToken token = _pending.Token;
         try
         {
             // The 120 ms delay is cancelled by the next keystroke, so typing "abc" quickly issues

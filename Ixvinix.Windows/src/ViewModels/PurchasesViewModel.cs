@@ -578,17 +578,17 @@ public sealed partial class PurchasesViewModel : ObservableObject, IDisposable
             return;
         }
 
-        // The new source is installed before the old one is cancelled. A call that overlaps this
-        // one then sees the newest source.
+        // The new source is installed, and its token taken, before the old one is cancelled. A
+        // call that overlaps this one then sees the newest source, and this one keeps its own token.
         var previous = _pending;
         _pending = new CancellationTokenSource();
+        var token = _pending.Token;
         if (previous is not null)
         {
             await previous.CancelAsync().ConfigureAwait(true);
             previous.Dispose();
         }
 
-        var token = _pending.Token;
         try
         {
             // A newer keystroke cancels this wait. The superseded search then ends in the catch

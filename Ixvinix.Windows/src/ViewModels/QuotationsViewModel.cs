@@ -59,10 +59,10 @@ public sealed partial class QuotationsViewModel : ObservableObject, IDisposable
     public string? ShopUuid { get; set; }
 
     /// <summary>
-    /// Raised when a quotation is rung up — the view hands the lines to
+    /// Raised when a quotation is rung up — the view hands the lines and the discount to
     /// <see cref="SellViewModel"/> and switches to New Sale.
     /// </summary>
-    public event EventHandler<(IReadOnlyList<QuoteLine> Lines, string? CustomerUuid)>? RingUpRequested;
+    public event EventHandler<(IReadOnlyList<QuoteLine> Lines, string? CustomerUuid, decimal Discount)>? RingUpRequested;
 
     [ObservableProperty] private string? statusMessage;
     [ObservableProperty] private string countText = string.Empty;
@@ -305,7 +305,7 @@ public sealed partial class QuotationsViewModel : ObservableObject, IDisposable
         await LoadAsync(CancellationToken.None).ConfigureAwait(true);
         StatusMessage = Ixvinix.Windows.Localization.Strings.T("{0} accepted and loaded into New Sale.", row.Reference);
         // Raised last, after the list already reflects the acceptance.
-        RingUpRequested?.Invoke(this, (lines, row.Quote.CustomerUuid));
+        RingUpRequested?.Invoke(this, (lines, row.Quote.CustomerUuid, row.Quote.Discount));
     }
 
     public void Dispose()

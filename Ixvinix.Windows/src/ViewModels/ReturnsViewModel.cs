@@ -469,17 +469,18 @@ public sealed partial class ReturnsViewModel : ObservableObject, IDisposable
             return;
         }
 
-        // The new source is stored before the old one is awaited, so a search started meanwhile
-        // cancels this one rather than the stale one.
+        // The new source is stored, and its token taken, before the old one is awaited, so a
+        // search started meanwhile cancels this one rather than the stale one, and this one never
+        // runs on the newer search's token.
         var previous = _pending;
         _pending = new CancellationTokenSource();
+        var token = _pending.Token;
         if (previous is not null)
         {
             await previous.CancelAsync().ConfigureAwait(true);
             previous.Dispose();
         }
 
-        var token = _pending.Token;
         try
         {
             // Waits 120 ms first, so each keystroke cancels the one before and only the last pause

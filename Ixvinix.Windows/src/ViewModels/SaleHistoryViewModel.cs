@@ -714,11 +714,12 @@ public sealed partial class SaleHistoryViewModel : ObservableObject, IDisposable
 
     private async Task DebouncedReloadAsync()
     {
-        // The new source is stored before the old one is cancelled, so a keystroke arriving while
-        // the cancel is awaited finds the newest source in `_pending` and cancels that one
-        // instead.
+        // The new source is stored, and its token taken, before the old one is cancelled, so a
+        // keystroke arriving while the cancel is awaited finds the newest source in `_pending` and
+        // cancels that one instead, and this reload keeps its own token.
         CancellationTokenSource? previous = _pending;
         _pending = new CancellationTokenSource();
+        CancellationToken token = _pending.Token;
         if (previous is not null)
         {
             await previous.CancelAsync().ConfigureAwait(true);
@@ -726,8 +727,6 @@ public sealed partial class SaleHistoryViewModel : ObservableObject, IDisposable
             // still holding its token has by then been told to stop.
             previous.Dispose();
         }
-
-        CancellationToken token = _pending.Token;
 
         try
         {

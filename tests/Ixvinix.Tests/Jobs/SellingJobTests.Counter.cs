@@ -1,6 +1,8 @@
+using System.Globalization;
 using Ixvinix.Application.Auth;
 using Ixvinix.Application.Sales;
 using Ixvinix.Application.Shifts;
+using Ixvinix.Domain.Pricing;
 using Ixvinix.Windows.ViewModels;
 
 namespace Ixvinix.Tests.Jobs;
@@ -81,25 +83,29 @@ public sealed partial class SellingJobTests
         quotations.AddLine(quotations.SearchResults.Single(p => p.Name == "Rice 5kg"));
         quotations.Lines[0].QuantityText = "2";
         quotations.Lines[0].UnitPriceText = "11500";
+        quotations.DiscountText = "1000";
         await quotations.SaveCommand.ExecuteAsync(null);
 
         var sell = await shop.SellAsync();
-        // What the window's OnQuoteRingUp does with the lines (the window can't be made here).
+        // What the window's OnQuoteRingUp does with the lines and the discount (the window can't be made here).
         quotations.RingUpRequested += (_, quote) =>
         {
             sell.ClearSale();
             foreach (var line in quote.Lines)
                 sell.AddMeasured(QuotationsViewModel.ToProduct(line), line.Quantity, line.UnitPrice * line.Quantity);
+            if (quote.Discount > 0)
+                (sell.DiscountType, sell.DiscountText) = (DiscountType.Fixed, quote.Discount.ToString("0.##", CultureInfo.InvariantCulture));
             if (quotations.Customers.FirstOrDefault(c => c.Uuid == quote.CustomerUuid) is { } customer)
                 sell.ChooseCustomer(customer);
         };
         await quotations.RingUpAsync(quotations.Rows.Single());
+        Assert.Equal(quotations.Rows.Single().Quote.Total, sell.PayableTotal);
         await sell.CompleteSaleCommand.ExecuteAsync(null);
 
         Assert.Null(sell.ErrorMessage);
         Assert.Equal("Accepted", quotations.Rows.Single().Status);
         var sale = await shop.ShowOnlySaleAsync();
-        Assert.Equal(("Juma Ali", 23_000m), (sale.Sale.CustomerName, sale.Sale.TotalAmount));
+        Assert.Equal(("Juma Ali", 22_000m), (sale.Sale.CustomerName, sale.Sale.TotalAmount));
         Assert.Equal(8m, await shop.StockAsync("Rice 5kg"));
     }
 
